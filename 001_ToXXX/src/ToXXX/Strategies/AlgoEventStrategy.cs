@@ -1,0 +1,143 @@
+using jpeg.Lists;
+using System;
+using System.Collections.Generic;
+using System.Xml.Serialization;
+using ToXXX.Serialization;
+using ToXXX.Stages;
+using TaskProcessor.Tracing;
+using ToXXX.Items;
+using TaskProcessor.Communicator;
+using Utils;
+
+namespace ToXXX.Strategies
+{
+    public class AlgoEventStrategy : Converter
+    {
+        #region Internal
+        private ParamDescriptorList settingParamDescriptorList;
+
+        private int m_Schema;
+
+        private int manager;
+        #endregion
+
+        #region Actions
+        public bool CallParameter(ParamDescriptorList param_list)
+        {
+            return true;
+        }
+
+        protected override bool IsCancelling()
+        {
+            // Always returns true, so the base Converter always sees this strategy as cancelling.
+            return true;
+        }
+
+        protected override void OnWaitForTL()
+        {
+
+        }
+        /// <summary>
+        /// Called when abnormal
+        /// </summary>
+        protected override void OnAbnormalExit(RC vis, string info)
+        {
+        }
+
+        /// <summary>
+        /// Callback on Task Exit
+        /// </summary>
+        protected override void OnCallback(string root_path)
+
+        {
+        }
+
+        protected void PrepareParameter(string source_path)
+
+        {
+        }
+
+        #endregion
+
+        #region Internal
+        internal RC ValidateParameter(List<Consumer> consumer_list)
+        {
+            // Returns the zero value of RC for any list, including a null or empty one.
+            return default(RC);
+        }
+        #endregion
+
+        #region Override External
+
+        /// <summary>
+        /// GetAttachments
+        /// </summary>
+        public override RC GetAttachments(string password, string bookmark, out List<Utils.Archive.Entry> file, in List<string> srcPwd)
+        {
+            // The out argument must be set before returning; callers get null here, not an empty
+            // list.
+            file = null;
+            return default(RC);
+        }
+
+        /// <summary>
+        /// GetPagesCount
+        /// </summary>
+        public override RC GetPagesCount(string file_name, string d, out int countA, bool ret016False, bool isasset1, List<string> lastseg_change)
+        {
+            // Reports zero pages for any file, and countA is set on every path.
+            countA = 0;
+            return default(RC);
+        }
+        #endregion
+
+        public AlgoEventStrategy()
+        {
+        }
+
+        /// <summary>
+        /// Runs PostIdentifier and then CalcIdentifier once, before the first use of this type.
+        /// </summary>
+        static AlgoEventStrategy()
+        {
+            ProcItem.PostIdentifier();
+            ProcItem.CalcIdentifier();
+        }
+
+        [Serializable]
+        private sealed class DispatcherAttr
+        {
+            public static readonly DispatcherAttr m_StructAttr;
+            public static Func<Consumer, string> m_ReponseAttr;
+            public static Func<string, Consumer> m_PoolAttr;
+
+            /// <summary>
+            /// Identifier setup and AddFactory finish before m_StructAttr is created.
+            /// </summary>
+            static DispatcherAttr()
+            {
+                ProcItem.PostIdentifier();
+                ProcItem.CalcIdentifier();
+                ProcItem.QueryIdentifier();
+                AttrAttrItem.AddFactory();
+                m_StructAttr = new DispatcherAttr();
+            }
+
+            public DispatcherAttr()
+            {
+            }
+
+            internal string PrepareOrder(Consumer x)
+            {
+                // Maps every consumer to null.
+                return null;
+            }
+
+            internal Consumer ValidateOrder(string x)
+            {
+                // Maps every string to null, whatever its content.
+                return null;
+            }
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+
+namespace jpeg.Properties {
+    internal class Predicate {
+        public Predicate() {
+        }
+
+        static Predicate() {
+            ToXXX.Items.ProcItem.PostIdentifier();
+            ToXXX.Items.ProcItem.CalcIdentifier();
+        }
+    }
+}

@@ -1,0 +1,37 @@
+using System.ComponentModel;
+using System.Threading;
+
+namespace Logging
+{
+	/// <summary>
+	/// BackgroundWorker which can be terminated in a controlled manner.
+	/// </summary>
+	public class AbortableWorker : BackgroundWorker
+	{
+		private Thread workerThread = null;
+
+		protected override void OnDoWork(DoWorkEventArgs p)
+		{
+			workerThread = Thread.CurrentThread;
+			try
+			{
+				base.OnDoWork(p);
+			}
+			catch (ThreadAbortException) //when CancelWork aborted the worker thread
+			{
+				p.Cancel = true;
+				Thread.ResetAbort();
+			}
+		}
+
+		public void CancelWork()
+		{
+			if (workerThread != null)
+			{
+				workerThread.Abort();
+				workerThread = null;
+			}
+		}
+
+	}
+}

@@ -1,0 +1,187 @@
+using System;
+using System.ComponentModel;
+using System.IO;
+using System.Runtime.InteropServices;
+using System.Runtime.InteropServices.ComTypes;
+
+namespace Logging
+{
+	/// <summary>
+	/// File or folder info
+	/// </summary>
+	public class FileStatus
+	{
+		private string originalPath;
+		private string shortPath;
+		private string normalizedPath;
+		private long fileSize;
+		private bool exists;
+		private DateTime creationTime;
+		private DateTime lastWriteTime;
+		private DateTime lastAccessTime;
+		/// <summary>
+		/// Open and inspect properties for a given item
+		/// </summary>
+		/// <param name="p"></param>
+		public FileStatus(string p)
+		{
+			Populate(p, true);
+		}
+
+		public FileStatus()
+		{
+		}
+
+		/// <summary>
+		/// Open and inspect properties for a given item
+		/// </summary>
+		/// <param name="p"></param>
+		/// <param name="doThrow"></param>
+		public bool Populate(string p, bool doThrow)
+		{
+			OriginalPath = p;
+			ShortPath = PathHelper.GetFileName(p);
+			NormalizedPath = PathHelper.GetExtension(p);
+
+			if (!FileHelpers.FileExists(p))
+				return true; //dry info
+
+			NativeMethods.NativeFileInfo fileInfo;
+			var hFile = NativeMethods.Ql(LongPathHelper.ToLongPath(p), out fileInfo);
+			if (hFile == (IntPtr)(-1L))
+			{
+				if (doThrow)
+					throw new Win32Exception(Marshal.GetLastWin32Error());
+				return false;
+			}
+
+			NativeMethods.Qw(hFile);
+
+			Exists = true;
+			FileSize = (long)fileInfo.x << 32 | fileInfo.ars;
+			CreationTime = ToDateTime(fileInfo.Q);
+			LastWriteTime = ToDateTime(fileInfo.arr);
+			LastAccessTime = ToDateTime(fileInfo.J);
+			return true;
+		}
+
+		/// <summary>
+		/// Open and inspect properties for a given item
+		/// </summary>
+		/// <param name="p"></param>
+		/// <param name="status"></param>
+		/// <returns></returns>
+		public static bool TryGet(string p, out FileStatus status)
+		{
+			status = new FileStatus();
+			return status.Populate(p, false);
+		}
+
+		/// <summary>
+		/// Passed value
+		/// </summary>
+		public string OriginalPath
+		{
+			get
+			{
+				return this.originalPath;
+			}
+			private set
+			{
+				this.originalPath = value;
+			}
+		}
+
+		public string ShortPath
+		{
+			get
+			{
+				return this.shortPath;
+			}
+			private set
+			{
+				this.shortPath = value;
+			}
+		}
+
+		public string NormalizedPath
+		{
+			get
+			{
+				return this.normalizedPath;
+			}
+			private set
+			{
+				this.normalizedPath = value;
+			}
+		}
+
+		public long FileSize
+		{
+			get
+			{
+				return this.fileSize;
+			}
+			private set
+			{
+				this.fileSize = value;
+			}
+		}
+
+		public bool Exists
+		{
+			get
+			{
+				return this.exists;
+			}
+			private set
+			{
+				this.exists = value;
+			}
+		}
+
+		public DateTime CreationTime
+		{
+			get
+			{
+				return this.creationTime;
+			}
+			private set
+			{
+				this.creationTime = value;
+			}
+		}
+
+		public DateTime LastWriteTime
+		{
+			get
+			{
+				return this.lastWriteTime;
+			}
+			private set
+			{
+				this.lastWriteTime = value;
+			}
+		}
+
+		public DateTime LastAccessTime
+		{
+			get
+			{
+				return this.lastAccessTime;
+			}
+			private set
+			{
+				this.lastAccessTime = value;
+			}
+		}
+
+		internal static DateTime ToDateTime(System.Runtime.InteropServices.ComTypes.FILETIME ft)
+		{
+			try { return DateTime.FromFileTime((long)ft.dwHighDateTime << 32 | (uint)ft.dwLowDateTime); }
+			catch { }
+			return DateTime.MinValue; //align with .NET handling for core props
+		}
+
+	}
+}
