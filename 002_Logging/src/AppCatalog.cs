@@ -220,7 +220,7 @@ namespace Logging
                     if (length != -1)
                     {
                       a = a.Substring(0, length) + (t == RegistryView.Registry64 ? "\\bin\\gswin64c.exe" : "\\bin\\gswin32c.exe");
-                      return FileHelpers.FileExists(a);
+                      return FileHelper.Exists(a);
                     }
                     break;
                   }
@@ -350,7 +350,7 @@ namespace Logging
           }
           Tracer?.Trace(StringExtensions.IsNullOrEmptyString(ExecutablePath) ? "App path not found" : "App path found: \"" + ExecutablePath + "\"");
           // The App Paths fallback runs only when COM gave no path or the file is missing.
-          if (StringExtensions.IsNullOrEmptyString(ExecutablePath) || !FileHelpers.FileExists(ExecutablePath))
+          if (StringExtensions.IsNullOrEmptyString(ExecutablePath) || !FileHelper.Exists(ExecutablePath))
           {
             switch (Id)
             {
@@ -476,7 +476,7 @@ namespace Logging
           else if (Id == AppKind.GhostPcl)
           {
             this.ExecutablePath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\thirdparty\\pcl\\gpcl6win32.exe";
-            if (!FileHelpers.FileExists(this.ExecutablePath))
+            if (!FileHelper.Exists(this.ExecutablePath))
             {
               this.Tracer?.Trace("GhostPCL is not installed as our thirdparty part");
               this.ExecutablePath = (string) null;
@@ -521,7 +521,7 @@ namespace Logging
         }
         else
         {
-          if (!FileHelpers.FileExists(this.ExecutablePath))
+          if (!FileHelper.Exists(this.ExecutablePath))
           {
             // A path was found but the file is absent. The app is still treated as installed, with
             // a guessed version.

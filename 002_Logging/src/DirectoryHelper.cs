@@ -43,7 +43,7 @@ namespace Logging
             {
                 // Each prefix of the path is created in turn, from the root down, and existing
                 // levels are skipped.
-                if (ExistsNative(pathTmp) == false && NativeMethods.tl(pathTmp, IntPtr.Zero) == false)
+                if (ExistsNative(pathTmp) == false && NativeMethods.CreateDirectory(pathTmp, IntPtr.Zero) == false)
                 {
                     LongPathHelper.ThrowLastWin32Error();
                 }
@@ -67,7 +67,7 @@ namespace Logging
 
             if (forceOnUNC == false)
             {
-                if (NativeMethods.h(LongPathHelper.ToLongPath(path)) == false)
+                if (NativeMethods.RemoveDirectory(LongPathHelper.ToLongPath(path)) == false)
                 {
                     LongPathHelper.ThrowLastWin32Error();
                 }
@@ -100,7 +100,7 @@ namespace Logging
                 paths = GetSubdirectories(path, null, SearchOption.TopDirectoryOnly);
                 DeleteRecursive(paths);
 
-                if (NativeMethods.h(LongPathHelper.ToLongPath(path)) == false)
+                if (NativeMethods.RemoveDirectory(LongPathHelper.ToLongPath(path)) == false)
                 {
                     LongPathHelper.ThrowLastWin32Error();
                 }
@@ -119,7 +119,7 @@ namespace Logging
 
         private static bool ExistsNative(string path)
         {
-            var attributes = NativeMethods.L(path);
+            var attributes = NativeMethods.GetFileAttributes(path);
             // uint.MaxValue is the invalid-attributes result, meaning the path does not exist or
             // could not be queried.
             return attributes != uint.MaxValue && (attributes & (int)FileAttributes.Directory) == (int)FileAttributes.Directory;
@@ -169,7 +169,7 @@ namespace Logging
             IntPtr ptr;
             NativeMethods.NativeFileInfo FindFileData;
 
-            ptr = NativeMethods.Ql(Path.Combine(GetSearchRoot(path), searchPattern), out FindFileData);
+            ptr = NativeMethods.FindFirstFile(Path.Combine(GetSearchRoot(path), searchPattern), out FindFileData);
 
             try
             {
@@ -177,13 +177,13 @@ namespace Logging
                 {
                     do
                     {
-                        if ((FindFileData.k & FileAttributes.Directory) != 0)
+                        if ((FindFileData.dwFileAttributes & FileAttributes.Directory) != 0)
                         {
                             // The "." and ".." entries are skipped to avoid listing the directory
                             // itself and its parent, and to avoid endless recursion.
-                            if (FindFileData.u != "." && FindFileData.u != "..")
+                            if (FindFileData.cFileName != "." && FindFileData.cFileName != "..")
                             {
-                                var pathTmp = Path.Combine(path, FindFileData.u);
+                                var pathTmp = Path.Combine(path, FindFileData.cFileName);
                                 list.Add(LongPathHelper.FromLongPath(pathTmp));
 
                                 if (searchOption == SearchOption.AllDirectories)
@@ -193,8 +193,8 @@ namespace Logging
                             }
                         }
                     }
-                    while (NativeMethods.QX(ptr, out FindFileData));
-                    NativeMethods.Qw(ptr);
+                    while (NativeMethods.FindNextFile(ptr, out FindFileData));
+                    NativeMethods.FindClose(ptr);
                 }
                 else if (counter != null)
                 {
@@ -208,7 +208,7 @@ namespace Logging
             catch (Exception e)
             {
                 // The search handle is closed before the exception is passed on.
-                NativeMethods.Qw(ptr);
+                NativeMethods.FindClose(ptr);
                 throw e;
             }
         }
@@ -244,7 +244,7 @@ namespace Logging
             {
                 IntPtr ptr;
                 NativeMethods.NativeFileInfo FindFileData;
-                ptr = NativeMethods.Ql(Path.Combine(GetSearchRoot(pathxTmp), searchPattern), out FindFileData);
+                ptr = NativeMethods.FindFirstFile(Path.Combine(GetSearchRoot(pathxTmp), searchPattern), out FindFileData);
 
                 // A directory that cannot be searched is skipped silently here, unlike in
                 // FileFindFirst.
@@ -254,19 +254,19 @@ namespace Logging
                     {
                         do
                         {
-                            if ((FindFileData.k & FileAttributes.Directory) == 0)
+                            if ((FindFileData.dwFileAttributes & FileAttributes.Directory) == 0)
                             {
-                                var pathTmp = Path.Combine(pathxTmp, FindFileData.u);
+                                var pathTmp = Path.Combine(pathxTmp, FindFileData.cFileName);
                                 list.Add(LongPathHelper.FromLongPath(pathTmp));
                             }
-                        } while (NativeMethods.QX(ptr, out FindFileData));
+                        } while (NativeMethods.FindNextFile(ptr, out FindFileData));
 
-                        NativeMethods.Qw(ptr);
+                        NativeMethods.FindClose(ptr);
                     }
                 }
                 catch (Exception)
                 {
-                    NativeMethods.Qw(ptr);
+                    NativeMethods.FindClose(ptr);
                     throw;
                 }
             }
@@ -295,7 +295,7 @@ namespace Logging
             {
                 IntPtr ptr;
                 NativeMethods.NativeFileInfo FindFileData;
-                ptr = NativeMethods.Ql(Path.Combine(GetSearchRoot(pathx), searchPattern), out FindFileData);
+                ptr = NativeMethods.FindFirstFile(Path.Combine(GetSearchRoot(pathx), searchPattern), out FindFileData);
 
                 try
                 {
@@ -303,23 +303,23 @@ namespace Logging
                     {
                         do
                         {
-                            if ((FindFileData.k & FileAttributes.Directory) == 0)
+                            if ((FindFileData.dwFileAttributes & FileAttributes.Directory) == 0)
                             {
-                                var pathTmp = Path.Combine(pathx, FindFileData.u);
+                                var pathTmp = Path.Combine(pathx, FindFileData.cFileName);
 
                                 if (fileCondition == null || fileCondition(pathTmp))
                                 {
                                     list.Add(LongPathHelper.FromLongPath(pathTmp));
                                 }
                             }
-                        } while (NativeMethods.QX(ptr, out FindFileData));
+                        } while (NativeMethods.FindNextFile(ptr, out FindFileData));
 
-                        NativeMethods.Qw(ptr);
+                        NativeMethods.FindClose(ptr);
                     }
                 }
                 catch (Exception)
                 {
-                    NativeMethods.Qw(ptr);
+                    NativeMethods.FindClose(ptr);
                     throw;
                 }
             }
@@ -424,7 +424,7 @@ namespace Logging
             {
                 IntPtr ptr;
                 NativeMethods.NativeFileInfo FindFileData;
-                ptr = NativeMethods.Ql(Path.Combine(GetSearchRoot(pathxTmp), searchPattern), out FindFileData);
+                ptr = NativeMethods.FindFirstFile(Path.Combine(GetSearchRoot(pathxTmp), searchPattern), out FindFileData);
 
                 try
                 {
@@ -439,19 +439,19 @@ namespace Logging
 
                         do
                         {
-                            if ((FindFileData.k & FileAttributes.Directory) == 0)
+                            if ((FindFileData.dwFileAttributes & FileAttributes.Directory) == 0)
                             {
-                                var pathTmp = Path.Combine(pathxTmp, FindFileData.u);
+                                var pathTmp = Path.Combine(pathxTmp, FindFileData.cFileName);
                                 list.Add(LongPathHelper.FromLongPath(pathTmp));
                             }
-                        } while (NativeMethods.QX(ptr, out FindFileData));
+                        } while (NativeMethods.FindNextFile(ptr, out FindFileData));
 
-                        NativeMethods.Qw(ptr);
+                        NativeMethods.FindClose(ptr);
                     }
                 }
                 catch (Exception e)
                 {
-                    NativeMethods.Qw(ptr);
+                    NativeMethods.FindClose(ptr);
                     throw e;
                 }
             }
@@ -467,7 +467,7 @@ namespace Logging
                 return;
             }
 
-            if (NativeMethods.Qu(LongPathHelper.ToLongPath(path), LongPathHelper.ToLongPath(newPath)) == false)
+            if (NativeMethods.MoveFile(LongPathHelper.ToLongPath(path), LongPathHelper.ToLongPath(newPath)) == false)
             {
                 LongPathHelper.ThrowLastWin32Error();
             }
@@ -482,7 +482,7 @@ namespace Logging
 
             IntPtr ptr;
             NativeMethods.NativeFileInfo findFileData;
-            ptr = NativeMethods.Ql(Path.Combine(GetSearchRoot(path), "*"), out findFileData);
+            ptr = NativeMethods.FindFirstFile(Path.Combine(GetSearchRoot(path), "*"), out findFileData);
 
             try
             {
@@ -492,14 +492,14 @@ namespace Logging
                     {
                         // The continue jumps to the while condition, so the next entry is still
                         // fetched.
-                        if ((findFileData.k & FileAttributes.Directory) != 0 && (findFileData.u == "." || findFileData.u == ".."))
+                        if ((findFileData.dwFileAttributes & FileAttributes.Directory) != 0 && (findFileData.cFileName == "." || findFileData.cFileName == ".."))
                         {
                             continue;
                         }
 
                         return false;
                     }
-                    while (NativeMethods.QX(ptr, out findFileData));
+                    while (NativeMethods.FindNextFile(ptr, out findFileData));
                 }
             }
             catch
@@ -507,7 +507,7 @@ namespace Logging
             }
             finally
             {
-                NativeMethods.Qw(ptr);
+                NativeMethods.FindClose(ptr);
             }
 
             return true;
@@ -605,19 +605,19 @@ namespace Logging
         {
             IntPtr ptr;
             NativeMethods.NativeFileInfo findFileData;
-            ptr = NativeMethods.Ql(Path.Combine(GetSearchRoot(path), "*"), out findFileData);
+            ptr = NativeMethods.FindFirstFile(Path.Combine(GetSearchRoot(path), "*"), out findFileData);
             try
             {
                 if (ptr != (IntPtr)(-1))
                 {
                     do
                     {
-                        if ((findFileData.k & FileAttributes.Directory) == 0)
+                        if ((findFileData.dwFileAttributes & FileAttributes.Directory) == 0)
                         {
                             return true;
                         }
                     }
-                    while (NativeMethods.QX(ptr, out findFileData));
+                    while (NativeMethods.FindNextFile(ptr, out findFileData));
                 }
             }
             catch
@@ -625,7 +625,7 @@ namespace Logging
             }
             finally
             {
-                NativeMethods.Qw(ptr);
+                NativeMethods.FindClose(ptr);
             }
 
             return false;

@@ -755,4 +755,208 @@ namespace Logging
         LabAlpha16 = 2231436560u,
         Undefined = 1073676288u
     }
+
+    /// <summary>
+    /// Word through Visio are 100..105, the range AppCatalog.IsOfficeProduct tests.
+    /// </summary>
+    public enum AppKind
+    {
+        Word = 100,
+        Excel = 101,
+        PowerPoint = 102,
+        Outlook = 103,
+        Publisher = 104,
+        Visio = 105,
+        OneNote = 1,
+        MsProject = 2,
+        WordPad = 3,
+        Notepad = 4,
+        AcrobatReader = 5,
+        Acrobat = 6,
+        AutoCad = 7,
+        TrueView = 8,
+        Inventor = 9,
+        InventorView = 10,
+        DesignReview = 11,
+        CorelDraw = 12,
+        OpenOffice = 13,
+        GhostScript = 14,
+        NuancePdf = 15,
+        EDrawings = 16,
+        SolidWorks = 17,
+        SolidEdge = 18,
+        Chrome = 19,
+        GhostPcl = 20,
+        MathCadPrime = 21,
+        InDesign = 22,
+        Kompas = 23,
+        DLL = 24,
+        Application = 25,
+        Driver = 26,
+        Mui = 27,
+        Language = 28,
+        Font = 29,
+        OtherExt = 30
+    }
+
+    public enum InstallState
+    {
+        NotInstalled = 0,
+        Installed = 1,
+        Unsupported = 2
+    }
+
+    /// <summary>
+    /// In the order of FormatDetector's table: Zip..GZip are the archives and Jpeg..Heif the
+    /// images that FormatDetector.IsArchive and IsImageFormat test by range.
+    /// </summary>
+    public enum FileSignature
+    {
+        Unknown = 0,
+        Doc,
+        Docx,
+        Xls,
+        Xlsx,
+        Ppt,
+        Pptx,
+        Vsd,
+        Vsdx,
+        Pub,
+        Msg,
+        Eml,
+        Emlx,
+        Ics,
+        One,
+        Mpp,
+        Odt,
+        Ods,
+        Odp,
+        Odg,
+        Odf,
+        Xps,
+        Oxps,
+        Pdf,
+        Html,
+        Mhtml,
+        Rtf,
+        Wpd,
+        Txt,
+        Csv,
+        Epub,
+        Dwg,
+        Dxf,
+        Eprt,
+        Eprtx,
+        Easm,
+        Easmx,
+        Edrw,
+        Edrwx,
+        Sldprt,
+        Sldasm,
+        Slddrw,
+        Prtdot,
+        Asmdot,
+        Drwdot,
+        ThreeDXml,
+        Stl,
+        Cals,
+        Prt,
+        Xpr,
+        Asm,
+        Xas,
+        Step,
+        Idw,
+        Ipt,
+        Iam,
+        Ipn,
+        Svg,
+        Svgz,
+        Jpeg,
+        Tiff,
+        Png,
+        Gif,
+        Bmp,
+        Heif,
+        Dcx,
+        Pcx,
+        Tga,
+        Psd,
+        Jbig,
+        Dicom,
+        CalsRaster,
+        Wmf,
+        Snp,
+        Pcl,
+        Prn,
+        Xml,
+        PostScript,
+        Cgm,
+        Dwf,
+        Dwfx,
+        Cdr,
+        Swf,
+        Hpgl,
+        Zpl,
+        Epl,
+        Mcdx,
+        Mctx,
+        Xmcd,
+        Dft,
+        Pst,
+        Ost,
+        InDesign,
+        Cdw,
+        Spw,
+        Kdw,
+        Vcf,
+        Zip,
+        Rar,
+        SevenZip,
+        Tar,
+        GZip,
+        P7m,
+        Reserved
+    }
+
+    public enum ActionItem
+    {
+        N = 0
+    }
+
+    public enum SslMode
+    {
+        Default = -1,
+        Explicit = 0,
+        Implicit = 1
+    }
+
+    public enum AuthMethod
+    {
+        Default = 4
+    }
+
+    public enum FitAlignment
+    {
+    }
+
+    public enum FitMode
+    {
+        Default = 0
+    }
+
+    public enum ScaleType
+    {
+        FitPage = 1
+    }
+
+    public enum PageOrientation
+    {
+        Unknown = 0
+    }
+
+    public enum CopyMode
+    {
+        Fail = 0,
+        Overwrite = 1
+    }
 }

@@ -109,7 +109,7 @@ namespace Logging
         /// </summary>
         public FileLogger TraceLog {
             get {
-                if (Verbosity < LogWriter.LogDetail.Trace) {
+                if (Verbosity < LogWriter.LogDetail.Full) {
                     return null;
                 }
                 return this;
@@ -139,7 +139,7 @@ namespace Logging
         }
 
         public override void Trace(string text) {
-            if (Verbosity >= LogWriter.LogDetail.Trace) {
+            if (Verbosity >= LogWriter.LogDetail.Full) {
                 PrintRecord(text, TraceLevel);
             }
         }
@@ -319,7 +319,7 @@ namespace Logging
                 writer.Write("</Log>");
             }
             catch {
-                return ErrorCode.Failed;
+                return ErrorCode.GeneralError;
             }
             finally {
                 if (writer != null) {
@@ -329,7 +329,7 @@ namespace Logging
                     OutputStream.Position = savedPosition;
                 }
             }
-            return ErrorCode.Success;
+            return ErrorCode.Ok;
         }
 
         public const string TraceLevel = "r";
@@ -402,7 +402,7 @@ namespace Logging
             /// </summary>
             public void AddRawLogFile(string path, string prefix = null) {
                 try {
-                    if (!FileHelpers.FileExists(path)) {
+                    if (!FileHelper.Exists(path)) {
                         AddChild("RawXml sublog file not found: \"" + FileHelpers.ReplaceTempPathWithVariable(path) + "\"", "w");
                         return;
                     }
@@ -417,7 +417,7 @@ namespace Logging
             public LogEntry AddSublogFile(string path, LogWriter.LogDetail? detail = null) {
                 FileStream stream = null;
                 try {
-                    if (!FileHelpers.FileExists(path)) {
+                    if (!FileHelper.Exists(path)) {
                         AddChild("Sublog file not found: \"" + FileHelpers.ReplaceTempPathWithVariable(path) + "\"", "w");
                         return this;
                     }
@@ -462,7 +462,7 @@ namespace Logging
                     string level = reader.GetAttribute("A");
                     // Trace levels start with "r", including the "r" level itself. Such records
                     // are dropped below Trace verbosity.
-                    if (((detail ?? Owner.Verbosity) < LogWriter.LogDetail.Trace && level.StartsWith("r"))) {
+                    if (((detail ?? Owner.Verbosity) < LogWriter.LogDetail.Full && level.StartsWith("r"))) {
                         return null;
                     }
                     // The text is unescaped and escaped again, so text already escaped in the

@@ -140,7 +140,7 @@ namespace Logging
                         switch (ExistingFileBehavior)
                         {
                             case ExistingFileAction.Overwrite: // Clear old log.
-                                FileHelpers.DeleteFile(path);
+                                FileHelper.Delete(path);
                                 break;
 
                             // The old file is moved to a suffixed name with CopyMode.Fail. If that
@@ -211,7 +211,7 @@ namespace Logging
             {
                 // The path was saved before FilePath was cleared, because the delete and the
                 // cleanup still need it.
-                if (DeleteOnClose) FileHelpers.DeleteFile(path);
+                if (DeleteOnClose) FileHelper.Delete(path);
 
                 // A MaxFiles of zero or less turns off cleanup. CustomFolder logs are never
                 // cleaned up, since their name need not match FileNamePrefix and FileExtension.
@@ -345,7 +345,7 @@ namespace Logging
                 long lastAccessTime = 0;
                 long lastWriteTime = 0;
 
-                NativeMethods.QZ(fileStream.SafeFileHandle, ref creationTime, ref lastAccessTime, ref lastWriteTime);
+                NativeMethods.SetFileTime(fileStream.SafeFileHandle, ref creationTime, ref lastAccessTime, ref lastWriteTime);
             }
         }
 

@@ -43,11 +43,11 @@ namespace Logging
 			ShortPath = PathHelper.GetFileName(p);
 			NormalizedPath = PathHelper.GetExtension(p);
 
-			if (!FileHelpers.FileExists(p))
+			if (!FileHelper.Exists(p))
 				return true; //dry info
 
 			NativeMethods.NativeFileInfo fileInfo;
-			var hFile = NativeMethods.Ql(LongPathHelper.ToLongPath(p), out fileInfo);
+			var hFile = NativeMethods.FindFirstFile(LongPathHelper.ToLongPath(p), out fileInfo);
 			if (hFile == (IntPtr)(-1L))
 			{
 				if (doThrow)
@@ -55,13 +55,13 @@ namespace Logging
 				return false;
 			}
 
-			NativeMethods.Qw(hFile);
+			NativeMethods.FindClose(hFile);
 
 			Exists = true;
-			FileSize = (long)fileInfo.x << 32 | fileInfo.ars;
-			CreationTime = ToDateTime(fileInfo.Q);
-			LastWriteTime = ToDateTime(fileInfo.arr);
-			LastAccessTime = ToDateTime(fileInfo.J);
+			FileSize = (long)fileInfo.nFileSizeHigh << 32 | fileInfo.nFileSizeLow;
+			CreationTime = ToDateTime(fileInfo.ftCreationTime);
+			LastWriteTime = ToDateTime(fileInfo.ftLastWriteTime);
+			LastAccessTime = ToDateTime(fileInfo.ftLastAccessTime);
 			return true;
 		}
 

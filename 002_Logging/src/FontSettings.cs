@@ -14,7 +14,7 @@ namespace Logging {
     public uint Color = 0xFF000000;
 
     public UnitConverter.MeasureUnit Quality = (UnitConverter.MeasureUnit) 5;
-    public ColorChannel Category = ColorChannel.Q;
+    public ColorChannel Category = ColorChannel.Default;
 
     /// <summary>
     /// Only weights of 800 or more count as bold. A stored weight of 700 loads as not bold.
@@ -71,7 +71,7 @@ namespace Logging {
       this.Underline = ini.GetBool(section, key, false, 4);
       this.Color = ini.GetUInt32(section, key, 0xFF000000, 5);
       this.Quality = (UnitConverter.MeasureUnit) ini.GetInt32(section, key, 5, 6);
-      this.Category = (ColorChannel) ini.GetInt32(section, key, (int) ColorChannel.Q, 7);
+      this.Category = (ColorChannel) ini.GetInt32(section, key, (int) ColorChannel.Default, 7);
     }
 
     public void SaveTo(IniFile ini, string section, string prefix) {

@@ -247,7 +247,7 @@ namespace Logging
 			// the checksum runs, so the checksum never covers its own stored value.
 			val.Hash = 988523685u;
 			Array.Copy(ByteArraySearch.U<KeyBlock>(val), array, num);
-			return num2 == MaskChecksum(ByteArraySearch.a(0u, array));
+			return num2 == MaskChecksum(ByteArraySearch.ComputeChecksum(0u, array));
 		}
 
 		private static string AppendPathEntry(string a, ref PathContext h)

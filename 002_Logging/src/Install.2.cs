@@ -275,7 +275,7 @@ public ErrorCode DetectFormat(string path, out FileSignature format, bool byCont
 format = FileSignature.Unknown;
 if (StringExtensions.IsNullOrEmptyString(path))
 {
-return ErrorCode.NotFound;
+return ErrorCode.ItemNotFound;
 }
 if (this.entries.Count == 0)
 {
@@ -289,7 +289,7 @@ return DetectFromFile(path, ref format);
 string extension = FileHelpers.ResolvePathLower(path);
 if (StringExtensions.IsNullOrEmptyString(extension))
 {
-return ErrorCode.InvalidPath;
+return ErrorCode.BadFilename;
 }
 // The first entry in definition order whose extension list contains the extension wins.
 foreach (FormatEntry entry in this.entries)
@@ -297,10 +297,10 @@ foreach (FormatEntry entry in this.entries)
 if (entry.Extensions.Any(e => e == extension))
 {
 format = entry.Format;
-return ErrorCode.Success;
+return ErrorCode.Ok;
 }
 }
-return ErrorCode.NotFound;
+return ErrorCode.ItemNotFound;
 }
 
 public ErrorCode DetectByExtension(string extension, out FileSignature format)
@@ -308,7 +308,7 @@ public ErrorCode DetectByExtension(string extension, out FileSignature format)
 format = FileSignature.Unknown;
 if (StringExtensions.IsNullOrEmptyString(extension))
 {
-return ErrorCode.NotFound;
+return ErrorCode.ItemNotFound;
 }
 if (this.entries.Count == 0)
 {
@@ -321,10 +321,10 @@ foreach (FormatEntry entry in this.entries)
 if (entry.Extensions.Any(e => e == lowered))
 {
 format = entry.Format;
-return ErrorCode.Success;
+return ErrorCode.Ok;
 }
 }
-return ErrorCode.NotFound;
+return ErrorCode.ItemNotFound;
 }
 
 public string GetExtension(FileSignature format, string defaultExtension = "ext")
@@ -336,7 +336,7 @@ return this.FindEntry(format)?.Extensions[0] ?? defaultExtension;
 
 private ErrorCode DetectFromFile(string path, ref FileSignature format)
 {
-if (!FileHelpers.FileExists(path))
+if (!FileHelper.Exists(path))
 {
 return ErrorCode.FileNotFound;
 }
@@ -350,7 +350,7 @@ using (FileStream stream = File.Open(path, FileMode.Open, FileAccess.Read))
 // A zero-byte read means the file is empty. No entry is tried in that case.
 if (stream.Read(buffer, 0, buffer.Length) == 0)
 {
-return ErrorCode.FileEmpty;
+return ErrorCode.FileZeroLength;
 }
 foreach (FormatEntry entry in this.entries)
 {
@@ -364,18 +364,18 @@ if (!entry.MatchesStream(stream))
 continue;
 }
 format = entry.Format;
-return ErrorCode.Success;
+return ErrorCode.Ok;
 }
 // Entries without a content matcher fall back to comparing their byte or text signatures against
 // the buffered head of the file. List order decides which entry wins when several match.
 if (entry.MatchesBytes(buffer))
 {
 format = entry.Format;
-return ErrorCode.Success;
+return ErrorCode.Ok;
 }
 }
 }
-return ErrorCode.UnknownFormat;
+return ErrorCode.UnsupportedFileType;
 }
 catch
 {
@@ -397,10 +397,10 @@ foreach (FormatEntry entry in this.entries)
 if (entry.MatchesBytes(data))
 {
 format = entry.Format;
-return ErrorCode.Success;
+return ErrorCode.Ok;
 }
 }
-return ErrorCode.NotFound;
+return ErrorCode.ItemNotFound;
 }
 
 private void LoadEntries()
@@ -846,6 +846,13 @@ Extensions = extensions;
 Name = name;
 ContentMatcher = contentMatcher;
 }
+}
+
+/// <summary>
+/// A part of a format's header or trailer layout. Nothing fills FormatEntry.HeaderParts or
+/// TrailerParts yet, so it is only declared.
+/// </summary>
+public class StructurePart {
 }
 
 public class FormatEntry {

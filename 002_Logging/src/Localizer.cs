@@ -51,7 +51,7 @@ namespace Logging
 					cultureName = name;
 					moName = name.Substring(0, 2).ToLowerInvariant() + "_" + name.Substring(3, 2).ToUpperInvariant();
 
-					if (!FileHelpers.FileExists(GetMoFilePath(folder, moName))) //if not found, try spp
+					if (!FileHelper.Exists(GetMoFilePath(folder, moName))) //if not found, try spp
 						moName = name.Substring(0, 2);
 				}
 				else if (name.Length == 2) // spp

@@ -63,7 +63,7 @@ namespace Logging {
         // Fallback for a missing file whose name is a two-letter code. For "de.mo", the first
         // "de_*.mo" in the same folder is used, for example "de_DE.mo". Any other missing name
         // fails.
-        if (!FileHelpers.FileExists(path)) {
+        if (!FileHelper.Exists(path)) {
           var language = PathHelper.GetFileNameWithoutExtension(path);
           if (language.Length == 2) {
             var candidates = DirectoryHelper.GetFiles(PathHelper.GetSafeDirectoryName(path), language + "_*.mo");

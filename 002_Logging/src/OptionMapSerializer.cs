@@ -12,7 +12,7 @@ namespace Logging
         /// Returns true only when at least one format has at least one recognised action. Otherwise
         /// the dictionary stays null.
         /// </summary>
-        public static bool TryReadActionMap(in IniFile ini, string section, string prefix, FormatDetector detector, out Dictionary<FileFormat, List<ActionItem>> dictionary)
+        public static bool TryReadActionMap(in IniFile ini, string section, string prefix, FormatDetector detector, out Dictionary<FileSignature, List<ActionItem>> dictionary)
         {
             dictionary = null;
             List<string> list = ini.GetKeyNames(section, prefix);
@@ -24,7 +24,7 @@ namespace Logging
                     if (key.Length > prefix.Length)
                     {
                         string text = key.Substring(prefix.Length);
-                        FileFormat format;
+                        FileSignature format;
                         // The suffix is treated as a file extension by prefixing a dummy name, for
                         // example "A.pdf". Only a zero result counts as a detected format.
                         if (detector.DetectFormat("A." + text, out format, false) == 0u)
@@ -52,7 +52,7 @@ namespace Logging
                             {
                                 if (dictionary == null)
                                 {
-                                    dictionary = new Dictionary<FileFormat, List<ActionItem>>();
+                                    dictionary = new Dictionary<FileSignature, List<ActionItem>>();
                                 }
                                 // Two keys can map to the same format. When they do, their actions
                                 // are appended in key order rather than overwriting each other.
@@ -69,19 +69,19 @@ namespace Logging
                     }
                 }
             }
-            return !EnumerableExtensions.IsNullOrEmpty<KeyValuePair<FileFormat, List<ActionItem>>>(dictionary);
+            return !EnumerableExtensions.IsNullOrEmpty<KeyValuePair<FileSignature, List<ActionItem>>>(dictionary);
         }
         /// <summary>
         /// Writes each list in order, using its position as the index. Existing extra indexes from
         /// a longer previous list are not removed here.
         /// </summary>
-        public static void WriteActionMap(IniFile ini, string section, string prefix, Dictionary<FileFormat, List<ActionItem>> map)
+        public static void WriteActionMap(IniFile ini, string section, string prefix, Dictionary<FileSignature, List<ActionItem>> map)
         {
-            if (EnumerableExtensions.IsNullOrEmpty<KeyValuePair<FileFormat, List<ActionItem>>>(map))
+            if (EnumerableExtensions.IsNullOrEmpty<KeyValuePair<FileSignature, List<ActionItem>>>(map))
             {
                 return;
             }
-            foreach (KeyValuePair<FileFormat, List<ActionItem>> keyValuePair in map)
+            foreach (KeyValuePair<FileSignature, List<ActionItem>> keyValuePair in map)
             {
                 for (int i = 0; i < keyValuePair.Value.Count; i++)
                 {

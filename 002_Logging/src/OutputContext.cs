@@ -249,7 +249,7 @@ namespace Logging
                                     // Reads the file's content to find its type. Returns null when
                                     // the type cannot be detected or has no entry in the list.
                                     var detector = new FormatDetector();
-                                    if (detector.DetectFormat(OutputFolder, out var format, false) == RC.OK)
+                                    if (detector.DetectFormat(OutputFolder, out var format, false) == ErrorCode.Ok)
                                     {
                                         FormatDetector.FormatEntry srcType = detector.FindEntry(format);
                                         if (srcType != null)

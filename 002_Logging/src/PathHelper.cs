@@ -60,7 +60,7 @@ namespace Logging
             var stringBuilder = new StringBuilder(path.Length + 256);
             // A zero result means the call failed; the prefixed input path is then returned
             // unchanged.
-            if (NativeMethods.t(path, (uint)stringBuilder.Capacity, stringBuilder, IntPtr.Zero) != 0)
+            if (NativeMethods.GetFullPathName(path, (uint)stringBuilder.Capacity, stringBuilder, IntPtr.Zero) != 0)
             {
                 return LongPathHelper.FromLongPath(stringBuilder.ToString());
             }

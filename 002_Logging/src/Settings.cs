@@ -261,7 +261,7 @@ namespace Logging
 
         public TextWatermark Clone()
         {
-            return this.Make<TextWatermark>();
+            return this.CloneAs<TextWatermark>();
         }
 
         public override void Assign(in OverlayOptions A)
@@ -839,7 +839,7 @@ namespace Logging
         public bool KeepOriginalSubfolders;
         public TransferDirection Type;
         public SslMode SslMode;
-        public ExistingFileAction ExistingFileActions;
+        public FileLogger2.ExistingFileAction ExistingFileActions;
         public AuthMode Authentication;
         public string KeyFile;
         public string KeyFilePassword;
@@ -915,7 +915,7 @@ namespace Logging
             KeepOriginalSubfolders = cfgFile.GetBool(sect, "KeepOriginalSubfolders", true);
             // The fallback SslMode is the value 2 cast to the enum.
             SslMode = (SslMode)cfgFile.GetInt32(sect, "SslMode", 2);
-            ExistingFileActions = (ExistingFileAction)cfgFile.GetInt32(sect, "ExistingFileActions", 0);
+            ExistingFileActions = (FileLogger2.ExistingFileAction)cfgFile.GetInt32(sect, "ExistingFileActions", 0);
             Authentication = (AuthMode)cfgFile.GetInt32(sect, "Authentication", 0);
             KeyFile = cfgFile.GetRawString(sect, "KeyFile", "");
             // The key-file password is encoded the same way as the main password.
