@@ -1,0 +1,45 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Logging;
+using Xunit;
+
+namespace Tests.Logging
+{
+    public class LogTests
+    {
+        private static List<Tuple<string, string, DateTime>> ReadRecords(string path)
+        {
+            var records = new List<Tuple<string, string, DateTime>>();
+            using (var stream = File.OpenRead(path))
+            {
+                var reader = new SimpleXmlReader(stream)
+                {
+                    ElementAction = r => { if (r.TagName == "R") records.Add(Tuple.Create(r.GetAttribute("A"), r.TextValue, r.ReadCreatedTime())); }
+                };
+                reader.ParseDocument();
+            }
+            return records;
+        }
+
+        [Fact]
+        public void FileLogWritesRecordsThatReadBack()
+        {
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
+            var log = new DebugLogWriter(path);
+            log.Info("first <entry>");
+            var block = log.Push(log.CreateWarningEntry("block"));
+            log.Error("inside");
+            log.Pop(block);
+            log.Close();
+
+            var records = ReadRecords(path);
+            File.Delete(path);
+            Assert.Equal(2, records.Count);
+            Assert.Equal("first <entry>", XmlEscaping.Unescape(records[0].Item2));
+            Assert.Equal(FileLogger.InfoLevel, records[0].Item1);
+            Assert.True((DateTime.Now - records[0].Item3).TotalMinutes < 5);
+            Assert.Equal(FileLogger.WarningLevel, records[1].Item1);
+        }
+    }
+}

@@ -1,0 +1,80 @@
+using System.IO;
+using Logging;
+using Xunit;
+
+namespace Tests.Logging
+{
+    public class SettingsTests
+    {
+        [Fact]
+        public void IniFileKeepsTypedValuesThroughSaveAndLoad()
+        {
+            var ini = new IniFile();
+            ini.SetInt32("Job", "Count", 42);
+            ini.SetBool("Job", "Enabled", true);
+            ini.SetDecimal("Job", "Dpi", 150.5m);
+            ini.SetString("Job", "Name", "Report \"Q1\"\nline 2");
+            ini.SetStringValues("Job", "List", "a", "b");
+            string path = Path.GetTempFileName();
+            Assert.True(ini.SaveFile(path), ini.LastSaveError);
+
+            var loaded = new IniFile();
+            Assert.True(loaded.LoadFile(path), loaded.LastLoadError);
+            Assert.Equal(42, loaded.GetInt32("Job", "Count", 0));
+            Assert.True(loaded.GetBool("Job", "Enabled", false));
+            Assert.Equal(150.5m, loaded.GetDecimal("Job", "Dpi", 0m));
+            Assert.Equal("Report \"Q1\"\nline 2", loaded.GetRawString("Job", "Name"));
+            Assert.Equal("b", loaded.GetRawString("Job", "List", null, 1));
+            Assert.Equal(7, loaded.GetInt32("Job", "Missing", 7));
+            Assert.Equal(7, loaded.GetInt32("Nowhere", "Count", 7));
+        }
+
+        [Fact]
+        public void SectionsComeBackEqual()
+        {
+            var ini = new IniFile();
+            var scaling = new PageScaling { Width = 210, Height = 297, Dpi = 40, PageRange = "1-3", FillColor = 0xFF00FF00 };
+            scaling.Set(ini, "Scaling");
+            var smtp = new SmtpSettings { Server = "mail.test", Port = 587, SslMode = SslMode.Default, Password = "secret", FromAddress = "a@test", ToAddress = "b@test" };
+            smtp.Set(ini, "Smtp");
+
+            var reloaded = IniFile.FromText(ini.ToIniText(false));
+            var scalingBack = PageScaling.Load(reloaded, "Scaling");
+            Assert.Equal(210m, scalingBack.Width);
+            Assert.Equal(297m, scalingBack.Height);
+            Assert.Equal(54m, scalingBack.Dpi);
+            Assert.Equal("1-3", scalingBack.PageRange);
+            Assert.Equal(0xFF00FF00, scalingBack.FillColor);
+            var smtpBack = SmtpSettings.Load(reloaded, "Smtp");
+            Assert.Equal("secret", smtpBack.Password);
+            Assert.NotEqual("secret", reloaded.GetRawString("Smtp", "Password"));
+            Assert.Equal(SslMode.Explicit, smtpBack.GetEffectiveSslMode());
+            Assert.True(smtpBack.HasAddresses);
+        }
+
+        [Fact]
+        public void OverlayOptionIsClonedWithItsFields()
+        {
+            var barcode = new BarcodeOptions { Enabled = true, PageRange = "2-last", HorOffset = 12 };
+            var clone = barcode.Clone();
+            Assert.NotSame(barcode, clone);
+            Assert.True(clone.Equals(barcode));
+            Assert.Equal("2-last", clone.PageRange);
+        }
+
+        [Fact]
+        public void PackedDataRoundTripsAndRefusesDamage()
+        {
+            byte[] input = System.Text.Encoding.UTF8.GetBytes(new string('x', 500) + "end");
+            Assert.True(PackedData.TryCompress(input, out string packed));
+            var output = new MemoryStream();
+            Assert.True(PackedData.TryDecompress(packed, output));
+            Assert.Equal(input, output.ToArray());
+
+            byte[] raw = System.Convert.FromBase64String(packed);
+            raw[6] ^= 0xFF;
+            Assert.False(PackedData.TryDecompress(System.Convert.ToBase64String(raw), new MemoryStream()));
+            Assert.False(PackedData.TryDecompress("not base64!", new MemoryStream()));
+        }
+    }
+}
