@@ -811,9 +811,8 @@ public FormatDefinition(FileSignature format, string extensions, string name, st
 this.Format = format;
 Extensions = extensions;
 Name = name;
-// Splitting an empty signatures string yields one empty element. So parts is never empty here, and
-// an entry with "" still gets a single zero-length signature.
-List<string> parts = signatures.Split(new char[] { ';' }).ToList();
+// Empty parts are dropped, so an entry with "" has no signature and is never matched by content.
+List<string> parts = signatures.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries).ToList();
 if (EnumerableExtensions.IsEmpty<string>(parts))
 {
 return;
