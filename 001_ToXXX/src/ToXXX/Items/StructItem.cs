@@ -14,7 +14,7 @@ namespace ToXXX.Items
     internal class StructItem
     {
         [STAThread()]
-        private static int InsertParameter(string[] tmp)
+        private static int Main(string[] tmp)
         {
             var tester = new MapAttrMock();
             // The result of FindConsumer is cast to int to form the return value.

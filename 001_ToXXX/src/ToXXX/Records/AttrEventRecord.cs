@@ -19,7 +19,7 @@ using STORAGE = global::System.Int32;
 using global::Utils.Gfx;
 using global::System.Diagnostics;
 using global::Utils.Measurement;
-using unit = global::Utils.Measurement.Unit;
+using unit = global::Logging.UnitConverter.MeasureUnit;
 using global::jpeg.Properties;
 using global::jpeg.Annotations;
 

@@ -1,0 +1,6 @@
+namespace jpeg.Annotations
+{
+    public enum VisitorInterceptorAnnotation
+    {
+    }
+}
