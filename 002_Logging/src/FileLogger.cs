@@ -26,10 +26,7 @@ namespace Logging
             return CreateEntry(text, OkLevel);
         }
 
-        /// <summary>
-        /// This creates a details-level entry without writing anything.
-        /// </summary>
-        public FileLogger.LogEntry SaveCopyTo(string text) {
+        public FileLogger.LogEntry CreateDetailsEntry(string text) {
             return CreateEntry(text, DetailsLevel);
         }
 
@@ -511,16 +508,19 @@ namespace Logging
                 byte[] data = StringExtensions.ToUtf8Bytes(builder.ToString());
                 length = data.Length;
                 DateTime created = DateTime.MinValue;
+                bool hasTime = false;
                 long position = 0;
                 Owner.RawPrintAction(WriteData);
                 void WriteData() {
-                    FileHelper.TryGetCreationTime(Owner.FilePath, out created);
+                    hasTime = FileHelper.TryGetCreationTime(Owner.FilePath, out created);
                     position = Owner.OutputStream.Position;
                     Owner.OutputStream.Write(data, 0, data.Length);
                     Owner.OutputStream.Flush();
                 }
                 offset = position;
-                fileTime = created.ToFileTime();
+                // With no creation time (always so for a memory log) fileTime stays 0.
+                if (hasTime)
+                    fileTime = created.ToFileTime();
             }
 
             /// <summary>

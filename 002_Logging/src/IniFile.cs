@@ -39,9 +39,9 @@ namespace Logging {
 				// An empty string throws IndexOutOfRangeException here; callers always pass a
 				// non-empty token.
 				var first = asValue[0];
-				// A quoted token keeps its inner text as is; the Length > 2 test means a bare pair
-				// of quotes falls through and ends Invalid.
-				if(asValue.Length > 2 && first == '\"' && asValue[asValue.Length - 1] == '\"') {
+				// A quoted token keeps its inner text as is; a bare pair of quotes is the empty
+				// string.
+				if(asValue.Length >= 2 && first == '\"' && asValue[asValue.Length - 1] == '\"') {
 					Kind = ValueKind.String;
 					Value = asValue.Substring(1, asValue.Length - 2);
 					return;
@@ -886,7 +886,7 @@ namespace Logging {
 					return true;
 				}
 			}
-			return true;
+			return false;
 		}
 		public bool CopyKeyFrom(IniFile ar, string asSection, string asKey) {
 			var kvSource = ar.FindEntry(asSection, asKey);

@@ -49,7 +49,7 @@ set { this.value = value; }
 
 public decimal ValueInPixels()
 {
-return UnitConverter.ConvertLength(this.dpi, this.unit, this.value, MeasureUnit.Millimeter);
+return UnitConverter.ConvertLength(this.dpi, this.unit, this.value, MeasureUnit.Pixel);
 }
 
 public decimal ValueInCentimeters()
@@ -64,7 +64,7 @@ return UnitConverter.ConvertLength(this.dpi, this.unit, this.value, MeasureUnit.
 
 public decimal ValueInMillimeters()
 {
-return UnitConverter.ConvertLength(this.dpi, this.unit, this.value, MeasureUnit.Pixel);
+return UnitConverter.ConvertLength(this.dpi, this.unit, this.value, MeasureUnit.Millimeter);
 }
 
 public int PixelsFromValue(decimal a)

@@ -663,7 +663,7 @@ namespace Logging
                         new Tuple<string, string>("*time(HH)", Localizer.Translate("Hour", "")),
                         new Tuple<string, string>("*time(mm)", Localizer.Translate("Minute", "")),
                         new Tuple<string, string>("*time(ss)", Localizer.Translate("Second", "")),
-                        new Tuple<string, string>("*time(ms)", Localizer.Translate("Millisecond", "")),
+                        new Tuple<string, string>("*time(fff)", Localizer.Translate("Millisecond", "")),
                     }
                 ));
             }

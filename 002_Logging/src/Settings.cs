@@ -168,9 +168,8 @@ namespace Logging
 
         public bool IsEqualTo(in PageItemMap a)
         {
-            // Dictionary.Equals compares references, so this is only true when both objects hold
-            // the same dictionary instance, not when their contents match.
-            return a != null && Items.Equals(a.Items);
+            // The range lists are compared by reference, so a Clone, which shares them, is equal.
+            return a != null && Items.DictionaryEquals(a.Items);
         }
 
         public Dictionary<int, List<ValueRange>> Items = new Dictionary<int, List<ValueRange>>();

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Runtime.InteropServices;
 using System.Text;
 using System.Xml;
@@ -87,10 +88,11 @@ namespace Logging
           return null;
         int num = 0;
         // A byte order mark overrides the declared encoding. A UTF-8 BOM is skipped, while a
-        // UTF-16LE file is returned as it is, with its BOM.
+        // UTF-16LE file is returned as it is, its BOM kept only when writeBom is set.
         if (outputBytes[0] == byte.MaxValue && outputBytes[1] == 254)
         {
           encoding1 = Encoding.Unicode;
+          num = 2;
         }
         else if (outputBytes[0] == 239 && outputBytes[1] == 187 && outputBytes[2] == 191)
         {
@@ -98,7 +100,7 @@ namespace Logging
           num = 3;
         }
         if (encoding1 == Encoding.Unicode)
-          return outputBytes;
+          return writeBom ? outputBytes : outputBytes.Skip(num).ToArray();
         outputBytes = Encoding.Convert(encoding1, Encoding.Unicode, outputBytes, num, outputBytes.Length - num);
         // Only the first match of the encoding name is replaced, so a case that differs from the
         // declaration is not found.

@@ -40,6 +40,10 @@ namespace Tests.Logging
             Assert.Equal(UnitConverter.MeasureUnit.Pixel, size.Unit);
             Assert.Equal(5.08m, size.ValueInCentimeters());
             Assert.Equal(150, size.PixelsFromValue(149.6m));
+
+            var inch = new UnitConverter { Unit = UnitConverter.MeasureUnit.Inch, Dpi = 96, Value = 1 };
+            Assert.Equal(96m, inch.ValueInPixels());
+            Assert.Equal(25.4m, inch.ValueInMillimeters());
         }
 
         [Fact]

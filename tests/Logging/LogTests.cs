@@ -31,7 +31,11 @@ namespace Tests.Logging
             var block = log.Push(log.CreateWarningEntry("block"));
             log.Error("inside");
             log.Pop(block);
+            string copy = path + ".copy";
+            Assert.True(log.SaveCopyTo(copy));
             log.Close();
+            Assert.StartsWith(File.ReadAllText(copy), File.ReadAllText(path));
+            File.Delete(copy);
 
             var records = ReadRecords(path);
             File.Delete(path);
@@ -40,6 +44,17 @@ namespace Tests.Logging
             Assert.Equal(FileLogger.InfoLevel, records[0].Item1);
             Assert.True((DateTime.Now - records[0].Item3).TotalMinutes < 5);
             Assert.Equal(FileLogger.WarningLevel, records[1].Item1);
+        }
+
+        [Fact]
+        public void MemoryLogWritesAnEntryAndGivesItsPlace()
+        {
+            FileLogger log = LogExtensions.CreateLogWriter();
+            var entry = log.CreateInfoEntry("kept in memory");
+            entry.GetSerializedSize(out long offset, out long length, out long fileTime);
+            Assert.Equal(0, fileTime);
+            Assert.True(length > 0);
+            Assert.Contains("kept in memory", System.Text.Encoding.UTF8.GetString(log.GetMemoryBytes(), (int)offset, (int)length));
         }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using Logging;
 using Xunit;
@@ -14,7 +15,7 @@ namespace Tests.Logging
             ini.SetBool("Job", "Enabled", true);
             ini.SetDecimal("Job", "Dpi", 150.5m);
             ini.SetString("Job", "Name", "Report \"Q1\"\nline 2");
-            ini.SetStringValues("Job", "List", "a", "b");
+            ini.SetStringValues("Job", "List", "", "b");
             string path = Path.GetTempFileName();
             Assert.True(ini.SaveFile(path), ini.LastSaveError);
 
@@ -24,9 +25,16 @@ namespace Tests.Logging
             Assert.True(loaded.GetBool("Job", "Enabled", false));
             Assert.Equal(150.5m, loaded.GetDecimal("Job", "Dpi", 0m));
             Assert.Equal("Report \"Q1\"\nline 2", loaded.GetRawString("Job", "Name"));
+            Assert.Equal("", loaded.GetRawString("Job", "List", null, 0));
             Assert.Equal("b", loaded.GetRawString("Job", "List", null, 1));
             Assert.Equal(7, loaded.GetInt32("Job", "Missing", 7));
             Assert.Equal(7, loaded.GetInt32("Nowhere", "Count", 7));
+
+            Assert.True(loaded.RenameKey("Job", "Count", "Total"));
+            Assert.Equal(42, loaded.GetInt32("Job", "Total", 0));
+            Assert.False(loaded.RenameKey("Job", "Missing", "Other"));
+            Assert.False(loaded.RenameKey("Job", "Total", "Name"));
+            Assert.False(loaded.RenameKey("Nowhere", "Total", "Other"));
         }
 
         [Fact]
@@ -50,6 +58,13 @@ namespace Tests.Logging
             Assert.NotEqual("secret", reloaded.GetRawString("Smtp", "Password"));
             Assert.Equal(SslMode.Explicit, smtpBack.GetEffectiveSslMode());
             Assert.True(smtpBack.HasAddresses);
+
+            var map = new PageItemMap();
+            map.Items[3] = new List<PageItemMap.ValueRange> { new PageItemMap.ValueRange { PageNumber = 2, Start = 1, End = 4 } };
+            Assert.True(map.Clone().IsEqualTo(map));
+            map.Set(ini, "Map");
+            Assert.Equal(4m, PageItemMap.Load(ini, "Map").Items[3][0].End);
+            Assert.False(new PageItemMap().IsEqualTo(map));
         }
 
         [Fact]

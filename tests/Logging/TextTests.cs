@@ -33,6 +33,11 @@ namespace Tests.Logging
             Assert.Equal("report 7-pdf007-v2-Portable Document Format", context.Expand2("{srcfilename}-{srcfileext}{srcfilepageno}-{customtext}-{srcfiletype}"));
             Assert.Equal("7", context.Expand2("{srcfilename(\"(\\d+)$\")}"));
             Assert.Equal("a_b", new OutputContext { Subject = "a/b" }.Expand2("{*msgsubject}"));
+
+            var millisecond = OutputContext.BuildFieldGroups().SelectMany(g => g.Item2).Single(f => f != null && f.Item2 == "Millisecond");
+            Assert.True(TemplateExpander.TryParseToken("{" + millisecond.Item1 + "}", 0, out _, out string token, out string format));
+            Assert.Equal("*time", token);
+            Assert.Equal("678", new DateTime(2024, 1, 2, 3, 4, 5, 678).ToString(format));
         }
 
         private static byte[] BuildMo(params string[] pairs)
@@ -88,6 +93,9 @@ namespace Tests.Logging
             File.WriteAllText(source, "<?xml version=\"1.0\" encoding=\"utf-8\"?><a><b>one</b><c><d>two</d><d>three</d></c></a>", new UTF8Encoding(true));
             Assert.True(XmlFileConverter.FormatXmlFile(source, target, out string error, Encoding.UTF8), error);
             Assert.Equal("\t\t\tone\n\t\t\t\ttwo\n\t\t\t\tthree\n\n\n", File.ReadAllText(target));
+            File.WriteAllText(source, "<?xml version=\"1.0\" encoding=\"utf-16\"?><a><b>one</b></a>", Encoding.Unicode);
+            Assert.True(XmlFileConverter.FormatXmlFile(source, target, out error, Encoding.UTF8), error);
+            Assert.Equal("\t\t\tone\n", File.ReadAllText(target));
             File.WriteAllText(source, "<a>");
             Assert.False(XmlFileConverter.FormatXmlFile(source, target, out error, Encoding.UTF8));
             Assert.NotEmpty(error);
