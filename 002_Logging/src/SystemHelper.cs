@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using Microsoft.Win32;
 
 namespace Logging
@@ -169,6 +170,10 @@ namespace Logging
                         int end = path.IndexOf('"', 1);
                         path = end == -1 ? path.Substring(1) : path.Substring(1, end - 1);
                     }
+                    else
+                        // An unquoted path, which may hold spaces, ends at the first ".exe" or ".dll"
+                        // followed by a space; what follows are arguments.
+                        path = Regex.Match(path, @"^.*?\.(exe|dll)(?= )|^.*", RegexOptions.IgnoreCase).Value;
                     ServerPath = path;
                     tracer?.Trace(server + " of \"" + progId + "\": \"" + path + "\"");
                     return true;
