@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Logging
 {
@@ -168,8 +169,10 @@ namespace Logging
 
         public bool IsEqualTo(in PageItemMap a)
         {
-            // The range lists are compared by reference, so a Clone, which shares them, is equal.
-            return a != null && Items.DictionaryEquals(a.Items);
+            // Equal when both hold the same keys with the same ranges (page number, start and end).
+            Dictionary<int, List<ValueRange>> other = a?.Items;
+            return other != null && Items.Count == other.Count && Items.All(p => other.TryGetValue(p.Key, out List<ValueRange> ranges)
+                && p.Value.Select(r => (r.PageNumber, r.Start, r.End)).SequenceEqual(ranges.Select(r => (r.PageNumber, r.Start, r.End))));
         }
 
         public Dictionary<int, List<ValueRange>> Items = new Dictionary<int, List<ValueRange>>();

@@ -63,7 +63,10 @@ namespace Tests.Logging
             map.Items[3] = new List<PageItemMap.ValueRange> { new PageItemMap.ValueRange { PageNumber = 2, Start = 1, End = 4 } };
             Assert.True(map.Clone().IsEqualTo(map));
             map.Set(ini, "Map");
-            Assert.Equal(4m, PageItemMap.Load(ini, "Map").Items[3][0].End);
+            var mapBack = PageItemMap.Load(ini, "Map");
+            Assert.True(mapBack.IsEqualTo(map));
+            mapBack.Items[3][0].End = 5;
+            Assert.False(mapBack.IsEqualTo(map));
             Assert.False(new PageItemMap().IsEqualTo(map));
         }
 
