@@ -300,6 +300,7 @@ namespace Logging
                     writer.Write("Specified logfile was removed/renamed\n");
                 }
                 else {
+                    writer.Flush();
                     var buffer = new byte[1024];
                     stream.Position = start;
                     int remaining = (int)(end - start);
@@ -310,7 +311,7 @@ namespace Logging
                             break;
                         }
                         remaining -= count;
-                        writer.Write(System.Text.Encoding.UTF8.GetString(buffer, 0, read));
+                        writer.BaseStream.Write(buffer, 0, read);
                     }
                 }
                 writer.Write("</Log>");
