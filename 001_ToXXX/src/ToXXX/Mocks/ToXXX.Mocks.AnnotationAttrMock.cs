@@ -13,18 +13,18 @@ namespace ToXXX.Mocks
 		object System.Windows.Data.IValueConverter.Convert(object setup, System.Type pol, object dir, CultureInfo result2)
 		{
 			bool visibilityPure = false;
-			// IncludeParameter is taken from TextTransformOptions first, then DefiningPolicy, then
-			// AttributeView. Other values leave it false.
-			if (setup as TextTransformOptions == null)
+			// IncludeParameter is taken from the converter parameter: TextTransformOptions first, then
+			// DefiningPolicy, then AttributeView. Other values leave it false.
+			if (dir as TextTransformOptions == null)
 			{
-				DefiningPolicy def = setup as DefiningPolicy;
+				DefiningPolicy def = dir as DefiningPolicy;
 				if (def != null)
 				{
 					visibilityPure = def.IncludeParameter;
 				}
 				else
 				{
-					AttributeView attrList = setup as AttributeView;
+					AttributeView attrList = dir as AttributeView;
 					if (attrList != null)
 					{
 						visibilityPure = attrList.IncludeParameter;
@@ -33,7 +33,7 @@ namespace ToXXX.Mocks
 			}
 			else
 			{
-				TextTransformOptions tto = setup as TextTransformOptions;
+				TextTransformOptions tto = dir as TextTransformOptions;
 				visibilityPure = tto.IncludeParameter;
 			}
 			// Mapping applies only to a bool with a Visibility target, and everything else becomes

@@ -13,18 +13,18 @@ namespace jpeg.Classes
 		object System.Windows.Data.IValueConverter.Convert(object key, System.Type ord, object third, CultureInfo ord2)
 		{
 			bool visibilityPure = false;
-			// The flag comes from the first type that matches: TextTransformOptions, then
-			// DefiningPolicy, then AttributeView. Any other value leaves it false.
-			if (key as TextTransformOptions == null)
+			// The flag comes from the converter parameter, the first type that matches:
+			// TextTransformOptions, then DefiningPolicy, then AttributeView. Any other leaves it false.
+			if (third as TextTransformOptions == null)
 			{
-				DefiningPolicy def = key as DefiningPolicy;
+				DefiningPolicy def = third as DefiningPolicy;
 				if (def != null)
 				{
 					visibilityPure = def.UseClassVisibility;
 				}
 				else
 				{
-					AttributeView attrList = key as AttributeView;
+					AttributeView attrList = third as AttributeView;
 					if (attrList != null)
 					{
 						visibilityPure = attrList.UseClassVisibility;
@@ -33,7 +33,7 @@ namespace jpeg.Classes
 			}
 			else
 			{
-				TextTransformOptions tto = key as TextTransformOptions;
+				TextTransformOptions tto = third as TextTransformOptions;
 				visibilityPure = tto.UseClassVisibility;
 			}
 			// Only a bool bound to a Visibility target is mapped, and any other value or target

@@ -72,7 +72,7 @@ namespace jpeg.Workers
 		}
 		public static readonly DependencyProperty m_Tests =
 		DependencyProperty.Register(
-		"StatementConverter",
+		"InterfaceConverter",
 		typeof(System.Windows.Data.IValueConverter), typeof(Advisor),
 		new PropertyMetadata(default(IValueConverter)));
 		/// <summary>
@@ -115,7 +115,7 @@ namespace jpeg.Workers
 			get { return (bool)GetValue(_Proc); }
 			set { SetValue(_Proc, value); }
 		}
-		public static readonly DependencyProperty _Proc = DependencyProperty.Register("_Proc", typeof(bool), typeof(Advisor), new UIPropertyMetadata(false));
+		public static readonly DependencyProperty _Proc = DependencyProperty.Register("SearchUp", typeof(bool), typeof(Advisor), new UIPropertyMetadata(false));
 		public bool CaseSensitive
 		{
 			get { return (bool)GetValue(_ConsumerAttr); }
@@ -248,7 +248,8 @@ namespace jpeg.Workers
 			if (explicitparam || !CaseSensitive) {
 				options|=RegexOptions.IgnoreCase;
 			}
-			var vVisitor = Regex.Replace(TextToFind, @"", @"\$1(?<!\r)\n(?!\r)");
+			// A line break in the search text matches a line break written either way.
+			var vVisitor = Regex.Replace(TextToFind, @"\r?\n", @"\r?\n");
 			// Throws ArgumentException when the pattern is not valid regular-expression syntax.
 			Regex re= new Regex(vVisitor, options);
 			return re;
