@@ -22,6 +22,11 @@ namespace Logging
 				p.Cancel = true;
 				Thread.ResetAbort();
 			}
+			finally
+			{
+				// The pool thread goes on to other work, which CancelWork must not abort.
+				workerThread = null;
+			}
 		}
 
 		public void CancelWork()

@@ -26,15 +26,13 @@ namespace Logging {
     public override void Get(IniFile ini, string section, string prefix = "") {
       PageRange = ini.GetRawString(section, prefix + "PageRange", "all", 0);
       BackgroundColor = ini.GetUInt64(section, prefix + "BackgroundColor", 0xffffffffffffffff, 0);
-      // Tolerance uses an unprefixed key, so it is shared by every prefix in the section.
-      Tolerance = ini.GetDecimal(section, "Tolerance", 0, 0);
+      Tolerance = ini.GetDecimal(section, prefix + "Tolerance", 0, 0);
     }
 
     public override void Set(IniFile ini, string section, string prefix = "") {
       ini.SetString(section, prefix + "PageRange", PageRange, 0);
       ini.SetUInt64(section, prefix + "BackgroundColor", BackgroundColor, 0, "{0:X16}");
-      // Must stay unprefixed to match Get.
-      ini.SetDecimal(section, "Tolerance", Tolerance, 0);
+      ini.SetDecimal(section, prefix + "Tolerance", Tolerance, 0);
     }
 
     public void CopyFrom(in BlankPageSettings other) {

@@ -459,9 +459,9 @@ namespace Logging
 
         public static void MoveDirectory(string path, string newPath)
         {
-            // The framework call is used when either path is short; the native move is used only
-            // when both are long.
-            if (path.Length < 260 || newPath.Length < 260)
+            // The framework call is used only when both paths are short; the native move takes
+            // any long one.
+            if (path.Length < 260 && newPath.Length < 260)
             {
                 Directory.Move(path, newPath);
                 return;

@@ -139,9 +139,7 @@ namespace Logging
             {
                 for (int i = 0; i < a.Count; i++)
                 {
-                    // This is the plain Equals call, not the IStructuralEquatable overload that
-                    // takes a comparer.
-                    if (a[i].Equals(b[i]) == false)
+                    if (a[i].Equals(b[i], StructuralComparisons.StructuralEqualityComparer) == false)
                     {
                         return false;
                     }

@@ -146,7 +146,7 @@ namespace Logging
         ActionsDetailed = 133,
         Rules = 6,
         Pages = 7,
-        PagesDetailed = 134,
+        PagesDetailed = 135,
         Timing = 8,
         Settings = 9,
         System = 10,

@@ -55,8 +55,9 @@ namespace Logging
             if (path.Length < MaxPath)
                 return File.Exists(path);
             // GetFileAttributes returns uint.MaxValue on failure, so any error, not only a missing
-            // file, reads as false.
-            return !(NativeMethods.GetFileAttributes(LongPathHelper.ToLongPath(path)) == uint.MaxValue);
+            // file, reads as false. A directory reads as false too, as File.Exists gives.
+            uint attributes = NativeMethods.GetFileAttributes(LongPathHelper.ToLongPath(path));
+            return attributes != uint.MaxValue && ((FileAttributes)attributes & FileAttributes.Directory) == 0;
         }
 
         /// <summary>
@@ -256,9 +257,10 @@ namespace Logging
                 // a file of 2 GB or more cannot fit the array.
                 var b = new byte[s.Length];
                 s.Read(b, 0, b.Length);
-                // GetString keeps any byte order mark as a leading character, unlike
-                // File.ReadAllText.
-                return encoding.GetString(b);
+                // A leading byte order mark of the encoding is skipped, as File.ReadAllText does.
+                byte[] bom = encoding.GetPreamble();
+                int skip = bom.Length > 0 && b.Length >= bom.Length && b.Take(bom.Length).SequenceEqual(bom) ? bom.Length : 0;
+                return encoding.GetString(b, skip, b.Length - skip);
             }
         }
 
@@ -354,8 +356,8 @@ namespace Logging
                 File.SetAttributes(path, fileAttributes);
             else
             {
-                // The native result is ignored, so a failed set on a long path throws nothing.
-                NativeMethods.SetFileAttributes(LongPathHelper.ToLongPath(path), (uint)fileAttributes);
+                if (!NativeMethods.SetFileAttributes(LongPathHelper.ToLongPath(path), (uint)fileAttributes))
+                    LongPathHelper.ThrowLastWin32Error();
             }
         }
 
@@ -370,9 +372,11 @@ namespace Logging
                 return File.GetAttributes(path);
             else
             {
-                // On failure GetFileAttributes gives uint.MaxValue, which casts to a value with
-                // every attribute flag set.
-                return (FileAttributes)NativeMethods.GetFileAttributes(LongPathHelper.ToLongPath(path));
+                // On failure GetFileAttributes gives uint.MaxValue, and the error is thrown.
+                uint attributes = NativeMethods.GetFileAttributes(LongPathHelper.ToLongPath(path));
+                if (attributes == uint.MaxValue)
+                    LongPathHelper.ThrowLastWin32Error();
+                return (FileAttributes)attributes;
             }
         }
 

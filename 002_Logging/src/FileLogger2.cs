@@ -458,7 +458,7 @@ namespace Logging
                     break;
 
                 case LogLocation.CurrentFolder:
-                    path = PathHelper.GetTempFolder();
+                    path = Environment.CurrentDirectory;
                     break;
 
                 case LogLocation.CommonDocuments:

@@ -17,9 +17,9 @@ namespace Logging {
     public ColorChannel Category = ColorChannel.Default;
 
     /// <summary>
-    /// Only weights of 800 or more count as bold. A stored weight of 700 loads as not bold.
+    /// Weights of 700, the standard bold weight, or more count as bold.
     /// </summary>
-    public bool IsBold => this.Weight >= 800;
+    public bool IsBold => this.Weight >= 700;
 
     public void SetBold(bool bold) {
       // Replaces any custom weight with exactly 800 or 400.

@@ -92,7 +92,7 @@ namespace Logging
 				// registry write is used only when the profile write reports failure.
 				if (!WriteProfileString("windows", "device", val.ToString()))
 				{
-					Microsoft.Win32.Registry.SetValue("Software\\Microsoft\\Windows NT\\CurrentVersion\\Windows", "device", val.ToString());
+					Microsoft.Win32.Registry.SetValue("HKEY_CURRENT_USER\\Software\\Microsoft\\Windows NT\\CurrentVersion\\Windows", "device", val.ToString());
 				}
 				// Any exception from the profile calls or the registry write yields false, never
 				// an exception.
@@ -616,9 +616,8 @@ namespace Logging
 				for (int j = 0; j < list.Count; j++)
 				{
 					int num = list[j].IndexOf(text);
-					// No split is made when the delimiter is the string's last character, so no
-					// empty piece is added.
-					if (num > -1 && list[j].Length > num + 1)
+					// No split is made when the delimiter ends the string, so no empty piece is added.
+					if (num > -1 && list[j].Length > num + text.Length)
 					{
 						string value = list[j].Substring(0, num + text.Length);
 						string value2 = list[j].Substring(num + text.Length);

@@ -28,7 +28,7 @@ namespace Logging {
 		public class IniValue {
 			public IniValue(string asValue) { ParseValue(asValue); }
 			public IniValue(IniValue other) {
-				if(other.Kind != ValueKind.Bytes) ParseValue(other.ToString());
+				if(other.Kind != ValueKind.Bytes) { Kind = other.Kind; Format = other.Format; Value = other.Value; }
 				else if(other.Value is byte[] data) {
 					Kind = ValueKind.Bytes;
 					Format = null;
@@ -485,9 +485,7 @@ namespace Logging {
 					break;
 				if(iambic == null)
 					iambic = new List<int>();
-				// The direct unbox assumes a long was stored; an Int32 stored through SetValue
-				// throws InvalidCastException.
-				iambic.Add((int)(long)em.Value);
+				iambic.Add((int)Convert.ToInt64(em.Value));
 			}
 			return iambic;
 		}
@@ -666,6 +664,7 @@ namespace Logging {
 		}
 		public void SetInt32List(string asSection, string asKey, List<int> aaiValues) {
 			if(!EnumerableExtensions.IsNullOrEmpty(aaiValues)) {
+				this.RemoveKey(asSection, asKey);
 				int i = 0;
 				foreach(var v in aaiValues)
 					this.SetInt32(asSection, asKey, v, i++);
@@ -673,6 +672,7 @@ namespace Logging {
 		}
 		public void SetInt32Values(string asSection, string asKey, params int[] ai) {
 			if(ai!=null) {
+				this.RemoveKey(asSection, asKey);
 				int i = 0;
 				foreach (var v in ai)
 					this.SetInt32(asSection, asKey, v, i++);
@@ -684,6 +684,7 @@ namespace Logging {
 		}
 		public void SetEnumList<T>(string asSection, string asKey, List<T> aeValues) where T : Enum {
 			if(!EnumerableExtensions.IsNullOrEmpty(aeValues)) {
+				this.RemoveKey(asSection, asKey);
 				int i = 0;
 				foreach(var v in aeValues)
 					this.SetString(asSection, asKey, v.ToString(), i++);
@@ -709,6 +710,7 @@ namespace Logging {
 		}
 		public void SetDecimalValues(string asSection, string asKey, params decimal[] adValue) {
 			if(adValue!=null) {
+				this.RemoveKey(asSection, asKey);
 				int i = 0;
 				foreach(var f in adValue)
 					this.SetDecimal(asSection, asKey, f, i++);
@@ -735,6 +737,7 @@ namespace Logging {
 		}
 		public void SetStringValues(string asSection, string asKey, params string[] aasValue) {
 			if(aasValue!=null) {
+				this.RemoveKey(asSection, asKey);
 				int i = 0;
 				foreach(var s in aasValue)
 					this.SetString(asSection, asKey, s, i++);
@@ -742,6 +745,7 @@ namespace Logging {
 		}
 		public void SetStringList(string asSection, string asKey, List<string> aasValue) {
 			if(!EnumerableExtensions.IsNullOrEmpty(aasValue)) {
+				this.RemoveKey(asSection, asKey);
 				int i = 0;
 				foreach(var s in aasValue)
 					this.SetString(asSection, asKey, s, i++);
@@ -749,6 +753,7 @@ namespace Logging {
 		}
 		public void SetEncodedStringList(string asSection, string asKey, List<string> asValues) {
 			if(!EnumerableExtensions.IsNullOrEmpty(asValues)) {
+				this.RemoveKey(asSection, asKey);
 				int i = 0;
 				foreach(var s in asValues)
 					this.SetEncodedString(asSection, asKey, s, i++);
@@ -800,7 +805,8 @@ namespace Logging {
 					case "int32":
 					case "int64":
 						em.Kind = ValueKind.Integer;
-						em.Value = aoValue;
+						// A character is kept as its code, so it is written as a number.
+						em.Value = aoValue is char c ? (long)c : aoValue;
 						break;
 					case "single":
 					case "double":

@@ -458,7 +458,7 @@ public static bool IsArchiveExtension(string path)
 {
 // Only these exact extensions count, after converting to upper case with the invariant culture.
 string extension = PathHelper.GetExtension(path).ToUpperInvariant();
-if (extension == ".ZIP" || extension == ".RAR" || extension == ".7Z" || extension == ".TAR" || extension == ".GZIP")
+if (extension == ".ZIP" || extension == ".RAR" || extension == ".7Z" || extension == ".TAR" || extension == ".GZ" || extension == ".GZIP")
 {
 return true;
 }

@@ -48,8 +48,14 @@ namespace Logging
 					using (MemoryStream ms = new MemoryStream(sourceData))
 					{
 						to.Push(header);
-						header.AddSublogStream(ms, null);
-						to.Pop(header, null);
+						try
+						{
+							header.AddSublogStream(ms, null);
+						}
+						finally
+						{
+							to.Pop(header, null);
+						}
 					}
 				}
 				return true;

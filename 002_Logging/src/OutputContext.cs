@@ -476,15 +476,13 @@ namespace Logging
                                     }
                                     return ToName ?? "";
                                 case MsgSubjectToken:
-                                    if (Subject != null && compatMode)
+                                    string subject = Subject;
+                                    if (subject != null && compatMode)
                                     {
-                                        // This overwrites the Subject field itself, so the
-                                        // sanitised and regex-filtered text carries over to later
-                                        // expansions.
-                                        Subject = FileHelpers.ReplaceInvalidFileNameChars(Subject, '_');
+                                        subject = FileHelpers.ReplaceInvalidFileNameChars(subject, '_');
                                     }
-                                    ApplyRegex(ref Subject, opt);
-                                    return Subject ?? "";
+                                    ApplyRegex(ref subject, opt);
+                                    return subject ?? "";
                                 // Current Windows user login
                                 case UserToken:
                                     return Environment.UserName;
@@ -534,9 +532,8 @@ namespace Logging
                     ContainerName = ContainerName + "." + srcPath + ".";
                 }
             }
-            // Combines with the current OutputFolder, so each call appends to the path set by the
-            // previous call.
-            OutputFolder = Path.Combine(OutputFolder, dstPath);
+            // The source tokens read the source file's full path.
+            OutputFolder = lastSourcePath;
             DestExt = Path.GetExtension(dstPath).TrimStart('.');
             return Expand2(Template);
         }

@@ -96,9 +96,7 @@ namespace Logging
         {
             this.Enabled = ini.GetBool(section, prefix + "Enabled", false, 0);
             this.PageRange = ini.GetRawString(section, prefix + "PageRange", "all", 0);
-            // This key is read without the prefix, so every prefixed overlay in one section shares
-            // the same value.
-            this.RangeSelection = (PageRangeSelection)ini.GetInt32(section, "PageRangeSelection", 0, 0);
+            this.RangeSelection = (PageRangeSelection)ini.GetInt32(section, prefix + "PageRangeSelection", 0, 0);
             this.BackgroundColor = ini.GetUInt32(section, prefix + "BackgroundColor", this.DefaultBackground, 0);
             this.RotationAngle = ini.GetInt32(section, prefix + "RotationAngle", 0, 0);
             this.RotationClockwise = ini.GetBool(section, prefix + "RotationClockwise", true, 0);
@@ -129,9 +127,7 @@ namespace Logging
         {
             ini.SetBool(section, prefix + "Enabled", this.Enabled, 0);
             ini.SetString(section, prefix + "PageRange", this.PageRange, 0);
-            // This is written without the prefix, matching Get. The last overlay saved in a
-            // section therefore decides the value for all overlays in it.
-            ini.SetInt32(section, "PageRangeSelection", (int)this.RangeSelection, 0, null);
+            ini.SetInt32(section, prefix + "PageRangeSelection", (int)this.RangeSelection, 0, null);
             // The colour is written as eight hex digits; for example, 16777215 is written as
             // 00FFFFFF.
             ini.SetUInt32(section, prefix + "BackgroundColor", this.BackgroundColor, 0, "{0:X8}");

@@ -8,7 +8,7 @@ namespace Logging
     public static class RandomIds
     {
         /// <summary>
-        /// Shared by all threads and updated with no lock, so two calls can get the same value.
+        /// Shared by all threads and updated atomically, so no two calls get the same value.
         /// </summary>
         private static int counter = 0;
 
@@ -41,7 +41,7 @@ namespace Logging
             return list;
         }
 
-        private static int NextCounter => counter += 1;
+        private static int NextCounter => System.Threading.Interlocked.Increment(ref counter);
 
         /// <summary>
         /// Generates a random 64-bit integer.
@@ -49,9 +49,8 @@ namespace Logging
         /// <returns>Returns a random 64-bit integer. Never returns 0.</returns>
         public static ulong NewRandomId64()
         {
-            // The seed mixes the low 16 bits of the clock, the process id and a counter, so calls
-            // in one process within the same tick still get different seeds.
-            var r = new Random((int)((DateTime.Now.Ticks & 0xFFFF) ^ System.Diagnostics.Process.GetCurrentProcess().Id ^ RandomIds.NextCounter));
+            // The seed is 32 random bits from a new Guid, mixed with a counter.
+            var r = new Random(Guid.NewGuid().GetHashCode() ^ RandomIds.NextCounter);
             ulong v;
             do
             {
@@ -69,7 +68,7 @@ namespace Logging
         /// <returns>Returns a random 32-bit integer. Never returns 0.</returns>
         public static uint NewRandomId32()
         {
-            var r = new Random((int)((DateTime.Now.Ticks & 0xFFFF) ^ System.Diagnostics.Process.GetCurrentProcess().Id ^ RandomIds.NextCounter));
+            var r = new Random(Guid.NewGuid().GetHashCode() ^ RandomIds.NextCounter);
             uint v;
             do
             {

@@ -62,9 +62,8 @@ namespace Logging
                             }
                             if (n > maxValue)
                                 return false;
-                            // Replace swaps every copy of that text, not only the one at i, and
-                            // the loop runs until no last is left.
-                            l = l.Replace(l.Substring(i, nl), (maxValue - n).ToString());
+                            // Only the token at i is swapped; the loop runs until no last is left.
+                            l = l.Substring(0, i) + (maxValue - n).ToString() + l.Substring(i + nl);
                         }
                         else
                         {

@@ -247,7 +247,7 @@ namespace Logging
         {
             // Needs at least name, '=', and two quotes. The value is the text between the quotes
             // that follow the first '='.
-            for (int i = 0; i <= s.Length - 4; i++)
+            for (int i = 0; i <= s.Length - 3; i++)
             {
                 if (s[i] == '=' && s[i + 1] == '"' && s[s.Length - 1] == '"')
                 {

@@ -572,7 +572,7 @@ namespace Logging
           switch (MinorVersion)
           {
             case 0:
-              // For minor versions 0 to 2, any sku other than 1 is taken as the server release.
+              // For minor versions 0 to 3, any sku other than 1 is taken as the server release.
               Release = sku == 1 ? WindowsRelease.WindowsVista : WindowsRelease.Windows2008;
               break;
             case 1:
@@ -582,9 +582,7 @@ namespace Logging
               Release = sku == 1 ? WindowsRelease.Windows8 : WindowsRelease.Windows2012;
               break;
             case 3:
-              // For 6.3, only sku 3 is taken as the server release; every other value leaves
-              // Release as Unknown.
-              Release = sku == 1 ? WindowsRelease.Windows81 : (sku == 3 ? WindowsRelease.Windows2012R2 : WindowsRelease.Unknown);
+              Release = sku == 1 ? WindowsRelease.Windows81 : WindowsRelease.Windows2012R2;
               break;
             case 4:
               // For 6.4, only workstations get a build check; a server leaves Release as it was.

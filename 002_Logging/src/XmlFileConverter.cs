@@ -75,11 +75,12 @@ namespace Logging
         }))
           xmlDocument.Load(xmlReader);
         // The file is parsed once only to read the declared encoding; without a declaration, UTF-8
-        // is assumed.
+        // is assumed and there is no name to replace.
         string encoding = null;
         if (xmlDocument.FirstChild.NodeType == XmlNodeType.XmlDeclaration)
           encoding = ((XmlDeclaration) xmlDocument.FirstChild).Encoding;
-        if (StringExtensions.IsNullOrEmptyString(encoding))
+        bool declared = !StringExtensions.IsNullOrEmptyString(encoding);
+        if (!declared)
           encoding = "utf-8";
         Encoding encoding1 = Encoding.GetEncoding(encoding);
         // read the file as a byte array for the size 
@@ -104,7 +105,7 @@ namespace Logging
         outputBytes = Encoding.Convert(encoding1, Encoding.Unicode, outputBytes, num, outputBytes.Length - num);
         // Only the first match of the encoding name is replaced, so a case that differs from the
         // declaration is not found.
-        int index = ByteArraySearch.IndexOf(outputBytes, Encoding.Unicode.GetBytes(encoding));
+        int index = declared ? ByteArraySearch.IndexOf(outputBytes, Encoding.Unicode.GetBytes(encoding)) : -1;
         if (index != -1)
         {
           byte[] bytes = Encoding.Unicode.GetBytes("utf-16");
@@ -123,6 +124,8 @@ namespace Logging
             outputBytes = output.ToArray();
           }
         }
+        else if (writeBom)
+          outputBytes = new byte[] { byte.MaxValue, 254 }.Concat(outputBytes).ToArray();
         return outputBytes;
       }
       catch (Exception ex)

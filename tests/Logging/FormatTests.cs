@@ -28,6 +28,7 @@ namespace Tests.Logging
             Assert.True(FormatDetector.IsArchive(FileSignature.SevenZip));
             Assert.True(FormatDetector.IsImageFormat(FileSignature.Heif));
             Assert.False(FormatDetector.IsImageFormat(FileSignature.Dcx));
+            Assert.True(FormatDetector.IsArchiveExtension("backup.tar.gz"));
         }
 
         [Fact]
@@ -54,6 +55,7 @@ namespace Tests.Logging
             Assert.Equal(ResultSeverity.Info, ErrorCode.NothingToDo.GetCategory());
             Assert.Equal("Unknown error code: 0x00000005", ((ErrorCode)5).GetDescription());
             Assert.Equal(ResultSeverity.Error, ((ErrorCode)5).GetCategory());
+            Assert.Equal(ReportFlags.Pages, ReportFlags.PagesDetailed & ~(ReportFlags)128);
         }
     }
 }

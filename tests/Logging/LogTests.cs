@@ -31,6 +31,7 @@ namespace Tests.Logging
             var block = log.Push(log.CreateWarningEntry("block"));
             log.Error("inside");
             log.Pop(block);
+            log.PrintRecord("no level", "");
             string text = new string('\u0436', 1500) + "a" + new string('\u0436', 1500);
             log.CreateInfoEntry(text).GetSerializedSize(out long offset, out long length, out _);
             Assert.Equal(ErrorCode.Ok, log.GetPart(offset, offset + length, File.GetCreationTime(path).ToFileTime(), path + ".part"));
@@ -44,7 +45,8 @@ namespace Tests.Logging
 
             var records = ReadRecords(path);
             File.Delete(path);
-            Assert.Equal(3, records.Count);
+            Assert.Equal(4, records.Count);
+            Assert.Equal("", records[2].Item1);
             Assert.Equal("first <entry>", XmlEscaping.Unescape(records[0].Item2));
             Assert.Equal(FileLogger.InfoLevel, records[0].Item1);
             Assert.True((DateTime.Now - records[0].Item3).TotalMinutes < 5);

@@ -16,6 +16,12 @@ namespace Tests.Logging
             ini.SetDecimal("Job", "Dpi", 150.5m);
             ini.SetString("Job", "Name", "Report \"Q1\"\nline 2");
             ini.SetStringValues("Job", "List", "", "b");
+            ini.SetValue("Job", "Initial", 'A');
+            ini.SetValue("Job", "Pages", 3);
+            ini.SetValue("Job", "Pages", true, 1);
+            Assert.Equal(new List<int> { 3, 1 }, ini.GetInt32List("Job", "Pages"));
+            ini.SetStringList("Job", "Tags", new List<string> { "a", "b", "c" });
+            ini.SetStringList("Job", "Tags", new List<string> { "x" });
             string path = Path.GetTempFileName();
             Assert.True(ini.SaveFile(path), ini.LastSaveError);
 
@@ -27,6 +33,13 @@ namespace Tests.Logging
             Assert.Equal("Report \"Q1\"\nline 2", loaded.GetRawString("Job", "Name"));
             Assert.Equal("", loaded.GetRawString("Job", "List", null, 0));
             Assert.Equal("b", loaded.GetRawString("Job", "List", null, 1));
+            Assert.Equal('A', loaded.GetInt32("Job", "Initial", 0));
+            Assert.Equal(new List<string> { "x" }, loaded.GetStringList("Job", "Tags"));
+            var copy = new IniFile();
+            Assert.True(copy.CopyKeyFrom(loaded, "Job", "Name"));
+            Assert.True(copy.CopyKeyFrom(loaded, "Job", "List"));
+            Assert.Equal("Report \"Q1\"\nline 2", copy.GetRawString("Job", "Name"));
+            Assert.Equal("", copy.GetRawString("Job", "List", null, 0));
             Assert.Equal(7, loaded.GetInt32("Job", "Missing", 7));
             Assert.Equal(7, loaded.GetInt32("Nowhere", "Count", 7));
 
@@ -45,6 +58,13 @@ namespace Tests.Logging
             scaling.Set(ini, "Scaling");
             var smtp = new SmtpSettings { Server = "mail.test", Port = 587, SslMode = SslMode.Default, Password = "secret", FromAddress = "a@test", ToAddress = "b@test" };
             smtp.Set(ini, "Smtp");
+            new BlankPageSettings { Tolerance = 5 }.Set(ini, "Pages", "A");
+            new BlankPageSettings { Tolerance = 9 }.Set(ini, "Pages", "B");
+            new BarcodeOptions { RangeSelection = PageRangeSelection.Odd }.Set(ini, "Overlays", "A");
+            new BarcodeOptions { RangeSelection = PageRangeSelection.Even }.Set(ini, "Overlays", "B");
+            var font = new FontSettings();
+            font.SaveTo(ini, "Fonts", "");
+            ini.SetInt32("Fonts", "Font", 700, 2);
 
             var reloaded = IniFile.FromText(ini.ToIniText(false));
             var scalingBack = PageScaling.Load(reloaded, "Scaling");
@@ -58,6 +78,12 @@ namespace Tests.Logging
             Assert.NotEqual("secret", reloaded.GetRawString("Smtp", "Password"));
             Assert.Equal(SslMode.Explicit, smtpBack.GetEffectiveSslMode());
             Assert.True(smtpBack.HasAddresses);
+            Assert.Equal(5m, BlankPageSettings.Create(reloaded, "Pages", "A").Tolerance);
+            Assert.Equal(9m, BlankPageSettings.Create(reloaded, "Pages", "B").Tolerance);
+            var overlay = new BarcodeOptions();
+            overlay.Get(reloaded, "Overlays", "A");
+            Assert.Equal(PageRangeSelection.Odd, overlay.RangeSelection);
+            Assert.Equal(System.Drawing.FontStyle.Bold, FontSettings.Create(reloaded, "Fonts", "").GetFontStyle());
 
             var map = new PageItemMap();
             map.Items[3] = new List<PageItemMap.ValueRange> { new PageItemMap.ValueRange { PageNumber = 2, Start = 1, End = 4 } };

@@ -33,6 +33,9 @@ namespace Tests.Logging
             Assert.Equal("report 7-pdf007-v2-Portable Document Format", context.Expand2("{srcfilename}-{srcfileext}{srcfilepageno}-{customtext}-{srcfiletype}"));
             Assert.Equal("7", context.Expand2("{srcfilename(\"(\\d+)$\")}"));
             Assert.Equal("a_b", new OutputContext { Subject = "a/b" }.Expand2("{*msgsubject}"));
+            var output = new OutputContext { Template = "{srcfilename}-{srcfilefoldername}.{dstfileext}" };
+            Assert.Equal("report-docs.jpg", output.ApplyOutputFile(Path.Combine("docs", "report.pdf"), Path.Combine("out", "report.jpg")));
+            Assert.Equal("report-docs.png", output.ApplyOutputFile(Path.Combine("docs", "report.pdf"), Path.Combine("out", "report.png")));
 
             var millisecond = OutputContext.BuildFieldGroups().SelectMany(g => g.Item2).Single(f => f != null && f.Item2 == "Millisecond");
             Assert.True(TemplateExpander.TryParseToken("{" + millisecond.Item1 + "}", 0, out _, out string token, out string format));
@@ -96,6 +99,9 @@ namespace Tests.Logging
             File.WriteAllText(source, "<?xml version=\"1.0\" encoding=\"utf-16\"?><a><b>one</b></a>", Encoding.Unicode);
             Assert.True(XmlFileConverter.FormatXmlFile(source, target, out error, Encoding.UTF8), error);
             Assert.Equal("\t\t\tone\n", File.ReadAllText(target));
+            File.WriteAllText(source, "<a>utf-8</a>");
+            Assert.True(XmlFileConverter.SaveUnicodeFile(source, target, out error), error);
+            Assert.Equal("\uFEFF<a>utf-8</a>", Encoding.Unicode.GetString(File.ReadAllBytes(target)));
             File.WriteAllText(source, "<a>");
             Assert.False(XmlFileConverter.FormatXmlFile(source, target, out error, Encoding.UTF8));
             Assert.NotEmpty(error);
