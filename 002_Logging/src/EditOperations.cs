@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Logging
 {
@@ -55,9 +56,8 @@ namespace Logging
             {
                 if (sorted)
                 {
-                    // The sort is ordinal by string, not numeric, so "EditOper_10_..." comes
-                    // before "EditOper_2_...".
-                    list.Sort();
+                    // The sort is by operation number, so "EditOper_2_..." comes before "EditOper_10_...".
+                    list = list.OrderBy(name => int.TryParse(name.Split('_').ElementAtOrDefault(1), out int number) ? number : 0).ToList();
                 }
                 foreach (string item in list)
                 {
