@@ -259,7 +259,7 @@ namespace Logging
                 s.Read(b, 0, b.Length);
                 // A leading byte order mark of the encoding is skipped, as File.ReadAllText does.
                 byte[] bom = encoding.GetPreamble();
-                int skip = bom.Length > 0 && b.Length >= bom.Length && b.Take(bom.Length).SequenceEqual(bom) ? bom.Length : 0;
+                int skip = ByteArraySearch.AreEqual(b, 0, bom, 0, bom.Length) ? bom.Length : 0;
                 return encoding.GetString(b, skip, b.Length - skip);
             }
         }
