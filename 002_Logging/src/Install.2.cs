@@ -749,7 +749,7 @@ new FormatDefinition(FileSignature.P7m, "p7m", "P7m Encrypted Message", "", fals
 internal static uint MakeFourCC(char a, char b, char c, char d)
 {
 // Packs four characters with the first in the lowest byte. This matches a little-endian uint read
-// of those four bytes, so the tag read at 733 is compared without a swap.
+// of those four bytes, so the tag read in MatchesHeif is compared without a swap.
 return a | (uint)b << 8 | (uint)c << 16 | (uint)d << 24;
 }
 
@@ -1055,7 +1055,8 @@ return true;
 public static class NumericExtensions {
 public static T Clamp<T>(this T a, T min, T max) where T : IComparable<T>
 {
-// Values below min give min and values above max give max. If min is greater than max, min wins.
+// Values below min give min and values above max give max. If min is greater than max, values
+// below min give min and all others give max.
 if (a.CompareTo(min) < 0)
 {
 return min;
