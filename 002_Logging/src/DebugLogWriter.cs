@@ -15,10 +15,10 @@ namespace Logging
 		/// Opens the log file.
 		/// </summary>
 		/// <param name="p">Log file name.</param>
-		public DebugLogWriter(string p, FileLogger2.ExistingFileAction eType = FileLogger2.ExistingFileAction.Overwrite)
+		public DebugLogWriter(string p, FileLoggerBase.ExistingFileAction eType = FileLoggerBase.ExistingFileAction.Overwrite)
 			: base()
 		{
-			Location = FileLogger2.LogLocation.CustomFolder;
+			Location = FileLoggerBase.LogLocation.CustomFolder;
 			ExistingFileBehavior = eType; //handling of an existing file
 			DeleteOnClose = false; //keep the file
 			Verbosity = LogWriter.LogDetail.Full;

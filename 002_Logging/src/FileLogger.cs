@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace Logging
 {
-    public class FileLogger : FileLogger2
+    public class FileLogger : FileLoggerBase
     {
         private readonly object sync = new object();
         private FileLogger.LogEntry current;

@@ -25,7 +25,7 @@ namespace Logging
 		public static FileLogger CreateLogWriter()
 		{
 			FileLogger theLog = new FileLogger();
-			theLog.Location = FileLogger2.LogLocation.Memory;
+			theLog.Location = FileLoggerBase.LogLocation.Memory;
 			string errorString, resultString;
 			theLog.Open("", out errorString, out resultString);
 			return theLog;

@@ -841,7 +841,7 @@ namespace Logging
         public bool KeepOriginalSubfolders;
         public TransferDirection Type;
         public SslMode SslMode;
-        public FileLogger2.ExistingFileAction ExistingFileActions;
+        public FileLoggerBase.ExistingFileAction ExistingFileActions;
         public AuthMode Authentication;
         public string KeyFile;
         public string KeyFilePassword;
@@ -917,7 +917,7 @@ namespace Logging
             KeepOriginalSubfolders = cfgFile.GetBool(sect, "KeepOriginalSubfolders", true);
             // The fallback SslMode is the value 2 cast to the enum.
             SslMode = (SslMode)cfgFile.GetInt32(sect, "SslMode", 2);
-            ExistingFileActions = (FileLogger2.ExistingFileAction)cfgFile.GetInt32(sect, "ExistingFileActions", 0);
+            ExistingFileActions = (FileLoggerBase.ExistingFileAction)cfgFile.GetInt32(sect, "ExistingFileActions", 0);
             Authentication = (AuthMode)cfgFile.GetInt32(sect, "Authentication", 0);
             KeyFile = cfgFile.GetRawString(sect, "KeyFile", "");
             // The key-file password is encoded the same way as the main password.

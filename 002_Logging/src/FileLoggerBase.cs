@@ -8,7 +8,7 @@ using System.Runtime.CompilerServices;
 
 namespace Logging
 {
-    public abstract class FileLogger2 : LogWriter
+    public abstract class FileLoggerBase : LogWriter
     {
         public enum LogLocation
         {
@@ -90,7 +90,7 @@ namespace Logging
         private String requestedPath;
 
 
-        protected FileLogger2() { }
+        protected FileLoggerBase() { }
 
 
         /// <summary>
