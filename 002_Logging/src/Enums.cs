@@ -701,7 +701,7 @@ namespace Logging
     /// The values are fixed numeric identifiers. They must be kept exactly as they are, because
     /// they are compared as whole numbers.
     /// </summary>
-    public enum FileSignature2 : uint
+    public enum PixelType : uint
     {
         Indexed1 = 33620225u,
         Indexed2 = 33620226u,

@@ -9,37 +9,37 @@ namespace Logging
     /// Treats the value as packed ARGB: alpha in bits 24-31, red in 16-23, green in 8-15 and blue
     /// in 0-7.
     /// </summary>
-    public static bool IsHighBitSet(this FileSignature2 value)
+    public static bool IsHighBitSet(this PixelType value)
     {
       return (Alpha(value) & 128) != 0;
     }
 
-    public static uint Alpha(this FileSignature2 value)
+    public static uint Alpha(this PixelType value)
     {
       return (uint) value >> 24 & (uint) byte.MaxValue;
     }
 
-    public static uint Red(this FileSignature2 value)
+    public static uint Red(this PixelType value)
     {
       return (uint) value >> 16 & (uint) byte.MaxValue;
     }
 
-    public static uint Green(this FileSignature2 value)
+    public static uint Green(this PixelType value)
     {
       return (uint) value >> 8 & (uint) byte.MaxValue;
     }
 
-    public static uint Blue(this FileSignature2 value)
+    public static uint Blue(this PixelType value)
     {
       return (uint) value & (uint) byte.MaxValue;
     }
 
-    public static uint Product(this FileSignature2 value)
+    public static uint Product(this PixelType value)
     {
       return Blue(value) * Green(value);
     }
 
-    public static uint ScaledProduct(this FileSignature2 value)
+    public static uint ScaledProduct(this PixelType value)
     {
       // Divides by 8 with truncation, e.g. blue 255 times green 255 gives 65025, then 8128.
       return Product(value) >> 3;
