@@ -14,7 +14,7 @@ namespace Logging
             return value.ToString("X16", CultureInfo.InvariantCulture);
         }
 
-        public static long Q(string text)
+        public static long Decode(string text)
         {
             return long.Parse(text, NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture);
         }

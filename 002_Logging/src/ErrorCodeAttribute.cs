@@ -9,17 +9,17 @@ namespace Logging
         /// <summary>
         /// Backs Category; it is set only through the constructor.
         /// </summary>
-        private ResultSeverity x;
+        private ResultSeverity category;
 
         /// <summary>
         /// Gets the error level of an error code.
         /// </summary>
         public ResultSeverity Category
         {
-            get => x;
+            get => category;
             private set
             {
-                x = value;
+                category = value;
             }
         }
 

@@ -46,7 +46,7 @@ namespace Logging
                 {
                     // Attribute T holds an encoded binary DateTime. Any failure returns
                     // DateTime.MinValue.
-                    return DateTime.FromBinary(BinaryDateCodec.Q(s));
+                    return DateTime.FromBinary(BinaryDateCodec.Decode(s));
                 }
             }
             catch
