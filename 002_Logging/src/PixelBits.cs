@@ -139,38 +139,38 @@ namespace Logging
     {
       if (sourceWidth == 0 || sourceHeight == 0)
         return false;
-      double num;
-      double num1 = sourceWidth;
-      double num2 = sourceHeight;
+      double scale;
+      double fittedWidth = sourceWidth;
+      double fittedHeight = sourceHeight;
       // The longer side is scaled to its bound first; if the other side still overflows, both are
       // scaled down again.
-      if (num1 > num2)
+      if (fittedWidth > fittedHeight)
       {
-        num = width / num1; 
-        num1 *= num; 
-        num2 *= num;
-        if (num2 > height)
+        scale = width / fittedWidth; 
+        fittedWidth *= scale; 
+        fittedHeight *= scale;
+        if (fittedHeight > height)
         {
-          num = height / num2; 
-          num1 *= num; 
-          num2 *= num;
+          scale = height / fittedHeight; 
+          fittedWidth *= scale; 
+          fittedHeight *= scale;
         }
       }
       else
       {
-        num = height / num2; 
-        num1 *= num; 
-        num2 *= num;
-        if (num1 > width)
+        scale = height / fittedHeight; 
+        fittedWidth *= scale; 
+        fittedHeight *= scale;
+        if (fittedWidth > width)
         {
-          num = width / num1; 
-          num1 *= num; 
-          num2 *= num;
+          scale = width / fittedWidth; 
+          fittedWidth *= scale; 
+          fittedHeight *= scale;
         }
       }
       // Rounds to the nearest pixel and never returns a size below 1.
-      width = Math.Max(1, (int) (num1 + 0.5));
-      height = Math.Max(1, (int) (num2 + 0.5));
+      width = Math.Max(1, (int) (fittedWidth + 0.5));
+      height = Math.Max(1, (int) (fittedHeight + 0.5));
       return true;
     }
 
@@ -181,35 +181,35 @@ namespace Logging
     {
       if (sourceWidth == Decimal.Zero || sourceHeight == Decimal.Zero)
         return false;
-      Decimal num;
-      Decimal num1 = sourceWidth;
-      Decimal num2 = sourceHeight;
-      if (num1 > num2)
+      Decimal scale;
+      Decimal fittedWidth = sourceWidth;
+      Decimal fittedHeight = sourceHeight;
+      if (fittedWidth > fittedHeight)
       {
-        num = width / num1; 
-        num1 *= num; 
-        num2 *= num;
-        if (num2 > height)
+        scale = width / fittedWidth; 
+        fittedWidth *= scale; 
+        fittedHeight *= scale;
+        if (fittedHeight > height)
         {
-          num = height / num2; 
-          num1 *= num; 
-          num2 *= num;
+          scale = height / fittedHeight; 
+          fittedWidth *= scale; 
+          fittedHeight *= scale;
         }
       }
       else
       {
-        num = height / num2; 
-        num1 *= num; 
-        num2 *= num;
-        if (num1 > width)
+        scale = height / fittedHeight; 
+        fittedWidth *= scale; 
+        fittedHeight *= scale;
+        if (fittedWidth > width)
         {
-          num = width / num1; 
-          num1 *= num; 
-          num2 *= num;
+          scale = width / fittedWidth; 
+          fittedWidth *= scale; 
+          fittedHeight *= scale;
         }
       }
-      width = num1;
-      height = num2;
+      width = fittedWidth;
+      height = fittedHeight;
       return true;
     }
 

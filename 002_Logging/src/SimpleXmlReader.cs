@@ -65,9 +65,9 @@ namespace Logging
             {
                 throw CreateError("Xml dcl missing");
             }
-            ParseRoot(out bool b1);
+            ParseRoot(out bool selfClosing);
             // A self-closing root has no children, so element parsing is skipped.
-            if (b1) return;
+            if (selfClosing) return;
             ParseElements();
         }
         public void ParseBody()
@@ -85,9 +85,9 @@ namespace Logging
                 stream.Position = BodyStart;
                 byte[] a = new byte[s];
                 int n = stream.Read(a, 0, a.Length);
-                using (var s1 = new MemoryStream(a, 0, n))
+                using (var bodyStream = new MemoryStream(a, 0, n))
                 {
-                    SimpleXmlReader newR = new SimpleXmlReader(s1)
+                    SimpleXmlReader newR = new SimpleXmlReader(bodyStream)
                     {
                         ElementAction = this.ElementAction
                     };
@@ -98,13 +98,13 @@ namespace Logging
         }
 
 
-        private void ParseRoot(out bool b1)
+        private void ParseRoot(out bool selfClosing)
         {
-            b1 = false;
+            selfClosing = false;
             string s = ReadTag() ?? throw CreateError("Bad Xml: root tag not found");
             if (s.EndsWith("/", StringComparison.Ordinal))
             {
-                b1 = true;
+                selfClosing = true;
                 s = StringExtensions.RemoveLastChar(s);
             }
             ResetElement();
@@ -119,20 +119,20 @@ namespace Logging
                 TagName += s[i];
             }
             if (TagFilter?.Invoke(TagName) == false) throw CreateError("Invalid tag name: \"" + (TagName.Length > 12 ? TagName.Substring(0, 12) : TagName) + "\"");
-            string s1 = "";
+            string attribute = "";
             for (; i < s.Length; i++)
             {
                 // Splits attributes at a space that follows a closing quote, so spaces inside
                 // quoted values are kept. A space directly after the tag name would index an empty
-                // s1.
-                if (s[i] == ' ' && s1[s1.Length - 1] == '"')
+                // attribute.
+                if (s[i] == ' ' && attribute[attribute.Length - 1] == '"')
                 {
-                    ParseAttribute(s1); s1 = "";
+                    ParseAttribute(attribute); attribute = "";
                 }
                 else
-                    s1 += s[i];
+                    attribute += s[i];
             }
-            if (s1 != "") ParseAttribute(s1);
+            if (attribute != "") ParseAttribute(attribute);
             if (RootFilter != null && RootFilter(this) == false) throw CreateError("Invalid root tag \"" + TagName + "\"");
 
             // Tags matching the root's closing tag are skipped in ParseElements.
@@ -147,11 +147,11 @@ namespace Logging
                 if (s == closingTag) continue;
 
                 ResetElement();
-                bool b1 = false;
+                bool selfClosing = false;
                 int n = s.Length;
                 if (s[n - 1] == '/')
                 {
-                    b1 = true;
+                    selfClosing = true;
                     n--;
                 }
 
@@ -166,28 +166,28 @@ namespace Logging
                     TagName += s[i];
                 }
                 if (TagFilter?.Invoke(TagName) == false) throw CreateError("Invalid tag name: \"" + (TagName.Length > 12 ? TagName.Substring(0, 12) : TagName) + "\"");
-                string s1 = "";
+                string attribute = "";
                 for (; i < n; i++)
                 {
-                    if (s[i] == ' ' && s1[s1.Length - 1] == '"')
+                    if (s[i] == ' ' && attribute[attribute.Length - 1] == '"')
                     {
-                        ParseAttribute(s1); s1 = "";
+                        ParseAttribute(attribute); attribute = "";
                     }
                     else
-                        s1 += s[i];
+                        attribute += s[i];
                 }
-                if (s1 != "") ParseAttribute(s1);
+                if (attribute != "") ParseAttribute(attribute);
 
-                if (b1)
+                if (selfClosing)
                 {
                     ElementAction?.Invoke(this);
                 }
                 else
                 {
-                    // n1 counts the depth of nested child elements, so the loop only stops at this
-                    // element's own closing tag when n1 is 0.
-                    int n1 = 0;
-                    bool b2 = false;
+                    // depth counts the nested child elements still open, so the loop only stops at this
+                    // element's own closing tag when depth is 0.
+                    int depth = 0;
+                    bool textRead = false;
                     textBuffer.Reset();
                     byte b = 0;
                     while (!Finished)
@@ -201,7 +201,7 @@ namespace Logging
                                 textBuffer.Reset();
                                 // Only text before the first child tag becomes TextValue. Text
                                 // after a child is ignored.
-                                b2 = true;
+                                textRead = true;
                             }
                             UnreadByte();
                             // Converts the buffer index into a stream offset. BodyStart is set
@@ -209,28 +209,28 @@ namespace Logging
                             // the element's closing tag.
                             if (BodyStart == 0) BodyStart = stream.Position - bufferLength + bufferPos;
                             BodyEnd = stream.Position - bufferLength + bufferPos;
-                            string s2 = ReadTag() ?? throw this.CreateError("Bad Xml: unclosed parenthesis & EOF reached");
-                            if (s2[0] == '/')
+                            string childTag = ReadTag() ?? throw this.CreateError("Bad Xml: unclosed parenthesis & EOF reached");
+                            if (childTag[0] == '/')
                             {
-                                if (n1 == 0 && s2 == "/" + TagName) break;
-                                n1--;
+                                if (depth == 0 && childTag == "/" + TagName) break;
+                                depth--;
                             }
-                            else if (s2[s2.Length - 1] != '/')
+                            else if (childTag[childTag.Length - 1] != '/')
                             {
-                                n1++;
+                                depth++;
                             }
                             HasBody = true;
                         }
                         else
                         {
-                            if (!b2)
+                            if (!textRead)
                             {
                                 textBuffer.Append(b);
                             }
                         }
                     }
 
-                    if (!b2)
+                    if (!textRead)
                     {
                         if (!textBuffer.IsEmpty())
                         {
