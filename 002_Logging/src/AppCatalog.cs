@@ -74,10 +74,10 @@ namespace Logging
           this.entriesById.Add(j.Id, j);
       }
       if (!this.entriesById.ContainsKey(a))
-        return (AppCatalog.AppEntry) null;
-      AppCatalog.AppEntry j1 = this.entriesById[a];
-      j1.FillInfo(this.Context);
-      return j1;
+        return null;
+      AppCatalog.AppEntry entry = this.entriesById[a];
+      entry.FillInfo(this.Context);
+      return entry;
     }
 
     public static bool IsOfficeProduct(AppKind a)
@@ -97,24 +97,24 @@ namespace Logging
       try
       {
         List<string> source = new List<string>();
-        AppCatalog.AppEntry j1 = this.GetEntry(AppKind.AutoCad);
-        if (j1 != null && j1.Status == InstallState.Installed)
+        AppCatalog.AppEntry autoCad = this.GetEntry(AppKind.AutoCad);
+        if (autoCad != null && autoCad.Status == InstallState.Installed)
         {
           // The Fonts folder is expected next to the resolved executable and is added only if it
           // exists.
-          string str = Path.GetDirectoryName(j1.ExecutablePath) + "\\Fonts";
+          string str = Path.GetDirectoryName(autoCad.ExecutablePath) + "\\Fonts";
           if (DirectoryHelper.Exists(str))
             source.Add(str);
         }
-        AppCatalog.AppEntry j2 = this.GetEntry(AppKind.TrueView);
-        if (j2 != null && j2.Status == InstallState.Installed)
+        AppCatalog.AppEntry trueView = this.GetEntry(AppKind.TrueView);
+        if (trueView != null && trueView.Status == InstallState.Installed)
         {
-          string str = Path.GetDirectoryName(j2.ExecutablePath) + "\\Fonts";
+          string str = Path.GetDirectoryName(trueView.ExecutablePath) + "\\Fonts";
           if (DirectoryHelper.Exists(str))
             source.Add(str);
         }
-        AppCatalog.AppEntry j3 = this.GetEntry(AppKind.EDrawings);
-        if (j3 != null && j3.Status == InstallState.Installed)
+        AppCatalog.AppEntry eDrawings = this.GetEntry(AppKind.EDrawings);
+        if (eDrawings != null && eDrawings.Status == InstallState.Installed)
         {
           string[] strArray = new string[2]
           {
@@ -124,16 +124,16 @@ namespace Logging
           // Both common Program Files roots are searched. Under each root, only the first
           // subfolder whose name contains "fonts" in the first matching EDrawings* folder is
           // taken.
-          foreach (string path1 in strArray)
+          foreach (string root in strArray)
           {
             bool found = false;
-            foreach (DirectoryInfo directoryInfo1 in new DirectoryInfo(path1).EnumerateDirectories("EDrawings*", SearchOption.TopDirectoryOnly))
+            foreach (DirectoryInfo appFolder in new DirectoryInfo(root).EnumerateDirectories("EDrawings*", SearchOption.TopDirectoryOnly))
             {
-              foreach (DirectoryInfo directoryInfo2 in new DirectoryInfo(directoryInfo1.FullName).EnumerateDirectories())
+              foreach (DirectoryInfo subFolder in new DirectoryInfo(appFolder.FullName).EnumerateDirectories())
               {
-                if (directoryInfo2.Name.ToLowerInvariant().Contains("fonts"))
+                if (subFolder.Name.ToLowerInvariant().Contains("fonts"))
                 {
-                  source.Add(directoryInfo2.FullName);
+                  source.Add(subFolder.FullName);
                   found = true;
                   break;
                 }
@@ -143,12 +143,12 @@ namespace Logging
             }
           }
         }
-        return EnumerableExtensions.IsNullOrEmpty<string>((IEnumerable<string>) source) ? (List<string>) null : source;
+        return EnumerableExtensions.IsNullOrEmpty(source) ? null : source;
       }
       catch
       {
       }
-      return (List<string>) null;
+      return null;
     }
 
     public class AppEntry
@@ -245,7 +245,7 @@ namespace Logging
           this.Tracer?.Trace("\"" + a + "\": Try to get path from by HKLM...AppPaths");
           // An empty value name reads the key's default value, which holds the full executable
           // path.
-          if (SystemHelper.GetRegistryValue(RegistryHive.LocalMachine, "SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\App Paths\\" + a, "", (object) null, RegistryView.Default) is string path)
+          if (SystemHelper.GetRegistryValue(RegistryHive.LocalMachine, "SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\App Paths\\" + a, "", null, RegistryView.Default) is string path)
           {
             this.Tracer?.Trace("Path found: \"" + path + "\"");
             return path;
@@ -262,11 +262,11 @@ namespace Logging
       {
         if (StringExtensions.IsNullOrEmptyString(this.progId))
           return false;
-        Type typeFromProgId = (Type) null;
+        Type typeFromProgId = null;
         try
         {
           typeFromProgId = Type.GetTypeFromProgID(this.progId, false);
-          if (typeFromProgId == (Type) null)
+          if (typeFromProgId == null)
             return false;
           // GetActiveObject throws COMException when no instance is running. The catch then tries
           // to create one, so a server that can be started also counts as available.
@@ -293,12 +293,12 @@ namespace Logging
         // throw still leaves the entry marked as filled.
         if (this.filled)
           return;
-        // Trace output is wired in only at verbosity 4 or higher. Otherwise Tracer stays null and
+        // Trace output is wired in only at Full verbosity. Otherwise Tracer stays null and
         // every trace call is skipped.
-        if (a != null && (int) a.Verbosity >= 4)
+        if (a != null && a.Verbosity >= LogWriter.LogDetail.Full)
         {
           this.Tracer = a;
-          FileLogger.LogEntry h = a.Push(a.CreateTraceEntry(string.Format("Fill appinfo for {0}", (object) this.Id)));
+          FileLogger.LogEntry h = a.Push(a.CreateTraceEntry(string.Format("Fill appinfo for {0}", this.Id)));
           this.Detect();
           a.Pop(h, null);
         }
@@ -326,7 +326,7 @@ namespace Logging
           }
           else
           {
-            if (!EnumerableExtensions.IsNullOrEmpty<string>((IEnumerable<string>) this.alternativeProgIds))
+            if (!EnumerableExtensions.IsNullOrEmpty(this.alternativeProgIds))
             {
               foreach (string path in this.alternativeProgIds)
               {
@@ -382,7 +382,7 @@ namespace Logging
                 this.Tracer?.Trace("MathCadPrime: trying out the rest");
                 try
                 {
-                  if (SystemHelper.GetRegistryValue(RegistryHive.LocalMachine, "SOFTWARE\\PTC\\Mathcad Prime\\Mathcad Prime 1.0", "InstallPath", (object) null, RegistryView.Default) is string strB)
+                  if (SystemHelper.GetRegistryValue(RegistryHive.LocalMachine, "SOFTWARE\\PTC\\Mathcad Prime\\Mathcad Prime 1.0", "InstallPath", null, RegistryView.Default) is string strB)
                   {
                     this.ExecutablePath = PathHelper.CombinePath(strB, "MathCADPrime.exe");
                     this.Tracer?.Trace("Well, may be it is: \"" + this.ExecutablePath + "\"?");
@@ -415,7 +415,7 @@ namespace Logging
           }
           else if (Id == AppKind.Acrobat)
           {
-            object obj = SystemHelper.GetRegistryValue(RegistryHive.LocalMachine, "SOFTWARE\\Adobe\\Adobe Acrobat\\DC\\Installer\\", "SCAPackageLevel", (object) null, RegistryView.Registry64);
+            object obj = SystemHelper.GetRegistryValue(RegistryHive.LocalMachine, "SOFTWARE\\Adobe\\Adobe Acrobat\\DC\\Installer\\", "SCAPackageLevel", null, RegistryView.Registry64);
             if (obj is int)
             {
               int num = (int) obj;
@@ -423,7 +423,7 @@ namespace Logging
               // resolved.
               if (num == 1)
               {
-                this.ExecutablePath = (string) null;
+                this.ExecutablePath = null;
                 this.Status = InstallState.NotInstalled;
                 return;
               }
@@ -449,7 +449,7 @@ namespace Logging
         {
           if (Id == AppKind.AcrobatReader)
           {
-            this.ExecutablePath = Registry.GetValue(Registry.ClassesRoot?.ToString() + "\\Applications\\AcroRD32.exe\\shell\\Read\\command", "", (object) "") as string;
+            this.ExecutablePath = Registry.GetValue(Registry.ClassesRoot?.ToString() + "\\Applications\\AcroRD32.exe\\shell\\Read\\command", "", "") as string;
             if (StringExtensions.IsNullOrEmptyString(this.ExecutablePath))
             {
               this.Tracer?.Trace("AcroRD32.exe not found");
@@ -479,7 +479,7 @@ namespace Logging
             if (!FileHelper.Exists(this.ExecutablePath))
             {
               this.Tracer?.Trace("GhostPCL is not installed as our thirdparty part");
-              this.ExecutablePath = (string) null;
+              this.ExecutablePath = null;
             }
           }
           else if (Id == AppKind.WordPad)
@@ -488,7 +488,7 @@ namespace Logging
           }
           else if (Id == AppKind.Notepad)
           {
-            this.ExecutablePath = Registry.GetValue(Registry.ClassesRoot?.ToString() + "\\Applications\\notepad.exe\\shell\\open\\command", "", (object) "") as string;
+            this.ExecutablePath = Registry.GetValue(Registry.ClassesRoot?.ToString() + "\\Applications\\notepad.exe\\shell\\open\\command", "", "") as string;
             if (StringExtensions.IsNullOrEmptyString(this.ExecutablePath))
             {
               this.Tracer?.Trace("Notepad not found");
@@ -544,7 +544,7 @@ namespace Logging
               {
                 // The minor part becomes the decimals, scaled by its digit count. For example,
                 // major 16, minor 0 gives 16.0, and minor 12 gives 100 as divisor and 16.12.
-                Decimal num1 = (Decimal) Math.Pow(10.0, (double) string.Format("{0}", (object) versionInfo.FileMinorPart).Length);
+                Decimal num1 = (Decimal) Math.Pow(10.0, string.Format("{0}", versionInfo.FileMinorPart).Length);
                 int fileMajorPart = versionInfo.FileMajorPart;
                 // A file major version of 29 is recorded as 21.
                 if (fileMajorPart == 29)
@@ -559,7 +559,7 @@ namespace Logging
               return;
             }
             this.Status = InstallState.Installed;
-            this.Tracer?.Trace(string.Format("App installed; version: {0}", (object) q.Number));
+            this.Tracer?.Trace(string.Format("App installed; version: {0}", q.Number));
             int num;
             if (AppCatalog.IsOfficeProduct(this.Id))
             {
@@ -652,7 +652,7 @@ namespace Logging
                       num = 2000 + (int) q.Number;
                       break;
                   }
-                  this.FullName = $"{(object) this.DisplayName} {(object) num}";
+                  this.FullName = $"{this.DisplayName} {num}";
                   break;
                 case AppKind.AutoCad:
                 case AppKind.TrueView:
@@ -690,7 +690,7 @@ namespace Logging
                   // minor pair not listed leaves the label empty.
                   for (int index = 0; index < mappings.Length; ++index)
                   {
-                    if (major == (int) mappings[index].MajorVersion && minor == (int) mappings[index].MinorVersion)
+                    if (major == mappings[index].MajorVersion && minor == mappings[index].MinorVersion)
                     {
                       str = " " + mappings[index].YearLabel;
                       break;
@@ -700,7 +700,7 @@ namespace Logging
                   {
                     // An unmatched version is shown as the display name plus Version, then minor,
                     // then "Unknown version".
-                    this.FullName = $"{(object) this.DisplayName} {(object) this.Version}.{(object) minor} Unknown version";
+                    this.FullName = $"{this.DisplayName} {this.Version}.{minor} Unknown version";
                     break;
                   }
                   this.FullName += str;
@@ -728,7 +728,7 @@ namespace Logging
               {
                 h.Number = (Decimal) num;
                 this.Version = new Version(num, 0);
-                this.FullName += string.Format(" version {0}", (object) num);
+                this.FullName += string.Format(" version {0}", num);
                 this.Status = InstallState.Installed;
               }
               return;
