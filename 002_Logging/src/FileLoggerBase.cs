@@ -316,7 +316,7 @@ namespace Logging
                 if (!StringExtensions.IsNullOrEmptyString(ArchiveNameTemplate))
                 {
                     OutputContext context = new OutputContext() { OutputFolder = oldPath };
-                    string archiveName = context.Expand2(ArchiveNameTemplate, null, null);
+                    string archiveName = context.Expand(ArchiveNameTemplate, null, null);
                     FileHelpers.RenameFile(oldPath, newPath = PathHelper.CombinePath(PathHelper.GetSafeDirectoryName(oldPath), archiveName + PathHelper.GetExtension(oldPath)), CopyMode.Overwrite);
                 }
                 // The path is resolved again from the caller's original request, not from the old

@@ -398,12 +398,12 @@ namespace Logging {
 			try {
 				// Disposing the writer also closes outputStream.
 				using(TextWriter tw = new StreamWriter(outputStream, TextEncoding)) {
-					foreach(var kv in sectionsByName.Values) {
-						if(kv != sectionsByName.Values.First())
+					foreach(var section in sectionsByName.Values) {
+						if(section != sectionsByName.Values.First())
 							tw.WriteLine("");
-						tw.WriteLine("[" + kv.Name + "]");
-						foreach(var kv2 in kv.GetSortedEntries())
-							tw.WriteLine(kv2.Key + "=" + kv2.ToString());
+						tw.WriteLine("[" + section.Name + "]");
+						foreach(var entry in section.GetSortedEntries())
+							tw.WriteLine(entry.Key + "=" + entry.ToString());
 					}
 				}
 				return true;
@@ -416,12 +416,12 @@ namespace Logging {
 			try {
 				// U+FEFF at the start acts as a byte-order mark when the text is later encoded.
 				var sb = abBOM ? new StringBuilder("\xFEFF") : new StringBuilder();
-				foreach (var kv in sectionsByName.Values) {
-					if(kv != sectionsByName.Values.First())
+				foreach (var section in sectionsByName.Values) {
+					if(section != sectionsByName.Values.First())
 						sb.Append("\r\n");
-					sb.Append("[" + kv.Name + "]\r\n");
-					foreach (var kv2 in kv.GetSortedEntries())
-						sb.Append(kv2.Key + "=" + kv2.ToString() + "\r\n");
+					sb.Append("[" + section.Name + "]\r\n");
+					foreach (var entry in section.GetSortedEntries())
+						sb.Append(entry.Key + "=" + entry.ToString() + "\r\n");
 				}
 				return sb.ToString();
 			}
@@ -437,12 +437,12 @@ namespace Logging {
 				// Always starts with U+FEFF; StreamReader removes it when ExtractSections reloads
 				// this text.
 				var sb = new StringBuilder("\xFEFF");
-				foreach(var kv in sectionsByName.Values) {
-					if(kv != sectionsByName.Values.First())
+				foreach(var section in sectionsByName.Values) {
+					if(section != sectionsByName.Values.First())
 						sb.Append("\r\n");
-					sb.Append("["+kv.Name+"]\r\n");
-					foreach(var kv2 in kv.GetSortedEntries())
-						sb.Append(kv2.Key+"="+kv2.ToString()+"\r\n");
+					sb.Append("["+section.Name+"]\r\n");
+					foreach(var entry in section.GetSortedEntries())
+						sb.Append(entry.Key+"="+entry.ToString()+"\r\n");
 				}
 				return sb.ToString();
 			} catch {

@@ -83,9 +83,9 @@ namespace Logging
 
         public abstract bool AppendFrom(string path);
 
-        public abstract bool GetPos(ref long pos1, ref long pos2);
+        public abstract bool GetPos(ref long position, ref long fileTime);
 
-        public abstract ErrorCode GetPart(long pos1, long pos2, long maxLength, string noLine);
+        public abstract ErrorCode GetPart(long start, long end, long fileTime, string targetPath);
         #endregion
     }
 }

@@ -55,7 +55,7 @@ namespace Logging
 
 
         /// <summary>
-        /// Expand2 treats 0 as page 1 for srcfilepageno and consecutivepageno, but srcfilempageno
+        /// Expand treats 0 as page 1 for srcfilepageno and consecutivepageno, but srcfilempageno
         /// prints it unchanged.
         /// </summary>
         public int PageNumber;                                  // Page #, 0 = no page number
@@ -155,7 +155,7 @@ namespace Logging
         /// </summary>
         /// <param name="filter"></param>
         /// <returns>The regular string</returns>
-        public string Expand2(string filter, string dateFormat = null, bool? lowerCase = null)
+        public string Expand(string filter, string dateFormat = null, bool? lowerCase = null)
         {
             // Compat mode picks file-name-safe defaults (dots instead of colons) and replaces
             // invalid file-name characters in message fields. It turns on either from this
@@ -535,7 +535,7 @@ namespace Logging
             // The source tokens read the source file's full path.
             OutputFolder = lastSourcePath;
             DestExt = Path.GetExtension(dstPath).TrimStart('.');
-            return Expand2(Template);
+            return Expand(Template);
         }
 
 

@@ -16,8 +16,8 @@ namespace Logging
         /// Swaps the value of the specified elements.
         /// </summary>
         /// <typeparam name="T">The specified type.</typeparam>
-        /// <param name="a">The element1 to swap.</param>
-        /// <param name="b">The element2 to swap.</param>
+        /// <param name="a">The first element to swap.</param>
+        /// <param name="b">The second element to swap.</param>
         public static void Swap<T>(ref T a, ref T b)
         {
             T temp = a;
@@ -30,8 +30,8 @@ namespace Logging
         /// </summary>
         /// <typeparam name="T">The specified type.</typeparam>
         /// <param name="list">The specified list to modify.</param>
-        /// <param name="index1">The element1 to swap.</param>
-        /// <param name="index2">The element2 to swap.</param>
+        /// <param name="index1">The index of the first element to swap.</param>
+        /// <param name="index2">The index of the second element to swap.</param>
         /// <returns></returns>
         public static IList<T> SwapAt<T>(this IList<T> list, int index1, int index2)
         {

@@ -30,9 +30,9 @@ namespace Tests.Logging
             Assert.Equal("a [x \"y] {other} {broken", expander.Expand("a {name(\"x \\\"y\")} {other} {broken"));
 
             var context = new OutputContext { OutputFolder = Path.Combine("docs", "report 7.pdf"), PageCount = 120, PageNumber = 7, CustomText = "v2" };
-            Assert.Equal("report 7-pdf007-v2-Portable Document Format", context.Expand2("{srcfilename}-{srcfileext}{srcfilepageno}-{customtext}-{srcfiletype}"));
-            Assert.Equal("7", context.Expand2("{srcfilename(\"(\\d+)$\")}"));
-            Assert.Equal("a_b", new OutputContext { Subject = "a/b" }.Expand2("{*msgsubject}"));
+            Assert.Equal("report 7-pdf007-v2-Portable Document Format", context.Expand("{srcfilename}-{srcfileext}{srcfilepageno}-{customtext}-{srcfiletype}"));
+            Assert.Equal("7", context.Expand("{srcfilename(\"(\\d+)$\")}"));
+            Assert.Equal("a_b", new OutputContext { Subject = "a/b" }.Expand("{*msgsubject}"));
             var output = new OutputContext { Template = "{srcfilename}-{srcfilefoldername}.{dstfileext}" };
             Assert.Equal("report-docs.jpg", output.ApplyOutputFile(Path.Combine("docs", "report.pdf"), Path.Combine("out", "report.jpg")));
             Assert.Equal("report-docs.png", output.ApplyOutputFile(Path.Combine("docs", "report.pdf"), Path.Combine("out", "report.png")));
