@@ -29,9 +29,9 @@ namespace Utils
     {
         public virtual string Name { get; protected set; }
 
-        public virtual RC AddOperSettings(int position, IniFile ini)
+        public virtual ErrorCode AddOperSettings(int position, IniFile ini)
         {
-            return RC.Ok;
+            return ErrorCode.Ok;
         }
     }
 
@@ -49,7 +49,7 @@ namespace Utils
         {
         }
 
-        protected virtual void OnAbnormalExit(RC code, string info)
+        protected virtual void OnAbnormalExit(ErrorCode code, string info)
         {
         }
 
@@ -57,16 +57,16 @@ namespace Utils
         {
         }
 
-        public virtual RC GetAttachments(string password, string bookmark, out List<Archive.Entry> files, in List<string> passwords)
+        public virtual ErrorCode GetAttachments(string password, string bookmark, out List<Archive.Entry> files, in List<string> passwords)
         {
             files = new List<Archive.Entry>();
-            return RC.Ok;
+            return ErrorCode.Ok;
         }
 
-        public virtual RC GetPagesCount(string fileName, string password, out int count, bool countAll, bool isAsset, List<string> changes)
+        public virtual ErrorCode GetPagesCount(string fileName, string password, out int count, bool countAll, bool isAsset, List<string> changes)
         {
             count = 0;
-            return RC.Ok;
+            return ErrorCode.Ok;
         }
     }
 

@@ -16,7 +16,6 @@ using TCheckArg = global::System.Collections.Generic.IEnumerator<bool>;
 using global::System.Collections.Generic;
 using global::ToXXX.Strategies;
 using element = global::System.Double;
-using STORAGE = global::System.Int32;
 using global::Utils.Gfx;
 using global::System.Diagnostics;
 using global::Utils.Measurement;
@@ -31,9 +30,9 @@ namespace ToXXX.Items
     public class DispatcherItem : TestInterceptorAnnotation
     {
 
-        private JpegMode Mode
+        private ColorSpace Mode
         {
-            get { return default(JpegMode); }
+            get { return default(ColorSpace); }
         }
 
         public override string Name { get { return default(string); } protected set { } }

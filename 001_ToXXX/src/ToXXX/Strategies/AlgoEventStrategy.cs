@@ -40,7 +40,7 @@ namespace ToXXX.Strategies
         /// <summary>
         /// Called when abnormal
         /// </summary>
-        protected override void OnAbnormalExit(RC vis, string info)
+        protected override void OnAbnormalExit(ErrorCode vis, string info)
         {
         }
 
@@ -60,10 +60,10 @@ namespace ToXXX.Strategies
         #endregion
 
         #region Internal
-        internal RC ValidateParameter(List<Consumer> consumer_list)
+        internal ErrorCode ValidateParameter(List<Consumer> consumer_list)
         {
-            // Returns the zero value of RC for any list, including a null or empty one.
-            return default(RC);
+            // Returns the zero value of ErrorCode for any list, including a null or empty one.
+            return default(ErrorCode);
         }
         #endregion
 
@@ -72,22 +72,22 @@ namespace ToXXX.Strategies
         /// <summary>
         /// GetAttachments
         /// </summary>
-        public override RC GetAttachments(string password, string bookmark, out List<Utils.Archive.Entry> file, in List<string> srcPwd)
+        public override ErrorCode GetAttachments(string password, string bookmark, out List<Utils.Archive.Entry> file, in List<string> srcPwd)
         {
             // The out argument must be set before returning; callers get null here, not an empty
             // list.
             file = null;
-            return default(RC);
+            return default(ErrorCode);
         }
 
         /// <summary>
         /// GetPagesCount
         /// </summary>
-        public override RC GetPagesCount(string file_name, string d, out int countA, bool ret016False, bool isasset1, List<string> lastseg_change)
+        public override ErrorCode GetPagesCount(string file_name, string d, out int countA, bool ret016False, bool isasset1, List<string> lastseg_change)
         {
             // Reports zero pages for any file, and countA is set on every path.
             countA = 0;
-            return default(RC);
+            return default(ErrorCode);
         }
         #endregion
 

@@ -15,7 +15,6 @@ using TCheckArg = global::System.Collections.Generic.IEnumerator<bool>;
 using global::System.Collections.Generic;
 using global::ToXXX.Strategies;
 using element = global::System.Double;
-using STORAGE = global::System.Int32;
 using global::Utils.Gfx;
 using global::System.Diagnostics;
 using global::Utils.Measurement;
@@ -118,28 +117,28 @@ namespace ToXXX.Strategies
         }
 
         /// <summary>
-        /// Always returns the default RC. None of the flags, the name or either share mode changes
+        /// Always returns the default ErrorCode. None of the flags, the name or either share mode changes
         /// the result.
         /// </summary>
-        public RC CancelService(bool isvalue, bool ispred, string serv, UserResourceShareMode ivk2, UserResourceShareMode attr3, bool setconnection4)
+        public ErrorCode CancelService(bool isvalue, bool ispred, string serv, UserResourceShareMode ivk2, UserResourceShareMode attr3, bool setconnection4)
         {
-            return default(RC);
+            return default(ErrorCode);
         }
 
         /// <summary>
         /// Virtual, so a derived installer can supply its own teardown. The base version ignores
-        /// the logger and all flags and returns the default RC.
+        /// the logger and all flags and returns the default ErrorCode.
         /// </summary>
-        public virtual RC DestroyInitializer(AppLogger info, bool isselection, bool extractrole, string caller2, UserResourceShareMode cust3, UserResourceShareMode ivk4, bool info5reguired)
+        public virtual ErrorCode DestroyInitializer(LogWriter info, bool isselection, bool extractrole, string caller2, UserResourceShareMode cust3, UserResourceShareMode ivk4, bool info5reguired)
         {
-            return default(RC);
+            return default(ErrorCode);
         }
 
         /// <summary>
         /// Always sets res to null and returns true, so callers must handle a null string even when
         /// the call reports success.
         /// </summary>
-        protected virtual bool VisitInitializer(ResolverPrinterExpression last, XmlLogger counter, out string res)
+        protected virtual bool VisitInitializer(ResolverPrinterExpression last, FileLogger counter, out string res)
         {
             res = null;
             return true;
@@ -160,10 +159,10 @@ namespace ToXXX.Strategies
         /// The out value is always null here, so a caller that uses reference should check it for
         /// null first.
         /// </summary>
-        public RC SelectService(out string reference)
+        public ErrorCode SelectService(out string reference)
         {
             reference = null;
-            return default(RC);
+            return default(ErrorCode);
         }
 
         private void CheckService(ref ReaderProduct task)

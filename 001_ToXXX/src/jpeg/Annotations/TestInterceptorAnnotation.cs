@@ -15,7 +15,6 @@ using TCheckArg = global::System.Collections.Generic.IEnumerator<bool>;
 using global::System.Collections.Generic;
 using global::ToXXX.Strategies;
 using element = global::System.Double;
-using STORAGE = global::System.Int32;
 using global::Utils.Gfx;
 using global::System.Diagnostics;
 using global::Utils.Measurement;

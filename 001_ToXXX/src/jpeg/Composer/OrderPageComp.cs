@@ -15,7 +15,6 @@ using TCheckArg = global::System.Collections.Generic.IEnumerator<bool>;
 using global::System.Collections.Generic;
 using global::ToXXX.Strategies;
 using element = global::System.Double;
-using STORAGE = global::System.Int32;
 using global::Utils.Gfx;
 using global::System.Diagnostics;
 using global::Utils.Measurement;
@@ -61,9 +60,9 @@ namespace jpeg.Composer
         }
 
         [SpecialName]
-        private Position ManageEvent()
+        private FitAlignment ManageEvent()
         {
-            return default(Position);
+            return default(FitAlignment);
         }
 
         [SpecialName]
@@ -92,12 +91,12 @@ namespace jpeg.Composer
         }
 
         /// <summary>
-        /// Always returns the default RC whatever position or ini file is passed, and reads neither
+        /// Always returns the default ErrorCode whatever position or ini file is passed, and reads neither
         /// argument.
         /// </summary>
-        public override RC AddOperSettings(STORAGE position_config, IniFile ord)
+        public override ErrorCode AddOperSettings(int position, IniFile ini)
         {
-            return default(RC);
+            return default(ErrorCode);
         }
 
         /// <summary>

@@ -13,12 +13,12 @@ namespace jpeg.Lists
         /// The command-line driver: takes the arguments as the run's parameters, hands them to
         /// the conversion strategy and returns its result code.
         /// </summary>
-        public RC FindConsumer(string[] args)
+        public ErrorCode FindConsumer(string[] args)
         {
             AddRange(args);
             var strategy = new AlgoEventStrategy();
             if (!strategy.CallParameter(this))
-                return RC.GeneralError;
+                return ErrorCode.GeneralError;
             return strategy.ValidateParameter(new List<Consumer>());
         }
     }

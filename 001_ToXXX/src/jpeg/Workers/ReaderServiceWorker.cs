@@ -30,10 +30,10 @@ namespace jpeg.Workers
 
         #region External
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public RC IncludeAttr(ParamDescriptorList ident, string usave)
+        public ErrorCode IncludeAttr(ParamDescriptorList ident, string usave)
         {
-            // Returns the zero value of RC for any ident or usave, including null.
-            return default(RC);
+            // Returns the zero value of ErrorCode for any ident or usave, including null.
+            return default(ErrorCode);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
