@@ -21,22 +21,22 @@ namespace Tests.ToXXX
         {
             DateTime created = new DateTime(2024, 1, 2, 3, 4, 5), accessed = created.AddHours(1), written = created.AddDays(1);
             long c = created.ToFileTime(), a = accessed.ToFileTime(), w = written.ToFileTime();
-            var record = new GetterAttr
+            var record = new Win32FindData
             {
-                _ResolverAttr = FileAttributes.ReadOnly,
-                m_SingletonAttr = (uint)c, databaseAttr = (uint)(c >> 32),
-                m_ProducerAttr = (uint)a, workerAttr = (uint)(a >> 32),
-                m_SetterAttr = (uint)w, tokenAttr = (uint)(w >> 32),
-                m_StatusAttr = 1, m_RoleAttr = 5,
+                dwFileAttributes = FileAttributes.ReadOnly,
+                ftCreationTimeLow = (uint)c, ftCreationTimeHigh = (uint)(c >> 32),
+                ftLastAccessTimeLow = (uint)a, ftLastAccessTimeHigh = (uint)(a >> 32),
+                ftLastWriteTimeLow = (uint)w, ftLastWriteTimeHigh = (uint)(w >> 32),
+                nFileSizeHigh = 1, nFileSizeLow = 5,
             };
-            var model = new SerializerOrderModel("report.pdf", record);
-            Assert.Equal(created, model.ListService);
-            Assert.Equal(accessed, model.PushService);
-            Assert.Equal(written, model.ExcludeService);
-            Assert.Equal(4294967301L, model.requestAttr);
-            Assert.Equal(FileAttributes.ReadOnly, model.fieldAttr);
+            var model = new FileRecord("report.pdf", record);
+            Assert.Equal(created, model.CreationTime);
+            Assert.Equal(accessed, model.LastAccessTime);
+            Assert.Equal(written, model.LastWriteTime);
+            Assert.Equal(4294967301L, model.Size);
+            Assert.Equal(FileAttributes.ReadOnly, model.Attributes);
             Assert.Equal("report.pdf", model.ToString());
-            Assert.Contains("m_StatusAttr 	= 1\r\n m_RoleAttr 	= 5", record.ToString());
+            Assert.Contains("nFileSizeHigh 	= 1\r\n nFileSizeLow 	= 5", record.ToString());
         }
     }
 }

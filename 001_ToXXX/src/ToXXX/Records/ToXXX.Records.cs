@@ -17,27 +17,27 @@ namespace ToXXX.Records
 	[Serializable]
 	[System.Runtime.InteropServices.StructLayout(LayoutKind.Sequential, CharSet = System.Runtime.InteropServices.CharSet.Auto)]
 	[BestFitMapping(false)]
-	class GetterAttr
+	class Win32FindData
 	{
-		public FileAttributes _ResolverAttr;
-		public uint m_SingletonAttr;
-		public uint databaseAttr;
-		public uint m_ProducerAttr;
-		public uint workerAttr;
-		public uint m_SetterAttr;
-		public uint tokenAttr;
-		public uint m_StatusAttr;
-		public uint m_RoleAttr;
-		public int _ParamsAttr;
-		public int rulesAttr;
+		public FileAttributes dwFileAttributes;
+		public uint ftCreationTimeLow;
+		public uint ftCreationTimeHigh;
+		public uint ftLastAccessTimeLow;
+		public uint ftLastAccessTimeHigh;
+		public uint ftLastWriteTimeLow;
+		public uint ftLastWriteTimeHigh;
+		public uint nFileSizeHigh;
+		public uint nFileSizeLow;
+		public int dwReserved0;
+		public int dwReserved1;
 		/// <summary>
 		/// ByValTStr is a fixed inline buffer whose size counts the terminating null, so at most
 		/// 259 characters survive here and 13 below.
 		/// </summary>
 		[System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.ByValTStr, SizeConst = 260)]
-		public string configAttr;
+		public string cFileName;
 		[System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.ByValTStr, SizeConst = 14)]
-		public string m_ProccesorAttr;
+		public string cAlternateFileName;
 		/// <summary>
 		/// Lists the attributes and the eight numeric fields one per line, separated by CRLF. The
 		/// two ints and both strings are left out.
@@ -45,18 +45,18 @@ namespace ToXXX.Records
 		public override string ToString()
 		{
 			string val = string.Empty;
-			val = val + " _ResolverAttr 	= " + _ResolverAttr.ToString();
-			val += "\r\n m_SingletonAttr 	= " + m_SingletonAttr.ToString();
-			val += "\r\n databaseAttr 	= " + databaseAttr.ToString();
-			val += "\r\n m_ProducerAttr 	= " + m_ProducerAttr.ToString();
-			val += "\r\n workerAttr 	= " + workerAttr.ToString();
-			val += "\r\n m_SetterAttr 	= " + m_SetterAttr.ToString();
-			val += "\r\n tokenAttr 	= " + tokenAttr.ToString();
-			val += "\r\n m_StatusAttr 	= " + m_StatusAttr.ToString();
-			val += "\r\n m_RoleAttr 	= " + m_RoleAttr.ToString();
+			val = val + " dwFileAttributes 	= " + dwFileAttributes.ToString();
+			val += "\r\n ftCreationTimeLow 	= " + ftCreationTimeLow.ToString();
+			val += "\r\n ftCreationTimeHigh 	= " + ftCreationTimeHigh.ToString();
+			val += "\r\n ftLastAccessTimeLow 	= " + ftLastAccessTimeLow.ToString();
+			val += "\r\n ftLastAccessTimeHigh 	= " + ftLastAccessTimeHigh.ToString();
+			val += "\r\n ftLastWriteTimeLow 	= " + ftLastWriteTimeLow.ToString();
+			val += "\r\n ftLastWriteTimeHigh 	= " + ftLastWriteTimeHigh.ToString();
+			val += "\r\n nFileSizeHigh 	= " + nFileSizeHigh.ToString();
+			val += "\r\n nFileSizeLow 	= " + nFileSizeLow.ToString();
 			return val;
 		}
-		public GetterAttr() { }
+		public Win32FindData() { }
 	}
 }
 #pragma warning restore 1587

@@ -8,70 +8,70 @@ using ToXXX.Records;
 namespace jpeg.Models
 {
 	/// <summary>
-	/// Read-only snapshot built from a GetterAttr. ToString returns Name so lists display it
+	/// Read-only snapshot built from a Win32FindData. ToString returns Name so lists display it
 	/// directly.
 	/// </summary>
 	[Serializable]
-	public class SerializerOrderModel
+	public class FileRecord
 	{
-		public readonly FileAttributes fieldAttr;
-		public readonly DateTime m_HelperAttr;
-		public readonly DateTime _StrategyAttr;
-		public readonly DateTime queueAttr;
-		public readonly long requestAttr;
+		public readonly FileAttributes Attributes;
+		public readonly DateTime lastWriteTime;
+		public readonly DateTime lastAccessTime;
+		public readonly DateTime creationTime;
+		public readonly long Size;
 		public readonly string Name;
-		public readonly string m_CallbackAttr;
-		public DateTime PushService
+		public readonly string AlternateName;
+		public DateTime LastAccessTime
 		{
 			get
 			{
-				return _StrategyAttr;
+				return lastAccessTime;
 			}
 		}
-		public DateTime ExcludeService
+		public DateTime LastWriteTime
 		{
 			get
 			{
-				return m_HelperAttr;
+				return lastWriteTime;
 			}
 		}
-		public DateTime ListService
+		public DateTime CreationTime
 		{
 			get
 			{
-				return queueAttr;
+				return creationTime;
 			}
 		}
 		public override string ToString()
 		{
 			return Name;
 		}
-		internal SerializerOrderModel(string spec, GetterAttr result)
+		internal FileRecord(string name, Win32FindData data)
 		{
-			Name = spec;
+			Name = name;
 			// Each pair is passed high half first, then low half.
-			queueAttr = FindService(result.databaseAttr, result.m_SingletonAttr);
-			_StrategyAttr = FindService(result.workerAttr, result.m_ProducerAttr);
-			m_HelperAttr = FindService(result.tokenAttr, result.m_SetterAttr);
-			requestAttr = SetupService(result.m_StatusAttr, result.m_RoleAttr);
-			fieldAttr = result._ResolverAttr;
-			m_CallbackAttr = result.m_ProccesorAttr;
+			creationTime = ToDateTime(data.ftCreationTimeHigh, data.ftCreationTimeLow);
+			lastAccessTime = ToDateTime(data.ftLastAccessTimeHigh, data.ftLastAccessTimeLow);
+			lastWriteTime = ToDateTime(data.ftLastWriteTimeHigh, data.ftLastWriteTimeLow);
+			Size = JoinHalves(data.nFileSizeHigh, data.nFileSizeLow);
+			Attributes = data.dwFileAttributes;
+			AlternateName = data.cAlternateFileName;
 		}
 		/// <summary>
 		/// Joins two 32-bit halves into one 64-bit value, for example high 1 and low 5 give
 		/// 4294967301. A high half of 0x80000000 or more makes the result negative.
 		/// </summary>
-		static long SetupService(uint idxident, uint indexOf_pol)
+		static long JoinHalves(uint high, uint low)
 		{
-			return ((long)idxident << 32) + indexOf_pol;
+			return ((long)high << 32) + low;
 		}
 		/// <summary>
 		/// FromFileTime reads the value as 100-nanosecond ticks since 1601 UTC and returns local
 		/// time. A negative value throws ArgumentOutOfRangeException.
 		/// </summary>
-		static DateTime FindService(uint position_def, uint regoffset)
+		static DateTime ToDateTime(uint high, uint low)
 		{
-			return DateTime.FromFileTime(SetupService(position_def, regoffset));
+			return DateTime.FromFileTime(JoinHalves(high, low));
 		}
 	}
 }
