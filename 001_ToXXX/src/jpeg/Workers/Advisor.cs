@@ -20,7 +20,7 @@ namespace jpeg.Workers
 	/// <summary>
 	/// The find and replace settings that Advisor copies out.
 	/// </summary>
-	public class InitializerAttr
+	public class FindReplaceSettings
 	{
 		public string TextToFind;
 		public string ReplacementText;

@@ -57,20 +57,20 @@ namespace jpeg.Workers
 		}
 		public System.Collections.IEnumerable Editors
 		{
-			get { return (System.Collections.IEnumerable)GetValue(dispatcher); }
-			set { SetValue(dispatcher, value); }
+			get { return (System.Collections.IEnumerable)GetValue(EditorsProperty); }
+			set { SetValue(EditorsProperty, value); }
 		}
 		public Object CurrentEditor
 		{
-			get { return GetValue(policy); }
-			set { SetValue(policy, value); }
+			get { return GetValue(CurrentEditorProperty); }
+			set { SetValue(CurrentEditorProperty, value); }
 		}
 		public System.Windows.Data.IValueConverter InterfaceConverter
 		{
-			get { return (IValueConverter)GetValue(m_Tests); }
-			set { SetValue(m_Tests, value); }
+			get { return (IValueConverter)GetValue(InterfaceConverterProperty); }
+			set { SetValue(InterfaceConverterProperty, value); }
 		}
-		public static readonly DependencyProperty m_Tests =
+		public static readonly DependencyProperty InterfaceConverterProperty =
 		DependencyProperty.Register(
 		"InterfaceConverter",
 		typeof(System.Windows.Data.IValueConverter), typeof(Advisor),
@@ -79,119 +79,119 @@ namespace jpeg.Workers
 		/// The default is the boxed integer 0, not null, so CurrentEditor reads as 0 until
 		/// something sets it.
 		/// </summary>
-		public static readonly DependencyProperty policy = DependencyProperty.Register(
+		public static readonly DependencyProperty CurrentEditorProperty = DependencyProperty.Register(
 		"CurrentEditor", typeof(Object), typeof(Advisor)
 		, new PropertyMetadata(0));
-		public static readonly DependencyProperty dispatcher =
+		public static readonly DependencyProperty EditorsProperty =
 		DependencyProperty.Register(
 		"Editors",
 		typeof(System.Collections.IEnumerable), typeof(Advisor),
 		new PropertyMetadata(default(System.Collections.IEnumerable)));
 		public string TextToFind
 		{
-			get { return (string)GetValue(_Struct); }
-			set { SetValue(_Struct, value); }
+			get { return (string)GetValue(TextToFindProperty); }
+			set { SetValue(TextToFindProperty, value); }
 		}
-		public static readonly DependencyProperty _Struct = DependencyProperty.Register(
+		public static readonly DependencyProperty TextToFindProperty = DependencyProperty.Register(
 		   "TextToFind", typeof(string), typeof(Advisor)
 		   , new UIPropertyMetadata(""));
 		public string ReplacementText
 		{
-			get { return (string)GetValue(_Pool); }
-			set { SetValue(_Pool, value); }
+			get { return (string)GetValue(ReplacementTextProperty); }
+			set { SetValue(ReplacementTextProperty, value); }
 		}
-		public static readonly DependencyProperty _Pool = DependencyProperty.Register(
+		public static readonly DependencyProperty ReplacementTextProperty = DependencyProperty.Register(
 		   "ReplacementText", typeof(string), typeof(Advisor)
 		   , new UIPropertyMetadata(""));
 
 		public bool UseWildcards
 		{
-			get { return (bool)GetValue(_Filter); }
-			set { SetValue(_Filter, value); }
+			get { return (bool)GetValue(UseWildcardsProperty); }
+			set { SetValue(UseWildcardsProperty, value); }
 		}
-		public static readonly DependencyProperty _Filter = DependencyProperty.Register("UseWildcards", typeof(bool), typeof(Advisor), new UIPropertyMetadata(false));
+		public static readonly DependencyProperty UseWildcardsProperty = DependencyProperty.Register("UseWildcards", typeof(bool), typeof(Advisor), new UIPropertyMetadata(false));
 		public bool SearchUp
 		{
-			get { return (bool)GetValue(_Proc); }
-			set { SetValue(_Proc, value); }
+			get { return (bool)GetValue(SearchUpProperty); }
+			set { SetValue(SearchUpProperty, value); }
 		}
-		public static readonly DependencyProperty _Proc = DependencyProperty.Register("SearchUp", typeof(bool), typeof(Advisor), new UIPropertyMetadata(false));
+		public static readonly DependencyProperty SearchUpProperty = DependencyProperty.Register("SearchUp", typeof(bool), typeof(Advisor), new UIPropertyMetadata(false));
 		public bool CaseSensitive
 		{
-			get { return (bool)GetValue(_ConsumerAttr); }
-			set { SetValue(_ConsumerAttr, value); }
+			get { return (bool)GetValue(CaseSensitiveProperty); }
+			set { SetValue(CaseSensitiveProperty, value); }
 		}
-		public static readonly DependencyProperty _ConsumerAttr = DependencyProperty.Register("CaseSensitive", typeof(bool), typeof(Advisor), new UIPropertyMetadata(false));
+		public static readonly DependencyProperty CaseSensitiveProperty = DependencyProperty.Register("CaseSensitive", typeof(bool), typeof(Advisor), new UIPropertyMetadata(false));
 		public bool UseRegEx
 		{
-			get { return (bool)GetValue(attrAttr); }
-			set { SetValue(attrAttr, value); }
+			get { return (bool)GetValue(UseRegExProperty); }
+			set { SetValue(UseRegExProperty, value); }
 		}
-		public static readonly DependencyProperty attrAttr = DependencyProperty.Register("UseRegEx", typeof(bool), typeof(Advisor), new UIPropertyMetadata(false));
+		public static readonly DependencyProperty UseRegExProperty = DependencyProperty.Register("UseRegEx", typeof(bool), typeof(Advisor), new UIPropertyMetadata(false));
 		public bool WholeWord
 		{
-			get { return (bool)GetValue(_ProductAttr); }
-			set { SetValue(_ProductAttr, value); }
+			get { return (bool)GetValue(WholeWordProperty); }
+			set { SetValue(WholeWordProperty, value); }
 		}
-		public static readonly DependencyProperty _ProductAttr = DependencyProperty.Register("WholeWord", typeof(bool), typeof(Advisor), new UIPropertyMetadata(false));
+		public static readonly DependencyProperty WholeWordProperty = DependencyProperty.Register("WholeWord", typeof(bool), typeof(Advisor), new UIPropertyMetadata(false));
 		public bool AcceptsReturn
 		{
-			get { return (bool)GetValue(m_BaseAttr); }
-			set { SetValue(m_BaseAttr, value); }
+			get { return (bool)GetValue(AcceptsReturnProperty); }
+			set { SetValue(AcceptsReturnProperty, value); }
 		}
-		public static readonly DependencyProperty m_BaseAttr = DependencyProperty.Register("AcceptsReturn", typeof(bool), typeof(Advisor), new UIPropertyMetadata(false));
+		public static readonly DependencyProperty AcceptsReturnProperty = DependencyProperty.Register("AcceptsReturn", typeof(bool), typeof(Advisor), new UIPropertyMetadata(false));
 		public ProxyTaskListener SearchIn
 		{
-			get { return (ProxyTaskListener)GetValue(m_EventAttr); }
-			set { SetValue(m_EventAttr, value); }
+			get { return (ProxyTaskListener)GetValue(SearchInProperty); }
+			set { SetValue(SearchInProperty, value); }
 		}
 		/// <summary>
 		/// A new instance searches the current document until SearchIn is changed.
 		/// </summary>
-		public static readonly DependencyProperty m_EventAttr = DependencyProperty.Register("SearchIn", typeof(ProxyTaskListener), typeof(Advisor), new UIPropertyMetadata(ProxyTaskListener.CurrentDocument));
+		public static readonly DependencyProperty SearchInProperty = DependencyProperty.Register("SearchIn", typeof(ProxyTaskListener), typeof(Advisor), new UIPropertyMetadata(ProxyTaskListener.CurrentDocument));
 		public double WindowLeft
 		{
-			get { return (double)GetValue(parameterAttr); }
-			set { SetValue(parameterAttr, value); }
+			get { return (double)GetValue(WindowLeftProperty); }
+			set { SetValue(WindowLeftProperty, value); }
 		}
 		/// <summary>
 		/// Both window coordinates start at 100.0 until they are set or restored.
 		/// </summary>
-		public static readonly DependencyProperty parameterAttr = DependencyProperty.Register("WindowLeft", typeof(double), typeof(Advisor), new UIPropertyMetadata(100.0));
+		public static readonly DependencyProperty WindowLeftProperty = DependencyProperty.Register("WindowLeft", typeof(double), typeof(Advisor), new UIPropertyMetadata(100.0));
 		public double WindowTop
 		{
-			get { return (double)GetValue(serviceAttr); }
-			set { SetValue(serviceAttr, value); }
+			get { return (double)GetValue(WindowTopProperty); }
+			set { SetValue(WindowTopProperty, value); }
 		}
-		public static readonly DependencyProperty serviceAttr = DependencyProperty.Register("WindowTop", typeof(double), typeof(Advisor), new UIPropertyMetadata(100.0));
+		public static readonly DependencyProperty WindowTopProperty = DependencyProperty.Register("WindowTop", typeof(double), typeof(Advisor), new UIPropertyMetadata(100.0));
 		public bool ShowSearchIn
 		{
-			get { return (bool)GetValue(m_PageAttr); }
-			set { SetValue(m_PageAttr, value); }
+			get { return (bool)GetValue(ShowSearchInProperty); }
+			set { SetValue(ShowSearchInProperty, value); }
 		}
 		/// <summary>
 		/// ShowSearchIn and AllowReplace default to true, while every other flag starts false.
 		/// </summary>
-		public static readonly DependencyProperty m_PageAttr = DependencyProperty.Register("ShowSearchIn", typeof(bool), typeof(Advisor), new UIPropertyMetadata(true));
+		public static readonly DependencyProperty ShowSearchInProperty = DependencyProperty.Register("ShowSearchIn", typeof(bool), typeof(Advisor), new UIPropertyMetadata(true));
 		public bool AllowReplace
 		{
-			get { return (bool)GetValue(m_InterceptorAttr); }
-			set { SetValue(m_InterceptorAttr, value); }
+			get { return (bool)GetValue(AllowReplaceProperty); }
+			set { SetValue(AllowReplaceProperty, value); }
 		}
-		public static readonly DependencyProperty m_InterceptorAttr = DependencyProperty.Register("AllowReplace", typeof(bool), typeof(Advisor), new UIPropertyMetadata(true));
+		public static readonly DependencyProperty AllowReplaceProperty = DependencyProperty.Register("AllowReplace", typeof(bool), typeof(Advisor), new UIPropertyMetadata(true));
 		public Window OwnerWindow
 		{
-			get { return (Window)GetValue(taskAttr); }
-			set { SetValue(taskAttr, value); }
+			get { return (Window)GetValue(OwnerWindowProperty); }
+			set { SetValue(OwnerWindowProperty, value); }
 		}
-		public static readonly DependencyProperty taskAttr = DependencyProperty.Register("OwnerWindow", typeof(Window), typeof(Advisor), new UIPropertyMetadata(null));
+		public static readonly DependencyProperty OwnerWindowProperty = DependencyProperty.Register("OwnerWindow", typeof(Window), typeof(Advisor), new UIPropertyMetadata(null));
 		/// <summary>
-		/// Copies every setting, including the window position, into a fresh InitializerAttr. A new
+		/// Copies every setting, including the window position, into a fresh FindReplaceSettings. A new
 		/// setting must be added here and in OrderParameter, or it is dropped from the copy.
 		/// </summary>
-		InitializerAttr CloneParameter()
+		FindReplaceSettings CloneSettings()
 		{
-			InitializerAttr config= new InitializerAttr();
+			FindReplaceSettings config= new FindReplaceSettings();
 			config.TextToFind = TextToFind;
 			config.ReplacementText = ReplacementText;
 			config.UseWildcards = UseWildcards;
@@ -209,13 +209,13 @@ namespace jpeg.Workers
 		}
 		/// <summary>
 		/// The window position is always copied, but the search settings are copied only when
-		/// includei is true or ShowSearchIn is false. For example, with ShowSearchIn true and no
+		/// includeSearch is true or ShowSearchIn is false. For example, with ShowSearchIn true and no
 		/// argument, only WindowLeft and WindowTop are set.
 		/// </summary>
-		InitializerAttr OrderParameter(bool includei=false)
+		FindReplaceSettings OrderParameter(bool includeSearch=false)
 		{
-			InitializerAttr config= new InitializerAttr();
-			if (includei || !ShowSearchIn) {
+			FindReplaceSettings config= new FindReplaceSettings();
+			if (includeSearch || !ShowSearchIn) {
 				config.TextToFind=TextToFind;
 				config.ReplacementText=ReplacementText;
 				config.UseWildcards=UseWildcards;
@@ -235,7 +235,7 @@ namespace jpeg.Workers
 		/// <summary>
 		/// Returns null when TextToFind is null or empty, so callers must check before matching.
 		/// </summary>
-		public Regex InstantiateParameter(bool explicitparam=false)
+		public Regex CreateRegex(bool explicitparam=false)
 		{
 			if (string.IsNullOrEmpty(TextToFind)) return null;
 			RegexOptions options= RegexOptions.None;
@@ -249,10 +249,9 @@ namespace jpeg.Workers
 				options|=RegexOptions.IgnoreCase;
 			}
 			// A line break in the search text matches a line break written either way.
-			var vVisitor = Regex.Replace(TextToFind, @"\r?\n", @"\r?\n");
+			var pattern = Regex.Replace(TextToFind, @"\r?\n", @"\r?\n");
 			// Throws ArgumentException when the pattern is not valid regular-expression syntax.
-			Regex re= new Regex(vVisitor, options);
-			return re;
+			return new Regex(pattern, options);
 		}
 		public void GetParameter(bool forcetask=true)
 		{
