@@ -13,7 +13,7 @@ namespace jpeg.Lists
         /// The command-line driver: takes the arguments as the run's parameters, hands them to
         /// the conversion strategy and returns its result code.
         /// </summary>
-        public ErrorCode FindConsumer(string[] args)
+        public ErrorCode Run(string[] args)
         {
             AddRange(args);
             var strategy = new AlgoEventStrategy();

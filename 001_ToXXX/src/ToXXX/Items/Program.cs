@@ -11,21 +11,21 @@ using jpeg.Lists;
 
 namespace ToXXX.Items
 {
-    internal class StructItem
+    internal class Program
     {
         [STAThread()]
-        private static int Main(string[] tmp)
+        private static int Main(string[] args)
         {
-            var tester = new MapAttrMock();
-            // The result of FindConsumer is cast to int to form the return value.
-            return (int)tester.FindConsumer(tmp);
+            var parameters = new CommandLineParameters();
+            // The result code of the run is the process's exit code.
+            return (int)parameters.Run(args);
         }
 
-        public StructItem()
+        public Program()
         {
         }
 
-        static StructItem()
+        static Program()
         {
             ProcItem.PostIdentifier();
             ProcItem.CalcIdentifier();
@@ -33,13 +33,13 @@ namespace ToXXX.Items
             ProcItem.CalcIdentifier();
         }
 
-        private class MapAttrMock : ParamDescriptorList
+        private class CommandLineParameters : ParamDescriptorList
         {
-            public MapAttrMock()
+            public CommandLineParameters()
             {
             }
 
-            static MapAttrMock()
+            static CommandLineParameters()
             {
                 ProcItem.PostIdentifier();
                 ProcItem.CalcIdentifier();
