@@ -10,39 +10,39 @@ namespace ToXXX.Mocks
 {
 	public class AnnotationAttrMock : IValueConverter
 	{
-		object System.Windows.Data.IValueConverter.Convert(object setup, System.Type pol, object dir, CultureInfo result2)
+		object System.Windows.Data.IValueConverter.Convert(object value, System.Type targetType, object parameter, CultureInfo culture)
 		{
-			bool visibilityPure = false;
+			bool hideWhenTrue = false;
 			// IncludeParameter is taken from the converter parameter: TextTransformOptions first, then
 			// DefiningPolicy, then AttributeView. Other values leave it false.
-			if (dir as TextTransformOptions == null)
+			if (parameter as TextTransformOptions == null)
 			{
-				DefiningPolicy def = dir as DefiningPolicy;
-				if (def != null)
+				DefiningPolicy policy = parameter as DefiningPolicy;
+				if (policy != null)
 				{
-					visibilityPure = def.IncludeParameter;
+					hideWhenTrue = policy.IncludeParameter;
 				}
 				else
 				{
-					AttributeView attrList = dir as AttributeView;
-					if (attrList != null)
+					AttributeView view = parameter as AttributeView;
+					if (view != null)
 					{
-						visibilityPure = attrList.IncludeParameter;
+						hideWhenTrue = view.IncludeParameter;
 					}
 				}
 			}
 			else
 			{
-				TextTransformOptions tto = dir as TextTransformOptions;
-				visibilityPure = tto.IncludeParameter;
+				TextTransformOptions options = parameter as TextTransformOptions;
+				hideWhenTrue = options.IncludeParameter;
 			}
 			// Mapping applies only to a bool with a Visibility target, and everything else becomes
 			// Visible.
-			if (pol == typeof(System.Windows.Visibility) && setup is bool)
+			if (targetType == typeof(System.Windows.Visibility) && value is bool)
 			{
-				if (setup as bool? == true)
+				if (value as bool? == true)
 				{
-					return (visibilityPure ? Visibility.Hidden : Visibility.Visible);
+					return (hideWhenTrue ? Visibility.Hidden : Visibility.Visible);
 				}
 				else
 				{
@@ -52,10 +52,10 @@ namespace ToXXX.Mocks
 			return Visibility.Visible;
 		}
 
-		object System.Windows.Data.IValueConverter.ConvertBack(object task, System.Type pol, object template, CultureInfo ivk2)
+		object System.Windows.Data.IValueConverter.ConvertBack(object value, System.Type targetType, object parameter, CultureInfo culture)
 		{
 			// True only for Visible, so Hidden, Collapsed and null all convert back to false.
-			if (task as Visibility? == System.Windows.Visibility.Visible)
+			if (value as Visibility? == System.Windows.Visibility.Visible)
 			{
 				return true;
 			}

@@ -12,12 +12,12 @@ namespace ToXXX.Mocks
 	/// </summary>
 	public class ExceptionAttrMock : IValueConverter
 	{
-		object System.Windows.Data.IValueConverter.Convert(object init, System.Type pred, object tag, CultureInfo spec2)
+		object System.Windows.Data.IValueConverter.Convert(object value, System.Type targetType, object parameter, CultureInfo culture)
 		{
 			return null;
 		}
 
-		object System.Windows.Data.IValueConverter.ConvertBack(object item, System.Type second, object tag, CultureInfo attr2)
+		object System.Windows.Data.IValueConverter.ConvertBack(object value, System.Type targetType, object parameter, CultureInfo culture)
 		{
 			return null;
 		}

@@ -10,39 +10,39 @@ namespace jpeg.Classes
 {
 	public class IdentifierAttr : System.Windows.Data.IValueConverter
 	{
-		object System.Windows.Data.IValueConverter.Convert(object key, System.Type ord, object third, CultureInfo ord2)
+		object System.Windows.Data.IValueConverter.Convert(object value, System.Type targetType, object parameter, CultureInfo culture)
 		{
-			bool visibilityPure = false;
+			bool hideWhenTrue = false;
 			// The flag comes from the converter parameter, the first type that matches:
 			// TextTransformOptions, then DefiningPolicy, then AttributeView. Any other leaves it false.
-			if (third as TextTransformOptions == null)
+			if (parameter as TextTransformOptions == null)
 			{
-				DefiningPolicy def = third as DefiningPolicy;
-				if (def != null)
+				DefiningPolicy policy = parameter as DefiningPolicy;
+				if (policy != null)
 				{
-					visibilityPure = def.UseClassVisibility;
+					hideWhenTrue = policy.UseClassVisibility;
 				}
 				else
 				{
-					AttributeView attrList = third as AttributeView;
-					if (attrList != null)
+					AttributeView view = parameter as AttributeView;
+					if (view != null)
 					{
-						visibilityPure = attrList.UseClassVisibility;
+						hideWhenTrue = view.UseClassVisibility;
 					}
 				}
 			}
 			else
 			{
-				TextTransformOptions tto = third as TextTransformOptions;
-				visibilityPure = tto.UseClassVisibility;
+				TextTransformOptions options = parameter as TextTransformOptions;
+				hideWhenTrue = options.UseClassVisibility;
 			}
 			// Only a bool bound to a Visibility target is mapped, and any other value or target
 			// gives Visible.
-			if (ord == typeof(System.Windows.Visibility) && key is bool)
+			if (targetType == typeof(System.Windows.Visibility) && value is bool)
 			{
-				if (key as bool? == true)
+				if (value as bool? == true)
 				{
-					return (visibilityPure ? Visibility.Hidden : Visibility.Visible);
+					return (hideWhenTrue ? Visibility.Hidden : Visibility.Visible);
 				}
 				else
 				{
@@ -53,11 +53,11 @@ namespace jpeg.Classes
 			return Visibility.Visible;
 		}
 
-		object System.Windows.Data.IValueConverter.ConvertBack(object info, System.Type ivk, object serv, CultureInfo col2) 
+		object System.Windows.Data.IValueConverter.ConvertBack(object value, System.Type targetType, object parameter, CultureInfo culture) 
 		{
 			// Only Visible maps back to true. Hidden, Collapsed, null and non-Visibility values
 			// give false.
-			if (info as Visibility? == System.Windows.Visibility.Visible) {
+			if (value as Visibility? == System.Windows.Visibility.Visible) {
 				return true;
 			}
 			return false;
