@@ -3,7 +3,7 @@ namespace jpeg.Composer
     /// <summary>
     /// A text editor that find and replace work on: its text, the selection and a replace.
     /// </summary>
-    public interface InitializerAttr
+    public interface IEditor
     {
         string CalcInitializer();
 

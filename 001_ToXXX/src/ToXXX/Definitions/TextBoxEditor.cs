@@ -4,11 +4,11 @@ using ToXXX.Items;
 
 namespace ToXXX.Definitions
 {
-    public class RulesBaseDef : InitializerAttr
+    public class TextBoxEditor : IEditor
     {
         private TextBox target;
 
-        public RulesBaseDef(TextBox txt)
+        public TextBoxEditor(TextBox txt)
         {
             // The text box is stored without a null check, so a null txt is kept as is.
             target = txt;
@@ -48,7 +48,7 @@ namespace ToXXX.Definitions
         {
         }
 
-        static RulesBaseDef()
+        static TextBoxEditor()
         {
             ProcItem.PostIdentifier();
             ProcItem.CalcIdentifier();

@@ -7,12 +7,12 @@ using System.Windows.Controls.Primitives;
 
 namespace jpeg.Composer
 {
-    public class InterceptorPageComp : InitializerAttr
+    public class RichTextBoxEditor : IEditor
     {
         RichTextBox rtf;
         private TextRange mystery;
 
-        public InterceptorPageComp(RichTextBox txt)
+        public RichTextBoxEditor(RichTextBox txt)
         {
             rtf = txt;
             // The template must already be applied and contain PART_VerticalScrollBar; otherwise
@@ -20,7 +20,7 @@ namespace jpeg.Composer
             ScrollBar verticalScrollBar = (ScrollBar)rtf.Template.FindName("PART_VerticalScrollBar", rtf);
             // The subscription is never removed, so the scroll bar keeps this object reachable for
             // as long as it lives.
-            verticalScrollBar.Scroll += AwakeParameter;
+            verticalScrollBar.Scroll += VerticalScrollBar_Scroll;
         }
 
         public string CalcInitializer()
@@ -49,7 +49,7 @@ namespace jpeg.Composer
         public void QueryInitializer(int start_offset, int end_offset)
         {
         }
-        private void AwakeParameter(object send, RoutedEventArgs ret)
+        private void VerticalScrollBar_Scroll(object send, RoutedEventArgs ret)
         {
         }
 
@@ -68,7 +68,7 @@ namespace jpeg.Composer
             return 0;
         }
 
-        static InterceptorPageComp()
+        static RichTextBoxEditor()
         {
             ToXXX.Items.ProcItem.PostIdentifier();
             ToXXX.Items.ProcItem.CalcIdentifier();
