@@ -40,7 +40,7 @@ namespace ToXXX.Strategies
         /// <summary>
         /// Called when abnormal
         /// </summary>
-        protected override void OnAbnormalExit(ErrorCode vis, string info)
+        protected override void OnAbnormalExit(ErrorCode code, string info)
         {
         }
 
@@ -72,21 +72,21 @@ namespace ToXXX.Strategies
         /// <summary>
         /// GetAttachments
         /// </summary>
-        public override ErrorCode GetAttachments(string password, string bookmark, out List<Utils.Archive.Entry> file, in List<string> srcPwd)
+        public override ErrorCode GetAttachments(string password, string bookmark, out List<Utils.Archive.Entry> files, in List<string> passwords)
         {
             // The out argument must be set before returning; callers get null here, not an empty
             // list.
-            file = null;
+            files = null;
             return default(ErrorCode);
         }
 
         /// <summary>
         /// GetPagesCount
         /// </summary>
-        public override ErrorCode GetPagesCount(string file_name, string d, out int countA, bool ret016False, bool isasset1, List<string> lastseg_change)
+        public override ErrorCode GetPagesCount(string fileName, string password, out int count, bool countAll, bool isAsset, List<string> changes)
         {
-            // Reports zero pages for any file, and countA is set on every path.
-            countA = 0;
+            // Reports zero pages for any file, and count is set on every path.
+            count = 0;
             return default(ErrorCode);
         }
         #endregion
