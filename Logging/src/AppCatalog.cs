@@ -102,21 +102,21 @@ namespace Logging
         {
           // The Fonts folder is expected next to the resolved executable and is added only if it
           // exists.
-          string str = Path.GetDirectoryName(autoCad.ExecutablePath) + "\\Fonts";
-          if (DirectoryHelper.Exists(str))
-            source.Add(str);
+          string fontsFolder = Path.GetDirectoryName(autoCad.ExecutablePath) + "\\Fonts";
+          if (DirectoryHelper.Exists(fontsFolder))
+            source.Add(fontsFolder);
         }
         AppCatalog.AppEntry trueView = this.GetEntry(AppKind.TrueView);
         if (trueView != null && trueView.Status == InstallState.Installed)
         {
-          string str = Path.GetDirectoryName(trueView.ExecutablePath) + "\\Fonts";
-          if (DirectoryHelper.Exists(str))
-            source.Add(str);
+          string fontsFolder = Path.GetDirectoryName(trueView.ExecutablePath) + "\\Fonts";
+          if (DirectoryHelper.Exists(fontsFolder))
+            source.Add(fontsFolder);
         }
         AppCatalog.AppEntry eDrawings = this.GetEntry(AppKind.EDrawings);
         if (eDrawings != null && eDrawings.Status == InstallState.Installed)
         {
-          string[] strArray = new string[2]
+          string[] commonRoots = new string[2]
           {
             Environment.GetFolderPath(Environment.SpecialFolder.CommonProgramFiles),
             Environment.GetFolderPath(Environment.SpecialFolder.CommonProgramFilesX86)
@@ -124,7 +124,7 @@ namespace Logging
           // Both common Program Files roots are searched. Under each root, only the first
           // subfolder whose name contains "fonts" in the first matching EDrawings* folder is
           // taken.
-          foreach (string root in strArray)
+          foreach (string root in commonRoots)
           {
             bool found = false;
             foreach (DirectoryInfo appFolder in new DirectoryInfo(root).EnumerateDirectories("EDrawings*", SearchOption.TopDirectoryOnly))
@@ -313,9 +313,8 @@ namespace Logging
         this.filled = true;
         AppCatalog.AppEntry.DetectionState q;
         q.Entry = this;
-        // Decimal(10, 0, 0, false, 1) is 10 scaled by one decimal place, i.e. 1.0. This is the
-        // default version when nothing better is found.
-        q.Number = new Decimal(10, 0, 0, false, (byte) 1);
+        // 1.0 is the default version when nothing better is found.
+        q.Number = 1.0m;
         if (!StringExtensions.IsNullOrEmptyString(this.progId))
         {
           Tracer?.Trace("Try get info by progId: \"" + this.progId + "\"");
@@ -415,13 +414,13 @@ namespace Logging
           }
           else if (Id == AppKind.Acrobat)
           {
-            object obj = SystemHelper.GetRegistryValue(RegistryHive.LocalMachine, "SOFTWARE\\Adobe\\Adobe Acrobat\\DC\\Installer\\", "SCAPackageLevel", null, RegistryView.Registry64);
-            if (obj is int)
+            object packageLevel = SystemHelper.GetRegistryValue(RegistryHive.LocalMachine, "SOFTWARE\\Adobe\\Adobe Acrobat\\DC\\Installer\\", "SCAPackageLevel", null, RegistryView.Registry64);
+            if (packageLevel is int)
             {
-              int num = (int) obj;
+              int level = (int) packageLevel;
               // When this value is 1, Acrobat is reported as not installed, even if its COM server
               // resolved.
-              if (num == 1)
+              if (level == 1)
               {
                 this.ExecutablePath = null;
                 this.Status = InstallState.NotInstalled;
@@ -431,18 +430,16 @@ namespace Logging
           }
           else if (Id == AppKind.EDrawings)
           {
-            string str1 = "eDrawings x32";
-            string str2 = "eDrawings x64";
             this.Is64Bit = true;
             System.Guid a = new System.Guid();
             // Is64Bit stays true unless the resolved CLSID equals this fixed GUID. A match selects
             // the x32 label.
             if (resolver.TryGetClsidFromProgId(ref a))
             {
-              System.Guid b = new System.Guid(954889784, (short) 14800, (short) 17656, (byte) 170, (byte) 61, (byte) 230, (byte) 69, (byte) 5, (byte) 178, (byte) 230, (byte) 224);
+              System.Guid b = new System.Guid(954889784, 14800, 17656, 170, 61, 230, 69, 5, 178, 230, 224);
               this.Is64Bit = a.CompareTo(b) != 0;
             }
-            this.FullName = this.Is64Bit ? str2 : str1;
+            this.FullName = this.Is64Bit ? "eDrawings x64" : "eDrawings x32";
           }
         }
         else
@@ -459,9 +456,9 @@ namespace Logging
             // next quote onward are removed.
             if (this.ExecutablePath[0] == '"')
               this.ExecutablePath = this.ExecutablePath.Remove(0, 1);
-            int num = this.ExecutablePath.IndexOf('"');
-            if (num != -1)
-              this.ExecutablePath = this.ExecutablePath.Substring(0, num);
+            int quote = this.ExecutablePath.IndexOf('"');
+            if (quote != -1)
+              this.ExecutablePath = this.ExecutablePath.Substring(0, quote);
           }
           else if (Id == AppKind.GhostScript)
           {
@@ -544,12 +541,12 @@ namespace Logging
               {
                 // The minor part becomes the decimals, scaled by its digit count. For example,
                 // major 16, minor 0 gives 16.0, and minor 12 gives 100 as divisor and 16.12.
-                Decimal num1 = (Decimal) Math.Pow(10.0, string.Format("{0}", versionInfo.FileMinorPart).Length);
+                Decimal divisor = (Decimal) Math.Pow(10.0, string.Format("{0}", versionInfo.FileMinorPart).Length);
                 int fileMajorPart = versionInfo.FileMajorPart;
                 // A file major version of 29 is recorded as 21.
                 if (fileMajorPart == 29)
                   fileMajorPart = 21;
-                q.Number = (Decimal) fileMajorPart + (Decimal) versionInfo.FileMinorPart / num1;
+                q.Number = (Decimal) fileMajorPart + (Decimal) versionInfo.FileMinorPart / divisor;
                 this.Version = new Version(fileMajorPart, versionInfo.FileMinorPart);
               }
             }
@@ -572,9 +569,9 @@ namespace Logging
                   this.Edition = !int.TryParse(versionInfo.ProductVersion.Substring(5, 2), out num) || num >= 64 ? 2 : 0;
               }
               else
-                this.Edition = q.Number >= new Decimal(120, 0, 0, false, (byte) 1) ? 2 : 0;
+                this.Edition = q.Number >= 12.0m ? 2 : 0;
               // Office below 12.0, or with edition 0, is marked Unsupported.
-              if (q.Number < new Decimal(120, 0, 0, false, (byte) 1) || this.Edition == 0)
+              if (q.Number < 12.0m || this.Edition == 0)
                 this.Status = InstallState.Unsupported;
               switch ((int) q.Number)
               {
@@ -615,18 +612,18 @@ namespace Logging
                 case AppKind.OpenOffice:
                 case AppKind.GhostScript:
                 case AppKind.SolidWorks:
-                  this.FullName = this.DisplayName + " " + q.Number.ToString("N1", (IFormatProvider) CultureInfo.InvariantCulture);
+                  this.FullName = this.DisplayName + " " + q.Number.ToString("N1", CultureInfo.InvariantCulture);
                   break;
                 case AppKind.Acrobat:
                 case AppKind.AcrobatReader:
-                  // 50 at scale 1 is 5.0. Acrobat and Reader below 5.0 are Unsupported.
-                  if (q.Number < new Decimal(50, 0, 0, false, (byte) 1))
+                  // Acrobat and Reader below 5.0 are Unsupported.
+                  if (q.Number < 5.0m)
                     this.Status = InstallState.Unsupported;
-                  this.FullName = this.DisplayName + " " + q.Number.ToString("N1", (IFormatProvider) CultureInfo.InvariantCulture);
+                  this.FullName = this.DisplayName + " " + q.Number.ToString("N1", CultureInfo.InvariantCulture);
                   break;
                 case AppKind.NuancePdf:
-                  // 12 at scale 1 is 1.2. The bound is 1.2, not 12.
-                  if (q.Number < new Decimal(12, 0, 0, false, (byte) 1))
+                  // The bound is 1.2, not 12.
+                  if (q.Number < 1.2m)
                     this.Status = InstallState.Unsupported;
                   break;
                 case AppKind.EDrawings:
@@ -656,9 +653,9 @@ namespace Logging
                   break;
                 case AppKind.AutoCad:
                 case AppKind.TrueView:
-                  // 150 at scale 1 is 15.0. AutoCAD and TrueView below 15.0 are Unsupported, but
-                  // they are still named from the table.
-                  if (q.Number < new Decimal(150, 0, 0, false, (byte) 1))
+                  // AutoCAD and TrueView below 15.0 are Unsupported, but they are still named from
+                  // the table.
+                  if (q.Number < 15.0m)
                     this.Status = InstallState.Unsupported;
                   AppCatalog.AppEntry.VersionMapping[] mappings = new AppCatalog.AppEntry.VersionMapping[18]
                   {
@@ -685,25 +682,25 @@ namespace Logging
                   // Only the first decimal digit counts as minor. So 18.1 gives 1, and 18.12 also
                   // gives 1.
                   int minor = (int) ((q.Number - (int) q.Number) * 10);
-                  string str = "";
+                  string yearLabel = "";
                   // The table is searched in order and the first match gives the year. A major and
                   // minor pair not listed leaves the label empty.
                   for (int index = 0; index < mappings.Length; ++index)
                   {
                     if (major == mappings[index].MajorVersion && minor == mappings[index].MinorVersion)
                     {
-                      str = " " + mappings[index].YearLabel;
+                      yearLabel = " " + mappings[index].YearLabel;
                       break;
                     }
                   }
-                  if (string.IsNullOrEmpty(str))
+                  if (string.IsNullOrEmpty(yearLabel))
                   {
                     // An unmatched version is shown as the display name plus Version, then minor,
                     // then "Unknown version".
                     this.FullName = $"{this.DisplayName} {this.Version}.{minor} Unknown version";
                     break;
                   }
-                  this.FullName += str;
+                  this.FullName += yearLabel;
                   break;
               }
             }
@@ -723,12 +720,12 @@ namespace Logging
           {
             if (j.Id == a)
             {
-              int num = AppCatalog.AppEntry.GetVersionFromProgId(j.progId);
-              if (num != -1)
+              int version = AppCatalog.AppEntry.GetVersionFromProgId(j.progId);
+              if (version != -1)
               {
-                h.Number = (Decimal) num;
-                this.Version = new Version(num, 0);
-                this.FullName += string.Format(" version {0}", num);
+                h.Number = version;
+                this.Version = new Version(version, 0);
+                this.FullName += string.Format(" version {0}", version);
                 this.Status = InstallState.Installed;
               }
               return;
