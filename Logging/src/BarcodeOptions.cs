@@ -37,8 +37,8 @@ namespace Logging
 
         public string Contents = "";
         public BarcodeFormat Format = BarcodeFormat.Code128;
-        public decimal Width = new decimal(300);
-        public decimal Height = new decimal(300);
+        public decimal Width = 300m;
+        public decimal Height = 300m;
         public decimal Margin;
         public bool PureBarcode;
         public bool GS1Format;
@@ -48,7 +48,7 @@ namespace Logging
         public FontSettings Style = new FontSettings
         {
             FaceName = "Arial",
-            Size = new decimal(50, 0, 0, false, 1)
+            Size = 5.0m
         };
         /// <summary>
         /// Copies only from another BarcodeOptions. Style is cloned so that the two objects do not
@@ -77,10 +77,10 @@ namespace Logging
             this.Contents = ini.GetRawString(section, prefix + "Contents", "", 0);
             // The value 16 is BarcodeFormat.Code128, the same as the field default.
             this.Format = (BarcodeFormat)ini.GetInt32(section, prefix + "Format", 16, 0);
-            this.Width = ini.GetDecimal(section, prefix + "Width", new decimal(300), 0);
+            this.Width = ini.GetDecimal(section, prefix + "Width", 300m, 0);
             // Set writes the height under this same key spelling. Both places must be changed
             // together, or saved heights will stop loading.
-            this.Height = ini.GetDecimal(section, prefix + "Hegiht", new decimal(300), 0);
+            this.Height = ini.GetDecimal(section, prefix + "Hegiht", 300m, 0);
             this.Margin = ini.GetDecimal(section, prefix + "Margin", decimal.Zero, 0);
             this.PureBarcode = ini.GetBool(section, prefix + "PureBarcode", false, 0);
             this.GS1Format = ini.GetBool(section, prefix + "GS1Format", false, 0);

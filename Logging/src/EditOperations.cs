@@ -114,7 +114,7 @@ namespace Logging
                 {
                     list.Sort();
                 }
-                int num = 0;
+                int index = 0;
                 foreach (string item in list)
                 {
                     EditOperationKind kind;
@@ -124,27 +124,27 @@ namespace Logging
                         {
                             case EditOperationKind.G:
                                 {
-                                    handler(kind, item, num, ImageOverlayOptions.Load(ini, item, ""));
+                                    handler(kind, item, index, ImageOverlayOptions.Load(ini, item, ""));
                                     break;
                                 }
                             case EditOperationKind.Z:
                                 {
-                                    handler(kind, item, num, TextWatermark.Load(ini, item, ""));
+                                    handler(kind, item, index, TextWatermark.Load(ini, item, ""));
                                     break;
                                 }
                             case EditOperationKind.r:
                                 {
-                                    handler(kind, item, num, PageSettings.Load(ini, item, ""));
+                                    handler(kind, item, index, PageSettings.Load(ini, item, ""));
                                     break;
                                 }
                             case EditOperationKind.w:
                                 {
-                                    handler(kind, item, num, RotationSettings.Create(ini, item, ""));
+                                    handler(kind, item, index, RotationSettings.Create(ini, item, ""));
                                     break;
                                 }
                             case EditOperationKind.L:
                                 {
-                                    handler(kind, item, num, BarcodeOptions.Load(ini, item, ""));
+                                    handler(kind, item, index, BarcodeOptions.Load(ini, item, ""));
                                     break;
                                 }
                         }
@@ -152,7 +152,7 @@ namespace Logging
                     // The counter advances for every section, including ones that were skipped or
                     // could not be parsed. The index passed to handler is therefore the position
                     // in the full list, not a count of the handled operations.
-                    num++;
+                    index++;
                 }
             }
         }

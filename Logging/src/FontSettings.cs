@@ -65,7 +65,7 @@ namespace Logging {
       string key = prefix + "Font";
       this.FaceName = ini.GetRawString(section, key, "Consolas", 0);
       // decimal(110, scale 1) is 11.0, matching the field default.
-      this.Size = ini.GetDecimal(section, key, new decimal(110, 0, 0, false, 1), 1);
+      this.Size = ini.GetDecimal(section, key, 11.0m, 1);
       this.Weight = ini.GetInt32(section, key, 400, 2);
       this.Italic = ini.GetBool(section, key, false, 3);
       this.Underline = ini.GetBool(section, key, false, 4);

@@ -38,12 +38,7 @@ namespace Logging
         {
             var type = target.GetType();
             // A null args array is looked up as a call with no parameters.
-            var array = args != null ? args.Select(x => x.GetType()).ToArray() : null;
-            if (array == null)
-            {
-                array = new System.Type[0];
-            }
-            System.Type[] types = array;
+            System.Type[] types = args != null ? args.Select(x => x.GetType()).ToArray() : new System.Type[0];
             BindingFlags bindingAttr = BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public;
             MethodInfo method = null;
             while (method == null && type != null)

@@ -51,7 +51,7 @@ namespace Logging {
       Top = ini.GetDecimal(section, "Rect", 0, 1);
       Right = ini.GetDecimal(section, "Rect", 0, 2);
       Bottom = ini.GetDecimal(section, "Rect", 0, 3);
-      Dpi = ini.GetDecimal(section, "Dpi", new decimal(96), 0);
+      Dpi = ini.GetDecimal(section, "Dpi", 96m, 0);
       // Dpi is raised to at least 54 on read. Set applies the same floor, so values below 54 never
       // round-trip.
       if (Dpi < 54M)

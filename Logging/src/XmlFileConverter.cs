@@ -82,27 +82,27 @@ namespace Logging
         bool declared = !StringExtensions.IsNullOrEmptyString(encoding);
         if (!declared)
           encoding = "utf-8";
-        Encoding encoding1 = Encoding.GetEncoding(encoding);
+        Encoding sourceEncoding = Encoding.GetEncoding(encoding);
         // read the file as a byte array for the size 
         byte[] outputBytes = FileHelper.ReadAllBytes(sourcePath);
         if (outputBytes.Length < 4)
           return null;
-        int num = 0;
+        int bomLength = 0;
         // A byte order mark overrides the declared encoding. A UTF-8 BOM is skipped, while a
         // UTF-16LE file is returned as it is, its BOM kept only when writeBom is set.
         if (outputBytes[0] == byte.MaxValue && outputBytes[1] == 254)
         {
-          encoding1 = Encoding.Unicode;
-          num = 2;
+          sourceEncoding = Encoding.Unicode;
+          bomLength = 2;
         }
         else if (outputBytes[0] == 239 && outputBytes[1] == 187 && outputBytes[2] == 191)
         {
-          encoding1 = Encoding.UTF8;
-          num = 3;
+          sourceEncoding = Encoding.UTF8;
+          bomLength = 3;
         }
-        if (encoding1 == Encoding.Unicode)
-          return writeBom ? outputBytes : outputBytes.Skip(num).ToArray();
-        outputBytes = Encoding.Convert(encoding1, Encoding.Unicode, outputBytes, num, outputBytes.Length - num);
+        if (sourceEncoding == Encoding.Unicode)
+          return writeBom ? outputBytes : outputBytes.Skip(bomLength).ToArray();
+        outputBytes = Encoding.Convert(sourceEncoding, Encoding.Unicode, outputBytes, bomLength, outputBytes.Length - bomLength);
         // Only the first match of the encoding name is replaced, so a case that differs from the
         // declaration is not found.
         int index = declared ? ByteArraySearch.IndexOf(outputBytes, Encoding.Unicode.GetBytes(encoding)) : -1;
