@@ -65,7 +65,7 @@ namespace Logging
     /// Builds the lookup on first call, then fills the entry's info before returning it. An AppKind
     /// with no entry in KnownApps returns null.
     /// </summary>
-    public AppCatalog.AppEntry GetEntry(AppKind a)
+    public AppCatalog.AppEntry GetEntry(AppKind id)
     {
       if (this.entriesById == null)
       {
@@ -73,18 +73,18 @@ namespace Logging
         foreach (AppCatalog.AppEntry j in AppCatalog.KnownApps)
           this.entriesById.Add(j.Id, j);
       }
-      if (!this.entriesById.ContainsKey(a))
+      if (!this.entriesById.ContainsKey(id))
         return null;
-      AppCatalog.AppEntry entry = this.entriesById[a];
+      AppCatalog.AppEntry entry = this.entriesById[id];
       entry.FillInfo(this.Context);
       return entry;
     }
 
-    public static bool IsOfficeProduct(AppKind a)
+    public static bool IsOfficeProduct(AppKind id)
     {
       // Casting to uint makes one compare cover the range 100..105. A value below 100 wraps to a
       // large number and fails, so 99 gives false and 103 gives true.
-      if ((uint) ((int) a - 100) <= 5U)
+      if ((uint) ((int) id - 100) <= 5U)
         return true;
       return false;
     }
@@ -238,14 +238,14 @@ namespace Logging
         return false;
       }
 
-      private string GetAppPathFromRegistry(string a)
+      private string GetAppPathFromRegistry(string fileName)
       {
         try
         {
-          this.Tracer?.Trace("\"" + a + "\": Try to get path from by HKLM...AppPaths");
+          this.Tracer?.Trace("\"" + fileName + "\": Try to get path from by HKLM...AppPaths");
           // An empty value name reads the key's default value, which holds the full executable
           // path.
-          if (SystemHelper.GetRegistryValue(RegistryHive.LocalMachine, "SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\App Paths\\" + a, "", null, RegistryView.Default) is string path)
+          if (SystemHelper.GetRegistryValue(RegistryHive.LocalMachine, "SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\App Paths\\" + fileName, "", null, RegistryView.Default) is string path)
           {
             this.Tracer?.Trace("Path found: \"" + path + "\"");
             return path;
@@ -287,7 +287,7 @@ namespace Logging
         return false;
       }
 
-      internal void FillInfo(FileLogger a)
+      internal void FillInfo(FileLogger log)
       {
         // Detection runs once. The flag is set at the start of Detect, so an early return or a
         // throw still leaves the entry marked as filled.
@@ -295,12 +295,12 @@ namespace Logging
           return;
         // Trace output is wired in only at Full verbosity. Otherwise Tracer stays null and
         // every trace call is skipped.
-        if (a != null && a.Verbosity >= LogWriter.LogDetail.Full)
+        if (log != null && log.Verbosity >= LogWriter.LogDetail.Full)
         {
-          this.Tracer = a;
-          FileLogger.LogEntry h = a.Push(a.CreateTraceEntry(string.Format("Fill appinfo for {0}", this.Id)));
+          this.Tracer = log;
+          FileLogger.LogEntry entry = log.Push(log.CreateTraceEntry(string.Format("Fill appinfo for {0}", this.Id)));
           this.Detect();
-          a.Pop(h, null);
+          log.Pop(entry, null);
         }
         else
         {
@@ -311,10 +311,10 @@ namespace Logging
       private void Detect()
       {
         this.filled = true;
-        AppCatalog.AppEntry.DetectionState q;
-        q.Entry = this;
+        AppCatalog.AppEntry.DetectionState state;
+        state.Entry = this;
         // 1.0 is the default version when nothing better is found.
-        q.Number = 1.0m;
+        state.Number = 1.0m;
         if (!StringExtensions.IsNullOrEmptyString(this.progId))
         {
           Tracer?.Trace("Try get info by progId: \"" + this.progId + "\"");
@@ -431,13 +431,13 @@ namespace Logging
           else if (Id == AppKind.EDrawings)
           {
             this.Is64Bit = true;
-            System.Guid a = new System.Guid();
+            System.Guid clsid = new System.Guid();
             // Is64Bit stays true unless the resolved CLSID equals this fixed GUID. A match selects
             // the x32 label.
-            if (resolver.TryGetClsidFromProgId(ref a))
+            if (resolver.TryGetClsidFromProgId(ref clsid))
             {
-              System.Guid b = new System.Guid(954889784, 14800, 17656, 170, 61, 230, 69, 5, 178, 230, 224);
-              this.Is64Bit = a.CompareTo(b) != 0;
+              System.Guid x32Clsid = new System.Guid(954889784, 14800, 17656, 170, 61, 230, 69, 5, 178, 230, 224);
+              this.Is64Bit = clsid.CompareTo(x32Clsid) != 0;
             }
             this.FullName = this.Is64Bit ? "eDrawings x64" : "eDrawings x32";
           }
@@ -463,7 +463,7 @@ namespace Logging
           else if (Id == AppKind.GhostScript)
           {
             // The 64-bit view is tried first, and the 32-bit view only if that fails.
-            if (!this.TryFindGhostScript(ref this.ExecutablePath, ref q.Number, RegistryView.Registry64) && !this.TryFindGhostScript(ref this.ExecutablePath, ref q.Number, RegistryView.Registry32))
+            if (!this.TryFindGhostScript(ref this.ExecutablePath, ref state.Number, RegistryView.Registry64) && !this.TryFindGhostScript(ref this.ExecutablePath, ref state.Number, RegistryView.Registry32))
             {
               this.Status = InstallState.NotInstalled;
               this.Tracer?.Trace("GhostScript not found");
@@ -522,7 +522,7 @@ namespace Logging
           {
             // A path was found but the file is absent. The app is still treated as installed, with
             // a guessed version.
-            this.AssumeUnknownVersion(this.Id, ref q);
+            this.AssumeUnknownVersion(this.Id, ref state);
             this.Tracer?.Trace("App .exe not found by given path, but we assume that the app is installed with unknown version");
           }
           else
@@ -535,7 +535,7 @@ namespace Logging
               // gives Version(1, 0).
               if (versionInfo.FileMajorPart == 0 && versionInfo.FileMinorPart == 0)
               {
-                this.Version = new Version((int) q.Number, (int) ((q.Number - (int) q.Number) * 10));
+                this.Version = new Version((int) state.Number, (int) ((state.Number - (int) state.Number) * 10));
               }
               else
               {
@@ -546,34 +546,34 @@ namespace Logging
                 // A file major version of 29 is recorded as 21.
                 if (fileMajorPart == 29)
                   fileMajorPart = 21;
-                q.Number = (Decimal) fileMajorPart + (Decimal) versionInfo.FileMinorPart / divisor;
+                state.Number = (Decimal) fileMajorPart + (Decimal) versionInfo.FileMinorPart / divisor;
                 this.Version = new Version(fileMajorPart, versionInfo.FileMinorPart);
               }
             }
             catch
             {
-              this.AssumeUnknownVersion(this.Id, ref q);
+              this.AssumeUnknownVersion(this.Id, ref state);
               return;
             }
             this.Status = InstallState.Installed;
-            this.Tracer?.Trace(string.Format("App installed; version: {0}", q.Number));
+            this.Tracer?.Trace(string.Format("App installed; version: {0}", state.Number));
             int num;
             if (AppCatalog.IsOfficeProduct(this.Id))
             {
               // For major 12 the edition comes from two characters at offset 5 of ProductVersion.
               // A value below 64 gives 0, and an unparsable value gives 2. Other versions get
               // edition 2 from 12.0 upward.
-              if ((int) q.Number == 12)
+              if ((int) state.Number == 12)
               {
                 if (versionInfo.ProductVersion.Length > 12)
                   this.Edition = !int.TryParse(versionInfo.ProductVersion.Substring(5, 2), out num) || num >= 64 ? 2 : 0;
               }
               else
-                this.Edition = q.Number >= 12.0m ? 2 : 0;
+                this.Edition = state.Number >= 12.0m ? 2 : 0;
               // Office below 12.0, or with edition 0, is marked Unsupported.
-              if (q.Number < 12.0m || this.Edition == 0)
+              if (state.Number < 12.0m || this.Edition == 0)
                 this.Status = InstallState.Unsupported;
-              switch ((int) q.Number)
+              switch ((int) state.Number)
               {
                 case 8:
                   this.FullName += " 97";
@@ -612,22 +612,22 @@ namespace Logging
                 case AppKind.OpenOffice:
                 case AppKind.GhostScript:
                 case AppKind.SolidWorks:
-                  this.FullName = this.DisplayName + " " + q.Number.ToString("N1", CultureInfo.InvariantCulture);
+                  this.FullName = this.DisplayName + " " + state.Number.ToString("N1", CultureInfo.InvariantCulture);
                   break;
                 case AppKind.Acrobat:
                 case AppKind.AcrobatReader:
                   // Acrobat and Reader below 5.0 are Unsupported.
-                  if (q.Number < 5.0m)
+                  if (state.Number < 5.0m)
                     this.Status = InstallState.Unsupported;
-                  this.FullName = this.DisplayName + " " + q.Number.ToString("N1", CultureInfo.InvariantCulture);
+                  this.FullName = this.DisplayName + " " + state.Number.ToString("N1", CultureInfo.InvariantCulture);
                   break;
                 case AppKind.NuancePdf:
                   // The bound is 1.2, not 12.
-                  if (q.Number < 1.2m)
+                  if (state.Number < 1.2m)
                     this.Status = InstallState.Unsupported;
                   break;
                 case AppKind.EDrawings:
-                  switch ((int) q.Number)
+                  switch ((int) state.Number)
                   {
                     case 27:
                       num = 2019;
@@ -646,7 +646,7 @@ namespace Logging
                       break;
                     default:
                       // Unlisted versions map to 2000 plus the major, so 25 gives 2025.
-                      num = 2000 + (int) q.Number;
+                      num = 2000 + (int) state.Number;
                       break;
                   }
                   this.FullName = $"{this.DisplayName} {num}";
@@ -655,7 +655,7 @@ namespace Logging
                 case AppKind.TrueView:
                   // AutoCAD and TrueView below 15.0 are Unsupported, but they are still named from
                   // the table.
-                  if (q.Number < 15.0m)
+                  if (state.Number < 15.0m)
                     this.Status = InstallState.Unsupported;
                   AppCatalog.AppEntry.VersionMapping[] mappings = new AppCatalog.AppEntry.VersionMapping[18]
                   {
@@ -678,10 +678,10 @@ namespace Logging
                     new AppCatalog.AppEntry.VersionMapping(20, 1, "2016"),
                     new AppCatalog.AppEntry.VersionMapping(28, 0, "2018")
                   };
-                  int major = (int) q.Number;
+                  int major = (int) state.Number;
                   // Only the first decimal digit counts as minor. So 18.1 gives 1, and 18.12 also
                   // gives 1.
-                  int minor = (int) ((q.Number - (int) q.Number) * 10);
+                  int minor = (int) ((state.Number - (int) state.Number) * 10);
                   string yearLabel = "";
                   // The table is searched in order and the first match gives the year. A major and
                   // minor pair not listed leaves the label empty.
@@ -712,18 +712,18 @@ namespace Logging
       /// For Office, the version comes from the ProgID's CurVer key. If none is found, the method
       /// returns with Status and name unchanged. Other apps get version 1.0, marked installed.
       /// </summary>
-      private void AssumeUnknownVersion(AppKind a, ref AppCatalog.AppEntry.DetectionState h)
+      private void AssumeUnknownVersion(AppKind id, ref AppCatalog.AppEntry.DetectionState state)
       {
-        if (AppCatalog.IsOfficeProduct(a))
+        if (AppCatalog.IsOfficeProduct(id))
         {
-          foreach (AppCatalog.AppEntry j in AppCatalog.KnownApps)
+          foreach (AppCatalog.AppEntry app in AppCatalog.KnownApps)
           {
-            if (j.Id == a)
+            if (app.Id == id)
             {
-              int version = AppCatalog.AppEntry.GetVersionFromProgId(j.progId);
+              int version = AppCatalog.AppEntry.GetVersionFromProgId(app.progId);
               if (version != -1)
               {
-                h.Number = version;
+                state.Number = version;
                 this.Version = new Version(version, 0);
                 this.FullName += string.Format(" version {0}", version);
                 this.Status = InstallState.Installed;
@@ -732,7 +732,7 @@ namespace Logging
             }
           }
         }
-        h.Number = Decimal.One;
+        state.Number = Decimal.One;
         this.Version = new Version(1, 0);
         this.FullName += " unknown version";
         this.Status = InstallState.Installed;
@@ -742,13 +742,13 @@ namespace Logging
       /// CurVer must read as the ProgID plus "." and an integer. For example, "Word.Application.16"
       /// gives 16. Anything else, or a failed read, gives -1.
       /// </summary>
-      internal static int GetVersionFromProgId(string a)
+      internal static int GetVersionFromProgId(string progId)
       {
         try
         {
-          string registryKeyValue = SystemHelper.GetRegistryString(RegistryHive.ClassesRoot, a + "\\CurVer", "", null, RegistryView.Default);
+          string registryKeyValue = SystemHelper.GetRegistryString(RegistryHive.ClassesRoot, progId + "\\CurVer", "", null, RegistryView.Default);
           int result;
-          if (registryKeyValue != null && registryKeyValue.StartsWith(a + ".") && int.TryParse(registryKeyValue.Substring(a.Length + 1), out result))
+          if (registryKeyValue != null && registryKeyValue.StartsWith(progId + ".") && int.TryParse(registryKeyValue.Substring(progId.Length + 1), out result))
             return result;
         }
         catch
@@ -763,11 +763,11 @@ namespace Logging
         public byte MinorVersion;
         public string YearLabel;
 
-        public VersionMapping(byte a, byte h, string t)
+        public VersionMapping(byte major, byte minor, string yearLabel)
         {
-          this.MajorVersion = a;
-          this.MinorVersion = h;
-          this.YearLabel = t;
+          this.MajorVersion = major;
+          this.MinorVersion = minor;
+          this.YearLabel = yearLabel;
         }
       }
 
