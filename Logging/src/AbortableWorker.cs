@@ -10,16 +10,16 @@ namespace Logging
 	{
 		private Thread workerThread = null;
 
-		protected override void OnDoWork(DoWorkEventArgs p)
+		protected override void OnDoWork(DoWorkEventArgs e)
 		{
 			workerThread = Thread.CurrentThread;
 			try
 			{
-				base.OnDoWork(p);
+				base.OnDoWork(e);
 			}
 			catch (ThreadAbortException) //when CancelWork aborted the worker thread
 			{
-				p.Cancel = true;
+				e.Cancel = true;
 				Thread.ResetAbort();
 			}
 			finally

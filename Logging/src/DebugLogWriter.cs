@@ -14,8 +14,8 @@ namespace Logging
 		/// <summary>
 		/// Opens the log file.
 		/// </summary>
-		/// <param name="p">Log file name.</param>
-		public DebugLogWriter(string p, FileLoggerBase.ExistingFileAction eType = FileLoggerBase.ExistingFileAction.Overwrite)
+		/// <param name="path">Log file name.</param>
+		public DebugLogWriter(string path, FileLoggerBase.ExistingFileAction eType = FileLoggerBase.ExistingFileAction.Overwrite)
 			: base()
 		{
 			Location = FileLoggerBase.LogLocation.CustomFolder;
@@ -23,8 +23,8 @@ namespace Logging
 			DeleteOnClose = false; //keep the file
 			Verbosity = LogWriter.LogDetail.Full;
 			string error, ignore;
-			if (!Open(p, out error, out ignore))
-				throw new Exception("Bad open for \"" + p + "\":\n" + error);
+			if (!Open(path, out error, out ignore))
+				throw new Exception("Bad open for \"" + path + "\":\n" + error);
 			PrintHeader();
 		}
 

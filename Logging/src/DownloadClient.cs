@@ -24,25 +24,25 @@ namespace Logging
 		/// <summary>
 		/// Web request with timeout, user agent and redirects
 		/// </summary>
-		/// <param name="p"></param>
+		/// <param name="address"></param>
 		/// <returns></returns>
-		protected override WebRequest GetWebRequest(Uri p)
+		protected override WebRequest GetWebRequest(Uri address)
 		{
 			try
 			{
 
 				System.Net.ServicePointManager.SecurityProtocol = (System.Net.SecurityProtocolType)GetSecurityProtocol();
 
-				HttpWebRequest q = (HttpWebRequest)base.GetWebRequest(p);
-				q.Timeout = Timeout;
-				q.UserAgent = userAgent;
-				q.AllowAutoRedirect = true;
-				return q;
+				HttpWebRequest request = (HttpWebRequest)base.GetWebRequest(address);
+				request.Timeout = Timeout;
+				request.UserAgent = userAgent;
+				request.AllowAutoRedirect = true;
+				return request;
 			}
 			catch
 			{
 				//use existing WebRequest "as is"
-				return base.GetWebRequest(p);
+				return base.GetWebRequest(address);
 			}
 		}
 		/// <summary>
@@ -75,12 +75,12 @@ namespace Logging
 		/// <summary>
 		/// Download url to a given location ; returns true/false on success/error.
 		/// </summary>
-		/// <param name="p"></param>
+		/// <param name="folder"></param>
 		/// <param name="url"></param>
 		/// <param name="agent"></param>
 		/// <param name="fileName"></param>
 		/// <returns></returns>
-		public bool TryDownloadFile(string p, string url, string agent, out string fileName)
+		public bool TryDownloadFile(string folder, string url, string agent, out string fileName)
 		{
 			fileName = null;
 
@@ -94,7 +94,7 @@ namespace Logging
 				if (StringExtensions.IsNullOrEmptyString(urlFileName))
 					urlFileName = "file.html";
 
-				string filename = PathHelper.CombinePath(p, urlFileName);
+				string filename = PathHelper.CombinePath(folder, urlFileName);
 
 				DownloadFile(url, filename);
 				fileName = filename;
@@ -110,24 +110,24 @@ namespace Logging
 		/// <summary>
 		/// Download url to a given output folder ; returns true/false on success/error.
 		/// </summary>
-		/// <param name="p"></param>
+		/// <param name="folder"></param>
 		/// <param name="url"></param>
 		/// <param name="agent"></param>
 		/// <param name="fileName"></param>
 		/// <returns></returns>
-		public bool TryDownloadToFolder(string p, string url, string agent, out string fileName)
+		public bool TryDownloadToFolder(string folder, string url, string agent, out string fileName)
 		{
 			fileName = null;
 
-			p = PathHelper.CombinePath(p, ToSafeFileName(url));
+			folder = PathHelper.CombinePath(folder, ToSafeFileName(url));
 
-			if (!FileHelpers.CreateFolder(p))
+			if (!FileHelpers.CreateFolder(folder))
 			{
-				LastError = "Can't create output folder \"" + p + "\"";
+				LastError = "Can't create output folder \"" + folder + "\"";
 				return false;
 			}
 
-			return TryDownloadFile(p, url, agent, out fileName);
+			return TryDownloadFile(folder, url, agent, out fileName);
 		}
 
 		/// <summary>
@@ -160,24 +160,24 @@ namespace Logging
 		/// <summary>
 		/// to be used to created local file name from an URL
 		/// </summary>
-		/// <param name="p"></param>
+		/// <param name="url"></param>
 		/// <returns></returns>
-		internal static string ToSafeFileName(string p)
+		internal static string ToSafeFileName(string url)
 		{
-			p = StringExtensions.TrimPrefix(StringExtensions.TrimPrefix(p, "http://", true, StringComparison.OrdinalIgnoreCase), "https://", true, StringComparison.OrdinalIgnoreCase);
+			url = StringExtensions.TrimPrefix(StringExtensions.TrimPrefix(url, "http://", true, StringComparison.OrdinalIgnoreCase), "https://", true, StringComparison.OrdinalIgnoreCase);
 			char[] invalidChars = Path.GetInvalidFileNameChars();
-			StringBuilder q = new StringBuilder(p.Length * 2);
-			foreach (char i in p)
+			StringBuilder builder = new StringBuilder(url.Length * 2);
+			foreach (char i in url)
 			{
 				if (i == '/')
-					q.Append('\\');
+					builder.Append('\\');
 				else
 					if (invalidChars.Contains(i))
-						q.Append(String.Format("%{0:X}", (ushort)i));
+						builder.Append(String.Format("%{0:X}", (ushort)i));
 					else
-						q.Append(i);
+						builder.Append(i);
 			}
-			return q.ToString();
+			return builder.ToString();
 		}
 
 	}

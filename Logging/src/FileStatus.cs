@@ -22,10 +22,10 @@ namespace Logging
 		/// <summary>
 		/// Open and inspect properties for a given item
 		/// </summary>
-		/// <param name="p"></param>
-		public FileStatus(string p)
+		/// <param name="path"></param>
+		public FileStatus(string path)
 		{
-			Populate(p, true);
+			Populate(path, true);
 		}
 
 		public FileStatus()
@@ -35,19 +35,19 @@ namespace Logging
 		/// <summary>
 		/// Open and inspect properties for a given item
 		/// </summary>
-		/// <param name="p"></param>
+		/// <param name="path"></param>
 		/// <param name="doThrow"></param>
-		public bool Populate(string p, bool doThrow)
+		public bool Populate(string path, bool doThrow)
 		{
-			OriginalPath = p;
-			ShortPath = PathHelper.GetFileName(p);
-			NormalizedPath = PathHelper.GetExtension(p);
+			OriginalPath = path;
+			ShortPath = PathHelper.GetFileName(path);
+			NormalizedPath = PathHelper.GetExtension(path);
 
-			if (!FileHelper.Exists(p))
+			if (!FileHelper.Exists(path))
 				return true; //dry info
 
 			NativeMethods.NativeFileInfo fileInfo;
-			var hFile = NativeMethods.FindFirstFile(LongPathHelper.ToLongPath(p), out fileInfo);
+			var hFile = NativeMethods.FindFirstFile(LongPathHelper.ToLongPath(path), out fileInfo);
 			if (hFile == (IntPtr)(-1L))
 			{
 				if (doThrow)
@@ -68,13 +68,13 @@ namespace Logging
 		/// <summary>
 		/// Open and inspect properties for a given item
 		/// </summary>
-		/// <param name="p"></param>
+		/// <param name="path"></param>
 		/// <param name="status"></param>
 		/// <returns></returns>
-		public static bool TryGet(string p, out FileStatus status)
+		public static bool TryGet(string path, out FileStatus status)
 		{
 			status = new FileStatus();
-			return status.Populate(p, false);
+			return status.Populate(path, false);
 		}
 
 		/// <summary>

@@ -20,54 +20,54 @@ namespace Logging
 				throw new System.ComponentModel.Win32Exception(win32Hr);
 		}
 
-		internal static string ToLongPath(string p)
+		internal static string ToLongPath(string path)
 		{
-			if (p.StartsWith("\\\\?\\"))
-				return p;
+			if (path.StartsWith("\\\\?\\"))
+				return path;
 
-			if (p.StartsWith("\\"))
-				p = "\\\\?\\UNC\\" + p.Substring(2);
-			else if (p.Contains(":"))
-				p = "\\\\?\\" + p;
+			if (path.StartsWith("\\"))
+				path = "\\\\?\\UNC\\" + path.Substring(2);
+			else if (path.Contains(":"))
+				path = "\\\\?\\" + path;
 			else
 			{
-				p = LongPathHelper.CombinePaths(Environment.CurrentDirectory, p); //ok
-				while (p.Contains("\\.\\"))
-					p = p.Replace("\\.\\", "\\"); //OK
-				p = "\\\\?\\" + p;
+				path = LongPathHelper.CombinePaths(Environment.CurrentDirectory, path);
+				while (path.Contains("\\.\\"))
+					path = path.Replace("\\.\\", "\\");
+				path = "\\\\?\\" + path;
 			}
 
-			return p.TrimEnd(new char[] { System.IO.Path.DirectorySeparatorChar, System.IO.Path.AltDirectorySeparatorChar }) //OK
+			return path.TrimEnd(new char[] { System.IO.Path.DirectorySeparatorChar, System.IO.Path.AltDirectorySeparatorChar })
 				.Replace(System.IO.Path.AltDirectorySeparatorChar, System.IO.Path.DirectorySeparatorChar);
 		}
 
 		/// <summary>
 		/// Mix two partial paths.
 		/// </summary>
-		/// <param name="p"></param>
-		/// <param name="ppext"></param>
+		/// <param name="path"></param>
+		/// <param name="subPath"></param>
 		/// <returns></returns>
-		internal static string CombinePaths(string p, string ppext)
+		internal static string CombinePaths(string path, string subPath)
 		{
-			return p.TrimEnd(new char[] { System.IO.Path.DirectorySeparatorChar, System.IO.Path.AltDirectorySeparatorChar })
+			return path.TrimEnd(new char[] { System.IO.Path.DirectorySeparatorChar, System.IO.Path.AltDirectorySeparatorChar })
 				+ "\\"
-				+ ppext.TrimStart(new char[] { System.IO.Path.DirectorySeparatorChar, System.IO.Path.AltDirectorySeparatorChar })
+				+ subPath.TrimStart(new char[] { System.IO.Path.DirectorySeparatorChar, System.IO.Path.AltDirectorySeparatorChar })
 					.TrimEnd(new char[] { System.IO.Path.DirectorySeparatorChar, System.IO.Path.AltDirectorySeparatorChar });
 		}
 
 		/// <summary>
 		/// Remove long path qualification for external use.
 		/// </summary>
-		/// <param name="p"></param>
+		/// <param name="path"></param>
 		/// <returns></returns>
-		public static string FromLongPath(string p)
+		public static string FromLongPath(string path)
 		{
-			if (p.StartsWith("\\\\?\\UNC\\")) //OK
-				return "\\\\" + p.Substring(8);
+			if (path.StartsWith("\\\\?\\UNC\\"))
+				return "\\\\" + path.Substring(8);
 			else
-				if (p.StartsWith("\\\\?\\"))
-					return p.Substring(4); //OK
-				else return p;
+				if (path.StartsWith("\\\\?\\"))
+					return path.Substring(4);
+				else return path;
 		}
 
 	}

@@ -25,17 +25,17 @@ namespace Logging
         public Func<string, bool> TagFilter { get; set; }
 
 
-        public SimpleXmlReader(Stream a)
+        public SimpleXmlReader(Stream input)
         {
-            stream = a;
+            stream = input;
             // The stream must support Length. The buffer is capped at 4096 bytes.
-            buffer = new byte[Math.Min(a.Length, 4096L)];
+            buffer = new byte[Math.Min(input.Length, 4096L)];
             bufferPos = bufferLength = 0;
         }
 
-        public string GetAttribute(string a)
+        public string GetAttribute(string name)
         {
-            return !attributes.ContainsKey(a) ? null : attributes[a];
+            return !attributes.ContainsKey(name) ? null : attributes[name];
         }
         public DateTime ReadCreatedTime()
         {
@@ -291,11 +291,11 @@ namespace Logging
             bufferPos--;
             column--;
         }
-        private bool SkipTo(byte a)
+        private bool SkipTo(byte value)
         {
             while (!Finished)
             {
-                if (ReadByte() == a) return true;
+                if (ReadByte() == value) return true;
             }
             return false;
         }
@@ -335,15 +335,15 @@ namespace Logging
         {
             private byte[] data; private int length;
 
-            internal void Append(byte a)
+            internal void Append(byte value)
             {
                 // Starts at 2 KB and grows 1 KB at a time. Reset keeps the storage for reuse.
                 if (data == null) data = new byte[1024 * 2];
-                if (length < data.Length) data[length++] = a;
+                if (length < data.Length) data[length++] = value;
                 else
                 {
                     Array.Resize(ref data, data.Length + 1024);
-                    data[length++] = a;
+                    data[length++] = value;
                 }
             }
             internal string ToText()

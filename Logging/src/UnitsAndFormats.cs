@@ -67,31 +67,31 @@ public decimal ValueInMillimeters()
 return UnitConverter.ConvertLength(this.dpi, this.unit, this.value, MeasureUnit.Millimeter);
 }
 
-public int PixelsFromValue(decimal a)
+public int PixelsFromValue(decimal length)
 {
 // Adding 0.5 before the int cast rounds half up for positive values. For example, 10.5 becomes 11.
 // Negative values are truncated toward zero after the shift instead, so -10.7 becomes -10.
-return (int)(UnitConverter.ConvertLength(this.dpi, this.unit, a, MeasureUnit.Pixel) + 0.5m);
+return (int)(UnitConverter.ConvertLength(this.dpi, this.unit, length, MeasureUnit.Pixel) + 0.5m);
 }
 
-public void SetMillimeters(decimal a)
+public void SetMillimeters(decimal millimeters)
 {
-value = ConvertLength(this.dpi, MeasureUnit.Millimeter, a, unit);
+value = ConvertLength(this.dpi, MeasureUnit.Millimeter, millimeters, unit);
 }
 
-public void SetCentimeters(decimal a)
+public void SetCentimeters(decimal centimeters)
 {
-value = ConvertLength(this.dpi, MeasureUnit.Centimeter, a, unit);
+value = ConvertLength(this.dpi, MeasureUnit.Centimeter, centimeters, unit);
 }
 
-public void SetInches(decimal a)
+public void SetInches(decimal inches)
 {
-value = ConvertLength(this.dpi, MeasureUnit.Inch, a, unit);
+value = ConvertLength(this.dpi, MeasureUnit.Inch, inches, unit);
 }
 
-public void SetPixels(decimal a)
+public void SetPixels(decimal pixels)
 {
-value = ConvertLength(this.dpi, MeasureUnit.Pixel, a, unit);
+value = ConvertLength(this.dpi, MeasureUnit.Pixel, pixels, unit);
 }
 
 /// <summary>
@@ -209,9 +209,9 @@ public string CurrentUnitSymbol()
 return GetUnitSymbol(this.unit);
 }
 
-public static string GetUnitSymbol(MeasureUnit a)
+public static string GetUnitSymbol(MeasureUnit unit)
 {
-switch (a)
+switch (unit)
 {
 case MeasureUnit.Percent:
 return "%";
@@ -1053,36 +1053,36 @@ return true;
 }
 
 public static class NumericExtensions {
-public static T Clamp<T>(this T a, T min, T max) where T : IComparable<T>
+public static T Clamp<T>(this T value, T min, T max) where T : IComparable<T>
 {
 // Values below min give min and values above max give max. If min is greater than max, values
 // below min give min and all others give max.
-if (a.CompareTo(min) < 0)
+if (value.CompareTo(min) < 0)
 {
 return min;
 }
-if (a.CompareTo(max) > 0)
+if (value.CompareTo(max) > 0)
 {
 return max;
 }
-return a;
+return value;
 }
 
-public static ushort SwapUInt16(ushort a)
+public static ushort SwapUInt16(ushort value)
 {
 // The shift result is int, and the cast drops the high bits. For example, 0x1234 becomes 0x3412.
-return (ushort)(a << 8 | a >> 8);
+return (ushort)(value << 8 | value >> 8);
 }
 
-public static uint SwapUInt32(this uint a)
+public static uint SwapUInt32(this uint value)
 {
 // Reverses byte order. For example, 0x11223344 becomes 0x44332211.
-return a << 24 | (a & 0xFF00u) << 8 | (a & 0xFF0000u) >> 8 | a >> 24;
+return value << 24 | (value & 0xFF00u) << 8 | (value & 0xFF0000u) >> 8 | value >> 24;
 }
 
-public static ulong SwapUInt64(this ulong a)
+public static ulong SwapUInt64(this ulong value)
 {
-return a << 56 | a >> 56 | (a & 0xFF00UL) << 40 | (a & 0xFF0000UL) << 24 | (a & 0xFF000000UL) << 8 | (a & 0xFF00000000UL) >> 8 | (a & 0xFF0000000000UL) >> 24 | (a & 0xFF000000000000UL) >> 40;
+return value << 56 | value >> 56 | (value & 0xFF00UL) << 40 | (value & 0xFF0000UL) << 24 | (value & 0xFF000000UL) << 8 | (value & 0xFF00000000UL) >> 8 | (value & 0xFF0000000000UL) >> 24 | (value & 0xFF000000000000UL) >> 40;
 }
 }
 }
