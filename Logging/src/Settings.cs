@@ -266,14 +266,14 @@ namespace Logging
             return this.CloneAs<TextWatermark>();
         }
 
-        public override void Assign(in OverlayOptions A)
+        public override void Assign(in OverlayOptions other)
         {
-            TextWatermark h = A as TextWatermark;
+            TextWatermark h = other as TextWatermark;
             if (h != null)
             {
                 // The base fields are copied only when the source is also a TextWatermark; any
                 // other OverlayOptions leaves this object unchanged.
-                base.Assign(in A);
+                base.Assign(in other);
                 Template = h.Template;
                 Appearance.CopyFrom(in h.Appearance);
                 Layout.CopyFrom(h.Layout);
@@ -462,21 +462,21 @@ namespace Logging
         /// <summary>
         /// ClientId, ClientSecret and TenantId are not copied, so a Clone keeps them null.
         /// </summary>
-        public virtual void Assign(SmtpSettings a)
+        public virtual void Assign(SmtpSettings source)
         {
-            Server = a.Server;
-            Port = a.Port;
-            SslMode = a.SslMode;
-            Timeout = a.Timeout;
-            Authentication = a.Authentication;
-            UserName = a.UserName;
-            Password = a.Password;
-            Person = a.Person;
-            FromAddress = a.FromAddress;
-            ToAddress = a.ToAddress;
-            ReplyToAddress = a.ReplyToAddress;
-            Subject = a.Subject;
-            Body = a.Body;
+            Server = source.Server;
+            Port = source.Port;
+            SslMode = source.SslMode;
+            Timeout = source.Timeout;
+            Authentication = source.Authentication;
+            UserName = source.UserName;
+            Password = source.Password;
+            Person = source.Person;
+            FromAddress = source.FromAddress;
+            ToAddress = source.ToAddress;
+            ReplyToAddress = source.ReplyToAddress;
+            Subject = source.Subject;
+            Body = source.Body;
         }
 
         public virtual void Get(IniFile cfgFile, string sect)
@@ -879,26 +879,26 @@ namespace Logging
             return res;
         }
 
-        public void CopyFrom(FtpSettings a)
+        public void CopyFrom(FtpSettings source)
         {
-            HostName = a.HostName;
-            UserName = a.UserName;
-            Password = a.Password;
-            StartFolder = a.StartFolder;
+            HostName = source.HostName;
+            UserName = source.UserName;
+            Password = source.Password;
+            StartFolder = source.StartFolder;
             // The masks are copied into new lists; a null mask stays null.
-            IncludeMask = a.IncludeMask == null ? null : new List<string>(a.IncludeMask);
-            ExcludeMask = a.ExcludeMask == null ? null : new List<string>(a.ExcludeMask);
-            RecurseSubfolders = a.RecurseSubfolders;
-            MoveFiles = a.MoveFiles;
-            Type = a.Type;
-            Port = a.Port;
-            DeleteEmptySubfolders = a.DeleteEmptySubfolders;
-            KeepOriginalSubfolders = a.KeepOriginalSubfolders;
-            SslMode = a.SslMode;
-            ExistingFileActions = a.ExistingFileActions;
-            Authentication = a.Authentication;
-            KeyFile = a.KeyFile;
-            KeyFilePassword = a.KeyFilePassword;
+            IncludeMask = source.IncludeMask == null ? null : new List<string>(source.IncludeMask);
+            ExcludeMask = source.ExcludeMask == null ? null : new List<string>(source.ExcludeMask);
+            RecurseSubfolders = source.RecurseSubfolders;
+            MoveFiles = source.MoveFiles;
+            Type = source.Type;
+            Port = source.Port;
+            DeleteEmptySubfolders = source.DeleteEmptySubfolders;
+            KeepOriginalSubfolders = source.KeepOriginalSubfolders;
+            SslMode = source.SslMode;
+            ExistingFileActions = source.ExistingFileActions;
+            Authentication = source.Authentication;
+            KeyFile = source.KeyFile;
+            KeyFilePassword = source.KeyFilePassword;
         }
 
         public void LoadSettings(IniFile cfgFile, string sect)
@@ -1014,13 +1014,13 @@ namespace Logging
             return res;
         }
 
-        public void CopyFrom(HttpRequestSettings a)
+        public void CopyFrom(HttpRequestSettings source)
         {
-            Url = a.Url;
+            Url = source.Url;
             // Tuples cannot be changed, so a new list with the same tuples keeps the copy separate
             // from the source.
-            Files = a.Files == null ? null : new List<Tuple<string, string, string>>(a.Files);
-            Headers = a.Headers == null ? null : new List<Tuple<string, string>>(a.Headers);
+            Files = source.Files == null ? null : new List<Tuple<string, string, string>>(source.Files);
+            Headers = source.Headers == null ? null : new List<Tuple<string, string>>(source.Headers);
         }
 
         public override void Get(IniFile cfgFile, string sect, string prefix = "")
