@@ -268,15 +268,15 @@ namespace Logging
 
         public override void Assign(in OverlayOptions other)
         {
-            TextWatermark h = other as TextWatermark;
-            if (h != null)
+            TextWatermark watermark = other as TextWatermark;
+            if (watermark != null)
             {
                 // The base fields are copied only when the source is also a TextWatermark; any
                 // other OverlayOptions leaves this object unchanged.
                 base.Assign(in other);
-                Template = h.Template;
-                Appearance.CopyFrom(in h.Appearance);
-                Layout.CopyFrom(h.Layout);
+                Template = watermark.Template;
+                Appearance.CopyFrom(in watermark.Appearance);
+                Layout.CopyFrom(watermark.Layout);
             }
         }
 
